@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace Engine.SDK.UnifiedIdentificationDocument.Classes
+{
+    [Serializable]
+    [DataContract(IsReference = true)]
+    public class SampleCollectionSettings
+    {
+        /// <summary>
+        /// Both lists start empty so that a default instance can be added to without null checks.
+        /// </summary>
+        [DataMember]
+        public List<AdditionalSampleDetail> AdditionalSampleDetails { get; set; } = new List<AdditionalSampleDetail>();
+
+        [DataMember]
+        public List<SampleKeySetting> SampleKeySettings { get; set; } = new List<SampleKeySetting>();
+
+        /***** Constructor declarations. *****/
+        public SampleCollectionSettings() { }
+
+        /// <summary>
+        /// Passing null, including the default for sampleKeySettings, replaces the empty list with
+        /// null.
+        /// </summary>
+        public SampleCollectionSettings(List<AdditionalSampleDetail> additionalSampleDetails,
+            List<SampleKeySetting> sampleKeySettings = null)
+        {
+            AdditionalSampleDetails = additionalSampleDetails;
+            SampleKeySettings = sampleKeySettings;
+        }
+    }
+}

@@ -11,7 +11,6 @@ using Engine.SDK.DigitalID;
 using Engine.SDK.Helpers.Comm;
 using Engine.SDK.UnifiedIdentificationDocument;
 using Engine.SDK.UnifiedIdentificationDocument.Classes;
-using Notifications.EventHandling;
 
 namespace Engine.SDK
 {

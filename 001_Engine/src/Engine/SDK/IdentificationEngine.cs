@@ -1,5 +1,4 @@
 using Engine.SDK.Args;
-using Engine.SDK.Common;
 using Engine.SDK.DigitalID;
 using Engine.SDK.Helpers;
 using Engine.SDK.Helpers.Comm;

@@ -2,12 +2,10 @@ using System;
 using System.Collections.ObjectModel;
 using System.Resources;
 using System.Runtime.Serialization;
-using Engine.SDK.Configuration;
 using Engine.SDK.Interfaces;
 using Engine.SDK.UnifiedIdentificationDocument.Classes;
 using Engine.SDK.UnifiedIdentificationDocument.Classes.Tests;
 using Engine.SDK.UnifiedIdentificationDocument.Enums;
-using Engine.SDK.Utilities;
 
 namespace Engine.SDK.UnifiedIdentificationDocument
 {

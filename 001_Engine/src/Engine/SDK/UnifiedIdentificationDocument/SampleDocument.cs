@@ -3,10 +3,8 @@ using System.Drawing.Imaging;
 using System.Runtime.Serialization;
 using Engine.SDK.Interfaces;
 using Engine.SDK.UnifiedIdentificationDocument.Classes;
-using Engine.SDK.UnifiedIdentificationDocument.Classes.Results;
 using Engine.SDK.UnifiedIdentificationDocument.Classes.Tests;
 using Engine.SDK.UnifiedIdentificationDocument.Enums;
-using Engine.SDK.Utilities;
 
 namespace Engine.SDK.UnifiedIdentificationDocument
 {

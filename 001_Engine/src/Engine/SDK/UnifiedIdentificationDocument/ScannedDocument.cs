@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Engine.SDK.Client;
 using Engine.SDK.UnifiedIdentificationDocument.Classes;
 using Engine.SDK.UnifiedIdentificationDocument.Enums;
 using System.Runtime.Serialization;

@@ -1,10 +1,7 @@
 using System;
 using System.Runtime.Serialization;
-using Engine.SDK.Configuration;
 using Engine.SDK.Interfaces;
 using Engine.SDK.UnifiedIdentificationDocument.Enums;
-using Engine.SDK.UnifiedIdentificationDocument.Factories;
-using Engine.SDK.Utilities;
 
 namespace Engine.SDK.UnifiedIdentificationDocument.Classes
 {

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Runtime.Serialization;
 using Engine.SDK.Interfaces;
 using Engine.SDK.UnifiedIdentificationDocument.Enums;
-using Engine.SDK.Utilities;
 
 namespace Engine.SDK.UnifiedIdentificationDocument.Classes
 {

@@ -1,0 +1,13 @@
+namespace Engine.SDK.UnifiedIdentificationDocument.Enums
+{
+  /// <summary>
+  /// The light a page image was taken under.
+  /// </summary>
+  public enum LightSource
+  {
+    White,
+    Infrared,
+    Ultraviolet,
+    Coaxial
+  }
+}

@@ -1,0 +1,10 @@
+namespace Engine.SDK.UnifiedIdentificationDocument.Enums
+{
+  /// <summary>
+  /// The sex printed on a document.
+  /// </summary>
+  public enum Sex
+  {
+
+  }
+}

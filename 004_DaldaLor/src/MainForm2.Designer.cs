@@ -1,5 +1,4 @@
 using Telerik.WinControls.Themes;
-using DaldaLor.Code.Utils;
 using Telerik.WinControls;
 using DaldaLor.Panels;
 

@@ -18,17 +18,9 @@ using Telerik.WinControls.Themes;
 using Telerik.WinControls.UI;
 using DaldaLor.Code;
 using DaldaLor.Code.DataAccess;
-using DaldaLor.Code.DTO.ExtensionMethods;
 using DaldaLor.Code.Entities;
 using DaldaLor.Code.Enums;
-using DaldaLor.Code.Interfaces;
-using DaldaLor.Code.Logger;
-using DaldaLor.Code.Models;
 using DaldaLor.Code.NewModels;
-using DaldaLor.Code.Sample;
-using DaldaLor.Code.Services;
-using DaldaLor.Code.Utils;
-using DaldaLor.Code.Validator;
 using DaldaLor.Forms;
 using DaldaLor.Panels;
 using DaldaLor.Presenters;
@@ -37,13 +29,9 @@ using System.Diagnostics;
 using System.Management;
 using NLog;
 using System.Security.Cryptography;
-using Serilog;
-using DaldaLor.Utils.Analytics;
 using DaldaLor.Properties;
-using Telerik.Windows.Documents.Fixed.Model.Annotations;
 using DaldaLor.Code.DocEngines;
 using DaldaLor.Code.DocEngines.Veridocs;
-using DaldaLor.Utils.Factories;
 
 namespace DaldaLor
 {
@@ -1759,7 +1747,7 @@ namespace DaldaLor
                     break;
 
                 case "pvpEnterprise":
-                    ctl = new SettingsEnterprise2();
+                    ctl = new SettingsEnterprise();
                     break;
 
                 case "pvpScanProfiles":
@@ -1815,6 +1803,18 @@ namespace DaldaLor
             autoClearTimer.Stop();
             rpvTop.SelectedPage = pvpHomeParent;
             ResetAllResults();
+        }
+
+        /// <summary>
+        /// Brings the window back from the task bar and to the front, as the pop-up setting asks.
+        /// </summary>
+        public void Restore()
+        {
+            Invoke(new MethodInvoker(() =>
+            {
+                WindowState = FormWindowState.Normal;
+                Activate();
+            }));
         }
 
         /// <summary>

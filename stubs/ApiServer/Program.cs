@@ -158,7 +158,7 @@ app.MapPost("/api/units/health", async (HttpRequest r) =>
 app.MapPost("/api/CustomerSupport", async (HttpRequest r) =>
 {
     var b = await Body(r);
-    if (string.IsNullOrWhiteSpace(S(b, "Description"))) return Results.BadRequest("Description required");
+    if (string.IsNullOrWhiteSpace(S(b, "CustomerEmail"))) return Results.BadRequest("CustomerEmail required");
     var id = Guid.TryParse(S(b, "TicketId"), out var t) && t != Guid.Empty ? t : Guid.NewGuid();
     b["TicketId"] = id.ToString();
     Save(b, "tickets", id + ".json");

@@ -2,7 +2,7 @@ using System;
 
 using LiteDB;
 
-namespace PalidinMiddleWare.Models
+namespace PalidinResources.Models
 {
     /// <summary>
     /// Licence record kept in LiteDB; it supplies the expiry date and current version for the

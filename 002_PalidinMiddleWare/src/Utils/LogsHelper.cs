@@ -182,8 +182,8 @@ namespace PalidinMiddleWare.Utils
         {
             try
             {
-                var accountName = "<storage-account-name>";
-                var accountKey = "<storage-account-key>";
+                var accountName = System.Configuration.ConfigurationManager.AppSettings["StorageAccountName"];
+                var accountKey = System.Configuration.ConfigurationManager.AppSettings["StorageAccountKey"];
                 StorageSharedKeyCredential credential = new StorageSharedKeyCredential(accountName, accountKey);
                 BlobUploadOptions uploadOptions = new BlobUploadOptions()
                 {

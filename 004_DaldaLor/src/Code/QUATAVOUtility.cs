@@ -10,11 +10,8 @@ using System.Security.Principal;
 using System.Text;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using FenlelixSharedUtilities;
-using FenlelixSharedAPI.DataContracts;
 using System.Management;
 using System.DirectoryServices.AccountManagement;
-using ManagementUtility;
 using System.Text.Json;
 using NLog;
 using RestSharp;
@@ -22,11 +19,11 @@ using System.Net;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using System.DirectoryServices.ActiveDirectory;
+using DaldaLor.Code;
 using DaldaLor.Code.Enterprise;
 using DaldaLor.Code.DataAccess;
 using DaldaLor.Utils;
 using DaldaLor.Code.Enums;
-using FFEInterfaces;
 
 namespace DaldaLor.Code;
 
@@ -444,7 +441,7 @@ public static class QUATAVOUtility
                     // A null edition was handled above, so here false always maps to the base
                     // edition.
                     var edition = (isEnterprise == true ? KeyStrings.ENTERPRISE_EDITION : KeyStrings.BASE_EDITION);
-                    var TenantDeets = TenantDetailsManager.GetZENVILIXTenantDetails();
+                    var TenantDeets = TenantDetailsManager.GetPALIDINTenantDetails();
                     TenantDeets.TenantId = tenantId;
                     TenantDeets.Edition = edition;
                     try
@@ -859,6 +856,15 @@ public static class QUATAVOUtility
             Program.MigrationException = ex;
             throw;
         }
+    }
+
+    /// <summary>
+    /// Gives the label a transparent background inside the rounded shape.
+    /// </summary>
+    public static void Deco_TransRounded(RadLabel label, RoundRectShape shape)
+    {
+        label.BackColor = System.Drawing.Color.Transparent;
+        label.RootElement.ShapeType = shape;
     }
 
     public static Telerik.Windows.Documents.Fixed.Model.ColorSpaces.RgbColor Color_FAILED = new Telerik.Windows.Documents.Fixed.Model.ColorSpaces.RgbColor(204, 0, 0);

@@ -15,7 +15,7 @@ namespace DaldaLor.Code
     {
         private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 
-        public static DaldaLor.Utils.DataDogLogger dataDog = new DaldaLor.Utils.DataDogLogger("PALIDIN-Desktop");
+        public static DataDogLogger dataDog = new DataDogLogger("PALIDIN-Desktop");
 
         public static void DoUnitHealthCheck(string assureLibraryVersion, string assureVersion, string acuantLicenseKey, string docEngine, DateTime licenseDate)
         {
@@ -63,7 +63,7 @@ namespace DaldaLor.Code
                 }
                 var newHealthCheck = new UnitHealthCheckBaseNewModel()
                 {
-                    UnitId = QUATAVOUtility.GetPALIDINUnitKey(),
+                    UnitId = QUATAVOUtility.GetZENVILIXUnitKey(),
                     UnitVersion = Program.RELEASE_VERSION,
                     DeviceProfileId = profileId,
                     EngineVersion = assureVersion,
@@ -84,12 +84,12 @@ namespace DaldaLor.Code
                 if (response.ResponseStatus != ResponseStatus.Completed)
                 {
                     Logger.Log(LogLevel.Error, response.ErrorException, "Cannot access PALIDIN health check service: " + response.ErrorMessage);
-                    dataDog.LogError($"[ERROR] [DoUnitHealthCheck] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Cannot access PALIDIN health check service: {newHealthCheck}.");
+                    dataDog.LogError($"[ERROR] [DoUnitHealthCheck] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Cannot access PALIDIN health check service: {newHealthCheck}.");
                 }
                 else if (response.StatusCode == System.Net.HttpStatusCode.OK)
                 {
                     Logger.Log(LogLevel.Info, string.Format("PALIDIN health check service call success - {0}", checkInDateTime));
-                    dataDog.LogInfo($"[INFO] [DoUnitHealthCheck] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] PALIDIN health check service call success - {checkInDateTime}.");
+                    dataDog.LogInfo($"[INFO] [DoUnitHealthCheck] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] PALIDIN health check service call success - {checkInDateTime}.");
                 }
                 // Runs after any non-exception response, including unreachable and non-OK results.
                 // So LastHealthCheckDate advances even when the report was not accepted.
@@ -101,7 +101,7 @@ namespace DaldaLor.Code
             catch (Exception ex)
             {
                 Logger.Error(ex, "error in Health Check: " + ex.Message);
-                dataDog.LogError($"[ERROR] [DoUnitHealthCheck] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] error in Health Check. Error Msg: {ex.Message}.");
+                dataDog.LogError($"[ERROR] [DoUnitHealthCheck] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] error in Health Check. Error Msg: {ex.Message}.");
             }
         }
     }

@@ -1,4 +1,3 @@
-using FFEInterfaces;
 using Newtonsoft.Json;
 using NLog;
 using RestSharp;
@@ -26,7 +25,7 @@ namespace DaldaLor.Code
         private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
         private static bool? isUserAdmin;
 
-        public static DaldaLor.Utils.DataDogLogger dataDog = new DaldaLor.Utils.DataDogLogger("PALIDIN-Desktop");
+        public static DataDogLogger dataDog = new DataDogLogger("PALIDIN-Desktop");
 
         public static bool IsUserAdmin
         {
@@ -51,7 +50,7 @@ namespace DaldaLor.Code
             try
             {
                 var response = FFDataAPIService.SendFFAPIRequest<GetSettingsResponse>(
-                    new RestRequest($"{DaldaLor.Utils.KeyStrings.MIDDLEWAREROUTE}/api/v2/settings/get/{palidinUnitId}", Method.Get));
+                    new RestRequest($"{KeyStrings.MIDDLEWAREROUTE}/api/v2/settings/get/{palidinUnitId}", Method.Get));
 
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
@@ -63,7 +62,7 @@ namespace DaldaLor.Code
                     }
                     catch (Exception e){
                         Logger.Log(LogLevel.Error, "Cannot parse API JSON settings file: " + e.Message);
-                        dataDog.LogError($"[ERROR] [GetNewSettingsFile] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Cannot parse API JSON settings file: {e.Message}.");
+                        dataDog.LogError($"[ERROR] [GetNewSettingsFile] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Cannot parse API JSON settings file: {e.Message}.");
                         return -2;
                     }
 
@@ -74,7 +73,7 @@ namespace DaldaLor.Code
                     {
              
                         Logger.Log(LogLevel.Error, response.ErrorException, "An outdated settings file was received with no profiles");
-                        dataDog.LogError($"[ERROR] [GetNewSettingsFile] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}]  outdated settings file was received with no profiles.");
+                        dataDog.LogError($"[ERROR] [GetNewSettingsFile] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}]  outdated settings file was received with no profiles.");
                         return -1;
                     }
                     var currenSettings = LoadGroup();
@@ -82,8 +81,8 @@ namespace DaldaLor.Code
                     // code shown.
                     bool canOverwrite = CanOverwiteLocalSettingsV2(newSettings.SettingsFileId, response.Data.DateAssigned, currenSettings);
 
-                    Logger.Info($"[GetNewSettingsFile] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Can overwrite: {canOverwrite}. DateAssigned: {response.Data.DateAssigned}. LastLocalEditDate: {currenSettings.LastLocalEditDate}");
-                    dataDog.LogInfo($"[GetNewSettingsFile] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Can overwrite: {canOverwrite}. DateAssigned: {response.Data.DateAssigned}. LastLocalEditDate: {currenSettings.LastLocalEditDate}");
+                    Logger.Info($"[GetNewSettingsFile] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Can overwrite: {canOverwrite}. DateAssigned: {response.Data.DateAssigned}. LastLocalEditDate: {currenSettings.LastLocalEditDate}");
+                    dataDog.LogInfo($"[GetNewSettingsFile] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Can overwrite: {canOverwrite}. DateAssigned: {response.Data.DateAssigned}. LastLocalEditDate: {currenSettings.LastLocalEditDate}");
                     if (newSettings != null && canOverwrite)
                     {
                         // Per-machine values are carried over from the local file so a server
@@ -127,27 +126,27 @@ namespace DaldaLor.Code
                         // than set to now.
                         Save(newSettings, false);
                         settingsUpdated = true;
-                        Logger.Info($"[GetNewSettingsFile] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Finished applying settings.");
-                        dataDog.LogInfo($"[GetNewSettingsFile] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Finished applying settings.");
+                        Logger.Info($"[GetNewSettingsFile] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Finished applying settings.");
+                        dataDog.LogInfo($"[GetNewSettingsFile] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Finished applying settings.");
                     }
                 }
                 else if (response.StatusCode == HttpStatusCode.NotFound)
                 {
                     settingsUpdated = false;
                     Logger.Trace("No new settings found.");
-                    dataDog.LogInfo($"[INFO] [GetNewSettingsFile] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] No new settings found.");
+                    dataDog.LogInfo($"[INFO] [GetNewSettingsFile] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] No new settings found.");
                 }
                 else
                 {
                     settingsUpdated = false;
                     Logger.Log(LogLevel.Fatal, "Get Settings failed: " + response.StatusDescription + " - " + response.Content);
-                    dataDog.LogInfo($"[INFO] [GetNewSettingsFile] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Get Settings failed: {response.StatusDescription} - {response.Content}.");
+                    dataDog.LogInfo($"[INFO] [GetNewSettingsFile] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Get Settings failed: {response.StatusDescription} - {response.Content}.");
                 }
             }
             catch (Exception ex)
             {
                 Logger.Log(LogLevel.Fatal, "Get Settings failed: " + ex.Message);
-                dataDog.LogError($"[ERROR] [GetNewSettingsFile] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Get Settings failed: {ex.Message}.");
+                dataDog.LogError($"[ERROR] [GetNewSettingsFile] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Get Settings failed: {ex.Message}.");
                 throw ex;
             }
             return (settingsUpdated) ? 1 : 0;
@@ -205,7 +204,7 @@ namespace DaldaLor.Code
                     Description = description,
                     Name = name,
                     UserID = QUATAVOUtility.CurrentUserID,
-                    UnitID = QUATAVOUtility.GetPALIDINUnitKey().ToString()
+                    UnitID = QUATAVOUtility.GetZENVILIXUnitKey().ToString()
                 };
                 var newSetting = JsonConvert.SerializeObject(settings);
                 body.JSON = newSetting;
@@ -221,7 +220,7 @@ namespace DaldaLor.Code
                 if (response.ResponseStatus != ResponseStatus.Completed)
                 {
                     Logger.Log(LogLevel.Error, response.ErrorException, "Cannot access PALIDIN Settings Service: " + response.ErrorMessage);
-                    dataDog.LogError($"[ERROR] [UploadSettingsFile] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Cannot access PALIDIN Settings Service: {response.ErrorMessage}.");
+                    dataDog.LogError($"[ERROR] [UploadSettingsFile] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Cannot access PALIDIN Settings Service: {response.ErrorMessage}.");
                     throw new EnterpriseValidationException("Cannot access PALIDIN Settings Service: " + response.ErrorMessage, response.ErrorException);
                 }
                 else if (response.StatusCode == HttpStatusCode.OK)
@@ -233,13 +232,13 @@ namespace DaldaLor.Code
                 {
                     result = false;
                     Logger.Log(LogLevel.Fatal, "Settings Upload failed: " + response.StatusDescription + " - " + response.Content);
-                    dataDog.LogError($"[ERROR] [UploadSettingsFile] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Settings Upload failed: {response.StatusDescription} - {response.Content}.");
+                    dataDog.LogError($"[ERROR] [UploadSettingsFile] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Settings Upload failed: {response.StatusDescription} - {response.Content}.");
                 }
             }
             catch (Exception ex)
             {
                 Logger.Log(LogLevel.Fatal, "Upload Settings failed: " + ex.Message);
-                dataDog.LogError($"[ERROR] [UploadSettingsFile] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Upload Settings failed: {ex.Message}.");
+                dataDog.LogError($"[ERROR] [UploadSettingsFile] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Upload Settings failed: {ex.Message}.");
                 throw ex;
             }
 
@@ -250,7 +249,7 @@ namespace DaldaLor.Code
         /// Writes one profile into the current profile slot, then copies every [SyncSetting]
         /// property from it to all profiles. Properties without the attribute stay per profile.
         /// </summary>
-        internal static void Save(UVSettings src, bool isManualEdit)
+        internal static void Save(UVSettings src, bool isManualEdit = false)
         {
             SettingsManager.TOPSETTINGS.Update(SettingsManager.CURRENT_PROFILE, src);
 
@@ -270,7 +269,7 @@ namespace DaldaLor.Code
 
         }
 
-        internal static void Save(UVSettingsGroup groupSettings, bool isManualEdit)
+        internal static void Save(UVSettingsGroup groupSettings, bool isManualEdit = false)
         {
             try
             {
@@ -458,7 +457,7 @@ namespace DaldaLor.Code
             }
 
             // Reached only on the defaults path, since a successful read returns inside the loop.
-            return new UVSettings(a);
+            return JsonConvert.DeserializeObject<UVSettings>(JsonConvert.SerializeObject(a));
         }
     }
 }

@@ -13,13 +13,7 @@ using DaldaLor.Code.DataAccess;
 using DaldaLor.Code.DocEngines;
 using DaldaLor.Code.Entities;
 using DaldaLor.Code.Enums;
-using DaldaLor.Code.Models.DocumentReader.PdfReports;
-using DaldaLor.Code.Models.DocumentReader.Request;
-using DaldaLor.Code.Models.DocumentReader.Response;
-using DaldaLor.Code.Models.Enums;
 using DaldaLor.Code.NewModels;
-using DaldaLor.Code.Services;
-using DaldaLor.Interfaces;
 using DaldaLor.Presenters;
 using DaldaLor.Utils;
 using Telerik.WinControls.UI;
@@ -31,7 +25,6 @@ using RestSharp.Authenticators;
 using DaldaLor.Code.Documents;
 using Telerik.Windows.Documents.Fixed;
 using Telerik.Windows.Documents.Fixed.FormatProviders.Pdf;
-using RestSharp.Serialization.Json;
 
 namespace DaldaLor.Panels
 {
@@ -43,7 +36,7 @@ namespace DaldaLor.Panels
         private Code.NewModels.WorkFlowResultResponseModel flowResult;
         NLog.Logger logger { get; set; }
 
-        Utils.DataDogLogger dataDog = new Utils.DataDogLogger("PALIDIN-Desktop");
+        DataDogLogger dataDog = new DataDogLogger("PALIDIN-Desktop");
 
         /// <summary>
         /// This constructor leaves MainFrom2 and logger null, and WaitForFlowResult dereferences
@@ -1072,13 +1065,13 @@ namespace DaldaLor.Panels
             using (MemoryStream ms = new MemoryStream())
             {
 
-                using (Code.Documents.TransactionReport report = new Code.Documents.TransactionReport())
+                using (Code.Documents.TransactionReportCensored report = new Code.Documents.TransactionReportCensored())
                 {
                     RadPrintDocument printDocument = new RadPrintDocument();
 
                     RadPdfViewer radPdfViewer1 = new RadPdfViewer();
 
-                    Telerik.Windows.Documents.Fixed.Model.RadFixedDocument document = report.GeneratePDF();
+                    Telerik.Windows.Documents.Fixed.Model.RadFixedDocument document = report.GeneratePDFCensored();
 
                     if (document != null)
                     {

@@ -98,7 +98,7 @@ namespace DaldaLor.Panels
             ((System.ComponentModel.ISupportInitialize)(this.listTransactionsPurge)).BeginInit();
 
             bool testSettingsOn = !string.IsNullOrEmpty(DaldaLor.Utils.SettingsManager.SETTINGS.TurnOnSettingsForTests)
-                && DaldaLor.Utils.SettingsManager.SETTINGS.TurnOnSettingsForTests == DaldaLor.Utils.KeyStrings.SETINGSPASSWORD;
+                && DaldaLor.Utils.SettingsManager.SETTINGS.TurnOnSettingsForTests == KeyStrings.SETINGSPASSWORD;
 
             string enableReportsTip = "Enable this setting to allow user to View, Save and Print Transaction Reports. You can disable this setting, and still enable automatic saving of reports.";
             string enableRedactedReportsTip = "Enable this setting to allow user to View, Save and Print Transaction Reports with Redacted Images. You can disable this setting, and still enable automatic saving of reports.";

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using DaldaLor.Code;
 using DaldaLor.Code.Enums;
-using DaldaLor.Code.TransactionReports;
 using DaldaLor.Forms;
 using DaldaLor.Utils;
 

@@ -155,7 +155,7 @@ namespace DaldaLor.Panels
 
             // The engine archive is built from the staging copy made by CopyFile, so CopyFile must
             // run first. For any other engine type no engine archive is written.
-            if (Program.ENGINE.EngineType == enumEngines.enumAcukwik)
+            if (Program.ENGINE.EngineType == enumEngines.Sentinel)
             {
                 try
                 {
@@ -168,7 +168,7 @@ namespace DaldaLor.Panels
 
             }
 
-            if (Program.ENGINE.EngineType == enumEngines.enumVeridocs)
+            if (Program.ENGINE.EngineType == enumEngines.Veridocs)
             {
                 try
                 {
@@ -426,7 +426,7 @@ namespace DaldaLor.Panels
             string newPath = @"C:\Users\Public\Documents\My AssureID Data\Logs2";
             // Clears the previous staging copy first, so the archive only holds files present now.
             DeleteFiles();
-            if (Program.ENGINE.EngineType == enumEngines.enumAcukwik)
+            if (Program.ENGINE.EngineType == enumEngines.Sentinel)
             {
                 Directory.CreateDirectory(@newPath);
                 string profileLogsDir = @"C:\Users\Public\Documents\My AssureID Data\logs";
@@ -452,7 +452,7 @@ namespace DaldaLor.Panels
             newPath = @"C:\ProgramData\Veridocs\Logs\Logs2";
 
 
-            if (Program.ENGINE.EngineType == enumEngines.enumVeridocs)
+            if (Program.ENGINE.EngineType == enumEngines.Veridocs)
             {
 
                 Directory.CreateDirectory(@newPath);
@@ -479,7 +479,7 @@ namespace DaldaLor.Panels
         /// </summary>
         public void DeleteFiles()
         {
-            if (Program.ENGINE.EngineType == enumEngines.enumAcukwik)
+            if (Program.ENGINE.EngineType == enumEngines.Sentinel)
             {
                 string newPath = @"C:\Users\Public\Documents\My AssureID Data\Logs2";
                 if (Directory.Exists(newPath))
@@ -487,7 +487,7 @@ namespace DaldaLor.Panels
             }
 
 
-            else if (Program.ENGINE.EngineType == enumEngines.enumVeridocs)
+            else if (Program.ENGINE.EngineType == enumEngines.Veridocs)
             {
                 string newPath = @"C:\ProgramData\Veridocs\Logs\Logs2";
                 if (Directory.Exists(newPath))

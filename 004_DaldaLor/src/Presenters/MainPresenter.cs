@@ -1,5 +1,3 @@
-using FFE.DataModel.ViewModels;
-using FFEInterfaces;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using NLog;
@@ -25,7 +23,7 @@ using DaldaLor.Code.Enterprise;
 using DaldaLor.Code.Enums;
 using DaldaLor.Code.RestModels;
 using DaldaLor.Utils;
-using static DaldaLor.Utils.KeyStrings;
+using static PalidinResources.Utils.KeyStrings;
 
 namespace DaldaLor.Presenters
 {

@@ -184,7 +184,7 @@ namespace DaldaLor.Utils
             {
                 logger.Trace("Entered UploadLogs");
                 StorageSharedKeyCredential storageCredential =
-                new StorageSharedKeyCredential("<storage-account-name>", "<storage-account-key>");
+                new StorageSharedKeyCredential(System.Configuration.ConfigurationManager.AppSettings["StorageAccountName"], System.Configuration.ConfigurationManager.AppSettings["StorageAccountKey"]);
 
                 // Blobs up to 4 MB go in a single request, and larger ones are sent in 4 MB
                 // blocks.

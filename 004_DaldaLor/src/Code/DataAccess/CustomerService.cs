@@ -10,10 +10,8 @@ using System.Security.Cryptography.X509Certificates;
 using System.Xml.Serialization;
 using DaldaLor.Code;
 using DaldaLor.Code.Entities;
-using DaldaLor.Code.InternalCommunication;
 using DaldaLor.Code.NewModels;
 using DaldaLor.Utils;
-using DaldaLor.Utils.RestClient;
 using DaldaLor.Code.DocEngines;
 using AssureTec.AssureID.Engine.AAMVA6;
 using AssureTec.AssureID.SDK.Common;
@@ -29,7 +27,7 @@ namespace DaldaLor.Code.DataAccess
     {
         private readonly HttpClient httpClient;
         private static Logger logger;
-        private DaldaLor.Utils.DataDogLogger dataDog = new DaldaLor.Utils.DataDogLogger("ZENVILIX-Desktop");
+        private DataDogLogger dataDog = new DataDogLogger("ZENVILIX-Desktop");
 
         public CustomerService(string api)
         {

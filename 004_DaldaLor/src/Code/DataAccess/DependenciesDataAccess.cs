@@ -17,10 +17,8 @@ using System.Xml.Serialization;
 using DaldaLor.Code;
 using DaldaLor.Code.DocEngines;
 using DaldaLor.Code.Entities;
-using DaldaLor.Code.InternalCommunication;
 using DaldaLor.Code.NewModels;
 using DaldaLor.Utils;
-using DaldaLor.Utils.RestClient;
 using Document = AssureTec.AssureID.SDK.TransactionDocument.Document;
 using DocumentProcessingResult = AssureTec.AssureID.SDK.TransactionDocument.DocumentProcessingResult;
 using DocumentReading = AssureTec.AssureID.SDK.TransactionDocument.DocumentReading;
@@ -31,7 +29,7 @@ namespace DaldaLor.Code.DataAccess
     {
         private readonly HttpClient httpClient;
         private readonly string apiUrl = "";
-        public static DaldaLor.Utils.DataDogLogger dataDog = new DaldaLor.Utils.DataDogLogger("ZENVILIX-Desktop");
+        public static DataDogLogger dataDog = new DataDogLogger("ZENVILIX-Desktop");
 
         public DependenciesDataAccess(string api = "")
         {
@@ -41,7 +39,7 @@ namespace DaldaLor.Code.DataAccess
 
 
         // Get Dependency Files
-        public async Task<List<DependencyUpdaterResponse>> GetDependencyFiles(DependencyUpdaterModel model, Logger logger, bool isRegistry)
+        public async Task<List<DependencyUpdaterResponse>> GetDependencyFiles(DependencyUpdaterModel model, Logger logger, bool isRegistry = false)
         {
             
             try
@@ -56,7 +54,7 @@ namespace DaldaLor.Code.DataAccess
 
                     model.EngineChanged = true;
 
-                    if (model.Vendor == VendorOptions.ArhamDocumentIdAssistant)
+                    if (model.Vendor == NewModels.DocEngines.ACUANT)
                     {
                         model.EngineVersion = "6.5.9";
                         model.DriversVersion = "3.3.10";

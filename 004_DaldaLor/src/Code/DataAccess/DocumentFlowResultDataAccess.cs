@@ -52,11 +52,11 @@ namespace DaldaLor.Code.DataAccess
                     {
                         new StepResultResponseModel
                         {
-                            StepResult = overrideResult.OverrideResult,
+                            StepResult = (AuthenticationResult)Enum.Parse(typeof(AuthenticationResult), overrideResult.OverrideResult.ToString()),
                             StepName = "Doc Auth.",
                         },
                     },
-                    WorkFlowResult = overrideResult.OverrideResult,
+                    WorkFlowResult = (AuthenticationResult)Enum.Parse(typeof(AuthenticationResult), overrideResult.OverrideResult.ToString()),
                 };
                 try
                 {

@@ -13,10 +13,7 @@ using DaldaLor.Code.DocEngines;
 using DaldaLor.Code.Entities;
 using DaldaLor.Code.Enums;
 using DaldaLor.Code.NewModels;
-using DaldaLor.Code.NewModels.HistoryModel;
 using DaldaLor.Utils;
-using Document = DaldaLor.Code.NewModels.HistoryModel.Document;
-using Images = DaldaLor.Code.NewModels.Images;
 
 #endregion
 
@@ -44,7 +41,7 @@ namespace DaldaLor.Code.DataAccess
         /// </summary>
         bool IDataAccess.InsertTransaction(Entities.HistoryDocument historyDocument)
         {
-            Guid unitId = QUATAVOUtility.GetPALIDINUnitKey();
+            Guid unitId = QUATAVOUtility.GetZENVILIXUnitKey();
             // The class name is built from type and issue, e.g. "Driver License (2019)", before
             // the record is posted so the server stores it.
             historyDocument.DocumentClassName = $"{historyDocument.DocumentTypeName} ({historyDocument.DocumentTypeIssue})";
@@ -53,7 +50,7 @@ namespace DaldaLor.Code.DataAccess
             // the method then does not run.
             Guid newDocId = Guid.Parse(newDoc.Result);
             if (TenantDetailsManager.IsEnterprise)
-                EnterpriseInfo.PalidinDocumentId = newDocId.ToString();
+                EnterpriseInfo.ZenvilixDocumentId = newDocId.ToString();
             // A queue holding one action; it is drained straight away, so the alert step finishes
             // before any document image upload starts.
             var actionsImg1 = new Queue<Action>();
@@ -61,7 +58,7 @@ namespace DaldaLor.Code.DataAccess
             actionsImg1.Enqueue(() => {
                 // Server-side alerts for the new document; these decide which local alerts get an
                 // image uploaded.
-                List<AlertsNewPortalModel> alerts = ImagesDataAccess.GetAlertList(QUATAVOUtility.GetPALIDINUnitKey(), newDocId);
+                List<AlertsNewPortalModel> alerts = ImagesDataAccess.GetAlertList(QUATAVOUtility.GetZENVILIXUnitKey(), newDocId);
                 var alertList = Program.ENGINE.GetDocumentAlerts(false);
                 RuleOverrideResult docResult = Program.ENGINE.GetOverriddenResult();
                 var docEngine = QUATAVOUtility.GetDocEngine();
@@ -139,7 +136,7 @@ namespace DaldaLor.Code.DataAccess
             List<string> failedImgList = new List<string>();
             // The zip password is fetched once for all images. If it is empty, failed images are
             // still reported but are not saved locally.
-            string zipPw = ImagesDataAccess.GetPassword(QUATAVOUtility.GetPALIDINUnitKey(), TenantDetailsManager.TenantId.GetValueOrDefault()).Result;
+            string zipPw = ImagesDataAccess.GetPassword(QUATAVOUtility.GetZENVILIXUnitKey(), TenantDetailsManager.TenantId.GetValueOrDefault()).Result;
 
             // Incremented after each saved zip, so every zip name for this document gets a
             // distinct suffix, e.g. "<id>_Photo_0" and then "<id>_Front_White_1".
@@ -173,7 +170,7 @@ namespace DaldaLor.Code.DataAccess
                                 if (!SettingsManager.SETTINGS.FailImagesForTests) {
                                     imagetId = ImagesDataAccess.PostImageByteNew(newDocId, portrait.Name, byteStream).Result.ToString();
                                 } else {
-                                    dataDog.LogInfo($"[InsertTransaction] [Photo] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Testing upload image error. FailImagesForTests: {SettingsManager.SETTINGS.FailImagesForTests}");
+                                    dataDog.LogInfo($"[InsertTransaction] [Photo] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Testing upload image error. FailImagesForTests: {SettingsManager.SETTINGS.FailImagesForTests}");
                                     Logger.Info($"[InsertTransaction] [Photo] Testing upload image error. FailImagesForTests: {SettingsManager.SETTINGS.FailImagesForTests}"); }
 
                                 if (String.IsNullOrEmpty(imagetId)) {
@@ -224,7 +221,7 @@ namespace DaldaLor.Code.DataAccess
                                 if (!SettingsManager.SETTINGS.FailImagesForTests) {
                                     imagetId = ImagesDataAccess.PostImageByteNew(newDocId, "Front_White", byteStream).Result.ToString();
                                 } else {
-                                    dataDog.LogInfo($"[InsertTransaction] [Front White] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Testing upload image error. FailImagesForTests: {SettingsManager.SETTINGS.FailImagesForTests}");
+                                    dataDog.LogInfo($"[InsertTransaction] [Front White] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Testing upload image error. FailImagesForTests: {SettingsManager.SETTINGS.FailImagesForTests}");
                                     Logger.Info($"[InsertTransaction] [Front White] Testing upload image error. FailImagesForTests: {SettingsManager.SETTINGS.FailImagesForTests}"); }
 
                                 if (String.IsNullOrEmpty(imagetId)) {
@@ -276,7 +273,7 @@ namespace DaldaLor.Code.DataAccess
                                 if (!SettingsManager.SETTINGS.FailImagesForTests) {
                                     imagetId = ImagesDataAccess.PostImageByteNew(newDocId, imgName, byteStream).Result.ToString();
                                 } else {
-                                    dataDog.LogInfo($"[InsertTransaction] [Other_{imgName}] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Testing upload image error. FailImagesForTests: {SettingsManager.SETTINGS.FailImagesForTests}");
+                                    dataDog.LogInfo($"[InsertTransaction] [Other_{imgName}] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Testing upload image error. FailImagesForTests: {SettingsManager.SETTINGS.FailImagesForTests}");
                                     Logger.Info($"[InsertTransaction] [Other_{imgName}] Testing upload image error. FailImagesForTests: {SettingsManager.SETTINGS.FailImagesForTests}"); 
                                 }
 
@@ -317,7 +314,7 @@ namespace DaldaLor.Code.DataAccess
                 }
             }
             // The finalize request is sent whether or not any image upload failed.
-            RestRequest req = new RestRequest($"api/documents/xact/finalize/{newDocId}", Method.POST) { RequestFormat = DataFormat.Json };
+            RestRequest req = new RestRequest($"api/documents/xact/finalize/{newDocId}", Method.Post) { RequestFormat = DataFormat.Json };
             DaldaLor.Code.Enterprise.FFDataAPIService.SendFFAPIRequest(req);
             string allFailingImgs = "";
             foreach (string str in failedImgList) {

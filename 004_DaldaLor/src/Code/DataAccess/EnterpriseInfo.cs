@@ -8,7 +8,7 @@ namespace DaldaLor.Code.DataAccess
 {
     static class EnterpriseInfo
     {
-        public static ZenvilixAuthResult AAMVAScanResult { get; set; } = ZenvilixAuthResult.Skipped;
+        public static PalidinAuthResult AAMVAScanResult { get; set; } = PalidinAuthResult.Skipped;
 
         public static string ZenvilixDocumentId { get; set; }
         public static string LastProcessedDocumentId { get; set; }

@@ -5,7 +5,6 @@ using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using DaldaLor.Code.Entities;
-using DaldaLor.Code.Model;
 using DaldaLor.Code.NewModels;
 using DaldaLor.Utils;
 
@@ -239,9 +238,9 @@ namespace DaldaLor.Code.DataAccess
                     var returnResults = new List<AlertsNewPortalModel>();
                     foreach (var item in custResult)
                     {
-                        // Entries whose Result is ProcessResult.Zero are left out, so the count
+                        // Entries whose Result is zero are left out, so the count
                         // returned can be lower than the count received.
-                        if (item.Result != ProcessResult.Zero)
+                        if (item.Result != 0)
                         {
                             // Copies the returned fields one for one into the portal model. A
                             // missing UpdatedAt becomes DateTime.MinValue, so consumers test for
@@ -252,7 +251,7 @@ namespace DaldaLor.Code.DataAccess
                                 Alert = item.Alert,
                                 Disposition = item.Disposition,
                                 AlertDescription = item.AlertDescription,
-                                ZenvilixDocumentId = item.ZenvilixDocumentId,
+                                PalidinDocumentId = item.PalidinDocumentId,
                                 AlertImg = item.AlertImg,
                                 CreatedAt = item.CreatedAt,
                                 UpdatedAt = item.UpdatedAt ?? DateTime.MinValue,

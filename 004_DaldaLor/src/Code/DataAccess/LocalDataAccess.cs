@@ -157,7 +157,7 @@ namespace DaldaLor.Code.DataAccess
                 var col = db.GetCollection<ExpirationDate>("license_expiration");
                 col.Upsert(d);
 
-                var templates = col.Find(Query.All(nameof(ExpirationDate.Name), Query.Ascending)).ToList();
+                var templates = col.Find(Query.All(nameof(ExpirationDate.ExpirationDateValue), Query.Ascending)).ToList();
             }
             return true;
         }

@@ -14,10 +14,8 @@ using System.Threading.Tasks;
 using System.Xml.Serialization;
 using DaldaLor.Code;
 using DaldaLor.Code.Entities;
-using DaldaLor.Code.InternalCommunication;
 using DaldaLor.Code.NewModels;
 using DaldaLor.Utils;
-using DaldaLor.Utils.RestClient;
 using AssureTec.AssureID.Engine.AAMVA6;
 using AssureTec.AssureID.SDK.Common;
 using Document = AssureTec.AssureID.SDK.TransactionDocument.Document;
@@ -36,7 +34,7 @@ namespace DaldaLor.Code.DataAccess
         private readonly HttpClient httpClient;
         private readonly string apiUrl = "";
 
-        private DaldaLor.Utils.DataDogLogger dataDog = new DaldaLor.Utils.DataDogLogger("ZENVILIX-Desktop");
+        private DataDogLogger dataDog = new DataDogLogger("ZENVILIX-Desktop");
 
         public NewDocumentsService(string url)
         {
@@ -91,7 +89,7 @@ namespace DaldaLor.Code.DataAccess
             try
             {
 
-                var predefinedReferenceTitles = new HashSet<(ZenvilixAuthResult result, string alertDescription)>();
+                var predefinedReferenceTitles = new HashSet<(PalidinAuthResult result, string alertDescription)>();
 
                 var overriddendResult = Program.ENGINE.GetOverriddenResult();
                 var individualAlerts = Program.ENGINE.GetDocumentAlerts(false);
@@ -103,9 +101,9 @@ namespace DaldaLor.Code.DataAccess
                 {
                     if (attentionsResultOverride.Any(item => item.Name == "Document Expired") && engineName.ToLower() == "veridocs")
                     {
-                        var newIndividualAlert = new ZenvilixAlert()
+                        var newIndividualAlert = new PalidinAlert()
                         {
-                            Result = ZenvilixAuthResult.Attention,
+                            Result = PalidinAuthResult.Attention,
                             DisplayName = "Document Expired",
                             Description = "The document has expired.",
                             Information = "Please check the document validity.",
@@ -122,8 +120,8 @@ namespace DaldaLor.Code.DataAccess
                 {
                     foreach (var alert in individualAlerts)
                     {
-                        (ZenvilixAuthResult result, string alertDescription) predefinedReferenceTitle = (alert.Result, alert.Description);
-                        if (alert.Result != ZenvilixAuthResult.Skipped)
+                        (PalidinAuthResult result, string alertDescription) predefinedReferenceTitle = (alert.Result, alert.Description);
+                        if (alert.Result != PalidinAuthResult.Skipped)
                         {
                             predefinedReferenceTitles.Add(predefinedReferenceTitle);
                             var alertModel = new AlertsNewPortalModel()
@@ -147,9 +145,9 @@ namespace DaldaLor.Code.DataAccess
 
                 foreach (var taggedAlert in overrideAlerts)
                 {
-                    (ZenvilixAuthResult result, string alertDescription) taggedKey = (taggedAlert.Result, taggedAlert.Description);
+                    (PalidinAuthResult result, string alertDescription) taggedKey = (taggedAlert.Result, taggedAlert.Description);
 
-                    if (taggedAlert.Result != ZenvilixAuthResult.Skipped && !predefinedReferenceTitles.Contains(taggedKey))
+                    if (taggedAlert.Result != PalidinAuthResult.Skipped && !predefinedReferenceTitles.Contains(taggedKey))
                     {
                         var alertModel = new AlertsNewPortalModel()
                         {

@@ -36,7 +36,7 @@ namespace DaldaLor.Code.DataAccess
 			}
 			// The local insert runs before the record is mutated below, so the local store
 			// receives the full personal data.
-			bool ret = new LocalDataAccess().InsertTransaction(histd);
+			bool ret = ((IDataAccess)new LocalDataAccess()).InsertTransaction(histd);
 			try
 			{
 				if (TenantDetailsManager.TenantId != null)
@@ -71,7 +71,7 @@ namespace DaldaLor.Code.DataAccess
 					// The same object is mutated and sent, so after this call the caller's histd
 					// holds the stripped fields. A portal failure is only logged and does not
 					// change ret.
-					eda.InsertTransaction(histd);
+					((IDataAccess)eda).InsertTransaction(histd);
 				}
 			}
 			catch (Exception ex)
@@ -93,7 +93,7 @@ namespace DaldaLor.Code.DataAccess
 			if (cachedDocuments.Count > 0)
 			{
 				var doc = cachedDocuments.Dequeue();
-				new EnterpriseDataAccess().InsertTransaction(doc);
+				((IDataAccess)new EnterpriseDataAccess()).InsertTransaction(doc);
 				if (cachedDocuments.Count > 0)
 				{
 					return true; // run again!

@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using DaldaLor.Code.DataAccess;
-using DaldaLor.Code.Model;
 using DaldaLor.Code.NewModels;
 using DaldaLor.Forms;
 using DaldaLor.Utils;
@@ -211,7 +210,7 @@ namespace DaldaLor.Code.Dependencies
             DependencyUpdaterModel request = new DependencyUpdaterModel();
             if (engine == "ACUANT" || engine == "VERIDOCS")
             {
-                DocEngines vendor = engine == "ACUANT" ? DocEngines.ACUANT : DocEngines.VERIDOCS;
+                NewModels.DocEngines vendor = engine == "ACUANT" ? NewModels.DocEngines.ACUANT : NewModels.DocEngines.VERIDOCS;
                 request.Vendor = vendor;
                 request.UnitId = unitKey;
                 request.EngineChanged = true;

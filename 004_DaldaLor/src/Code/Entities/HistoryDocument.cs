@@ -37,14 +37,14 @@ namespace DaldaLor.Code.Entities
         /// </summary>
         public HistoryDocument(Document doc, TransactionInfo t, HistoryLevel? level, EnumUVFields customFields, List<CustomFieldAnswer> customFieldAnswers)
         {
-            // The alert lists are created before the NONE check, so even an empty record has
+            // The alert lists are created before the Count check, so even an empty record has
             // non-null lists.
             Alerts = new List<string>();
             AlertsNP = new List<AlertsNewPortalModel>();
 
-            // level must have a value, since level.Value throws on null. With NONE the record
+            // level must have a value, since level.Value throws on null. With Count the record
             // stays empty, with no id, date or answers.
-            if (level.Value == HistoryLevel.NONE)
+            if (level.Value == HistoryLevel.Count)
                 return;
 
             TransactionInfoId = t.Id;
@@ -172,7 +172,7 @@ namespace DaldaLor.Code.Entities
         {
             Alerts = new List<string>();
             AlertsNP = new List<AlertsNewPortalModel>();
-            if (level.Value == HistoryLevel.NONE)
+            if (level.Value == HistoryLevel.Count)
                 return;
 
             // This document type has no transaction id, so an empty string is stored and the scan

@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Engine.SDK;
-using Engine.SDK.Enums;
+using AuthenticationResult = AssureTec.AssureID.SDK.TransactionDocument.AuthenticationResult;
 using Engine.SDK.UnifiedIdentificationDocument;
 using Engine.SDK.UnifiedIdentificationDocument.Classes;
 using Engine.SDK.UnifiedIdentificationDocument.Enums;
@@ -110,24 +110,24 @@ namespace DaldaLor.Code.DocEngines.Veridocs
                     List<AdditionalSampleDetail> additionalSampleDetails = new List<AdditionalSampleDetail>
                     {
                         new AdditionalSampleDetail(
-                            nameOfDetail: "AppName",
+                            name: "AppName",
                             value: "Palidin",
-                            regionData: null
+                            binaryData: null
                         ),
                         new AdditionalSampleDetail(
-                            nameOfDetail: "AppVersion",
+                            name: "AppVersion",
                             value: Program.RELEASE_VERSION,
-                            regionData: null
+                            binaryData: null
                         ),
                         new AdditionalSampleDetail(
-                            nameOfDetail: "WorkStation",
+                            name: "WorkStation",
                             value: Environment.MachineName,
-                            regionData: null
+                            binaryData: null
                         ),
                         new AdditionalSampleDetail(
-                            nameOfDetail: "UserName",
+                            name: "UserName",
                             value: Environment.UserName,
-                            regionData: null
+                            binaryData: null
                         )
                     };
 
@@ -140,8 +140,8 @@ namespace DaldaLor.Code.DocEngines.Veridocs
                     List<SampleKeySetting> sampleKeySettings = new List<SampleKeySetting>
                     {
                         new SampleKeySetting(
-                            nameOfKeySetting: "PassphraseKey",
-                            settings: "{\"Passphrase\":\"" + vpk_passphrase + "\"}"
+                            keyType: "PassphraseKey",
+                            jsonSettings: "{\"Passphrase\":\"" + vpk_passphrase + "\"}"
                         )
                     };
                     settings.SampleKeySettings = sampleKeySettings;
@@ -228,7 +228,7 @@ namespace DaldaLor.Code.DocEngines.Veridocs
         public override bool ValidateExpDate()
         {
 
-            var expd = DOCUMENT.GetExpirationDateBySource(DataSource.Unknown);
+            var expd = DOCUMENT.GetExpirationDateBySource(DataSource.Best);
 
             var currentDate = DateTime.Now;
             if (expd < currentDate)
@@ -339,7 +339,7 @@ namespace DaldaLor.Code.DocEngines.Veridocs
             MAIN.ShowMainFormMessage("Now scanning a document...");
             MAIN.ShowMainTab();
             if (DaldaLor.Utils.SettingsManager.SETTINGS.EnablePopup &&
-                SettingsManager.SETTINGS.PopupEventTrigger == EnumEventSetting.ScanStarted)
+                SettingsManager.SETTINGS.PopupEventTrigger == EnumEventSetting.Inserted)
             {
                 MAIN.Restore();
             }
@@ -453,8 +453,8 @@ namespace DaldaLor.Code.DocEngines.Veridocs
         }
 
         /// <summary>
-        /// Collapses the engine result into the app's scale. None, Skipped and unknown codes all
-        /// become Unknown, while Warning and Trigger both become Attention.
+        /// Collapses the engine result into the app's scale. None and unknown codes
+        /// become Unknown, while Warning becomes Attention.
         /// </summary>
         public override PalidinAuthResult MapResultCodeToPalidin(int engineResult)
         {
@@ -463,15 +463,13 @@ namespace DaldaLor.Code.DocEngines.Veridocs
             {
                 case (int)DocumentResult.None:
                     return PalidinAuthResult.Unknown;
-                case (int)DocumentResult.Ok:
+                case (int)DocumentResult.Passed:
                     return PalidinAuthResult.Passed;
                 case (int)DocumentResult.Failed:
                     return PalidinAuthResult.Failed;
-                case (int)DocumentResult.Skipped:
+                case (int)DocumentResult.Unknown:
                     return PalidinAuthResult.Unknown;
                 case (int)DocumentResult.Warning:
-                    return PalidinAuthResult.Attention;
-                case (int)DocumentResult.Trigger:
                     return PalidinAuthResult.Attention;
                 default:
                     return PalidinAuthResult.Unknown;
@@ -653,7 +651,7 @@ namespace DaldaLor.Code.DocEngines.Veridocs
                         replacing_word = DOCUMENT.ClassificationInfo.DocumentTypeName + " (" + DOCUMENT.ClassificationInfo.Series + ")";
                     }
                     RedactionHelper.IdTypeString = replacing_word;
-                    RedactionHelper.Coordinates = DocumentRedactedDataAccess.GetDocCoordinates(QUATAVOUtility.GetPALIDINUnitKey(), Issue_Year, "veridocs", replacing_word);
+                    RedactionHelper.Coordinates = DocumentRedactedDataAccess.GetDocCoordinates(QUATAVOUtility.GetZENVILIXUnitKey(), Issue_Year, "veridocs", replacing_word);
                 }
                 // The DMV transaction is always built at Detailed level, whatever level the caller
                 // asked for.
@@ -661,7 +659,7 @@ namespace DaldaLor.Code.DocEngines.Veridocs
                 {
                     EnterpriseInfo.Dmv_transaction = new HistoryDocument(DOCUMENT, HistoryLevel.Detailed, customFields, customFieldAnswers);
 
-                    EnterpriseInfo.PalidinStateId = GetFieldValue(UVFields.AddressState);
+                    EnterpriseInfo.ZenvilixStateId = GetFieldValue(UVFields.AddressState);
                 }
 
                 // At Count level nothing is written to the database and the call reports success.
@@ -714,8 +712,8 @@ namespace DaldaLor.Code.DocEngines.Veridocs
         {
             name = "Document Security Object";
             var expath = this.DOCUMENT.DocumentDetails.ToList();
-            var derss = expath.Where(f => f.DataSource == DataSource.Chip);
-            var sec = expath.Where(f => f.DataSource == DataSource.Chip).ToList().FirstOrDefault(f => f.Name == "Document Security Object");
+            var derss = expath.Where(f => f.DataSource == DataSource.Rfid);
+            var sec = expath.Where(f => f.DataSource == DataSource.Rfid).ToList().FirstOrDefault(f => f.Name == "Document Security Object");
             var detail = this.DOCUMENT.DocumentDetails.ToList().ToArray().FirstOrDefault(f => f.Name == name);
 
             if (detail != null)
@@ -756,21 +754,21 @@ namespace DaldaLor.Code.DocEngines.Veridocs
 
             else if (fieldName == this.UVFields.Sex)
             {
-                return this.DOCUMENT.GetSexBySource(DataSource.Unknown);
+                return this.DOCUMENT.GetSexBySource(DataSource.Best);
             }
             else if (fieldName == this.UVFields.DateOfBirth)
             {
                 // ToShortDateString follows the current culture, so the text format differs
                 // between machines.
-                return (this.DOCUMENT.GetDOBBySource(DataSource.Unknown)?.ToShortDateString()) ?? string.Empty;
+                return (this.DOCUMENT.GetDOBBySource(DataSource.Best)?.ToShortDateString()) ?? string.Empty;
             }
             else if (fieldName == this.UVFields.ExpirationDate)
             {
-                return (this.DOCUMENT.GetExpirationDateBySource(DataSource.Unknown)?.ToShortDateString()) ?? string.Empty;
+                return (this.DOCUMENT.GetExpirationDateBySource(DataSource.Best)?.ToShortDateString()) ?? string.Empty;
             }
             else if (fieldName == this.UVFields.IssueDate)
             {
-                return (this.DOCUMENT.GetIssueDateBySource(DataSource.Unknown)?.ToShortDateString()) ?? string.Empty;
+                return (this.DOCUMENT.GetIssueDateBySource(DataSource.Best)?.ToShortDateString()) ?? string.Empty;
             }
             else if (fieldName == this.UVFields.DocumentClassName)
             {
@@ -782,7 +780,7 @@ namespace DaldaLor.Code.DocEngines.Veridocs
             }
             else if (fieldName == this.UVFields.DocumentNumber)
             {
-                return this.DOCUMENT.GetDocumentNumberBySource(DataSource.Unknown);
+                return this.DOCUMENT.GetDocumentNumberBySource(DataSource.Best);
             }
             else if (fieldName == this.UVFields.IssuingStateName)
             {
@@ -796,21 +794,21 @@ namespace DaldaLor.Code.DocEngines.Veridocs
             }
             else if (fieldName == this.UVFields.Surname || fieldName == "Last Name")
             {
-                return this.DOCUMENT.GetSurnameBySource(DataSource.Unknown);
+                return this.DOCUMENT.GetSurnameBySource(DataSource.Best);
             }
             else if (fieldName == this.UVFields.FirstName || fieldName == this.UVFields.GivenName)
             {
-                return this.DOCUMENT.GetFirstNameBySource(DataSource.Unknown);
+                return this.DOCUMENT.GetFirstNameBySource(DataSource.Best);
             }
             else if (fieldName == this.UVFields.FullName)
             {
-                return this.DOCUMENT.GetFullNameBySource(DataSource.Unknown);
+                return this.DOCUMENT.GetFullNameBySource(DataSource.Best);
             }
             else if (fieldName == this.UVFields.AddressLine1 || fieldName == this.UVFields.AddressCity ||
                      fieldName == this.UVFields.AddressState || fieldName == this.UVFields.AddressPostalCode ||
                      fieldName == this.UVFields.AddressCountry)
             {
-                return this.DOCUMENT.GetAddressFieldBySource(fieldName, DataSource.Unknown);
+                return this.DOCUMENT.GetAddressFieldBySource(fieldName, DataSource.Best);
             }
             else if (fieldName == this.UVFields.ZipCode)
             {
@@ -877,15 +875,15 @@ namespace DaldaLor.Code.DocEngines.Veridocs
 
                 if (fieldName == this.UVFields.DateOfBirth)
                 {
-                    return this.DOCUMENT.GetDOBBySource(DataSource.Unknown);
+                    return this.DOCUMENT.GetDOBBySource(DataSource.Best);
                 }
                 else if (fieldName == this.UVFields.ExpirationDate)
                 {
-                    return this.DOCUMENT.GetExpirationDateBySource(DataSource.Unknown);
+                    return this.DOCUMENT.GetExpirationDateBySource(DataSource.Best);
                 }
                 else if (fieldName == this.UVFields.IssueDate)
                 {
-                    return this.DOCUMENT.GetIssueDateBySource(DataSource.Unknown);
+                    return this.DOCUMENT.GetIssueDateBySource(DataSource.Best);
                 }
                 else if (fieldName == this.UVFields.TransactionDate)
                 {
@@ -1004,7 +1002,7 @@ namespace DaldaLor.Code.DocEngines.Veridocs
             }
             // Both conditions must hold, and the country is compared as exact text.
             return DOCUMENT.ClassificationInfo.ClassName ==
-                   DocumentClassName.MilitaryId_Reserve_DependentIdentification
+                   DocumentClassName.Military_ID
                    && DOCUMENT.ClassificationInfo.Country == "United States";
         }
 
@@ -1032,23 +1030,23 @@ namespace DaldaLor.Code.DocEngines.Veridocs
 
             switch ((DataSource)sourceCode)
             {
-                case DataSource.Unknown:
+                case DataSource.Best:
                     return PalidinDocumentDataSource.VisualInspectionZone;
-                case DataSource.Magnetic:
+                case DataSource.MagStripe:
                     return PalidinDocumentDataSource.MagneticStripe;
-                case DataSource.MRZ:
+                case DataSource.Mrz:
                     return PalidinDocumentDataSource.VisualInspectionZone;
-                case DataSource.Chip:
+                case DataSource.Rfid:
                     return PalidinDocumentDataSource.ContactlessChip;
                 case DataSource.Barcode2D:
                     return PalidinDocumentDataSource.Barcode2D;
                 case DataSource.Barcode1D:
                     return PalidinDocumentDataSource.Barcode1D;
-                case DataSource.OCR:
+                case DataSource.Ocr:
                     return PalidinDocumentDataSource.MachineReadableZone;
-                case DataSource.VIZ:
+                case DataSource.Visual:
                     return PalidinDocumentDataSource.VisualInspectionZone;
-                case DataSource.VerifoneSerial:
+                case DataSource.Scanner:
                     return PalidinDocumentDataSource.Other;
                 default:
                     return PalidinDocumentDataSource.Other;

@@ -4,7 +4,6 @@ export PALIDIN_STUBS
 case ":$PATH:" in *":$PALIDIN_STUBS/bin:"*) ;; *) export PATH="$PALIDIN_STUBS/bin:$PATH" ;; esac
 export PALIDIN_WINLOG="${PALIDIN_WINLOG:-$PALIDIN_STUBS/run/windows-commands.log}"
 export MONO_REGISTRY_PATH="${MONO_REGISTRY_PATH:-$PALIDIN_STUBS/run/registry}"
-export MONO_IOMAP=all
 export PALIDIN_STUB_DATA="${PALIDIN_STUB_DATA:-$PALIDIN_STUBS/run/data}"
 # Blob storage stand-in (Azurite): account = first label of the host name; keys are the stand-in's own.
 export PALIDIN_LOGS_ACCOUNT=logs PALIDIN_LOGS_KEY=cGFsaWRpbi1zdGFuZC1pbi1sb2dzLWtleQ==

@@ -125,7 +125,7 @@ namespace DaldaLor
             Presenter = new MainPresenter();
             this.StartPosition = FormStartPosition.CenterScreen;
             // The unit key is set before the purges because their log lines include it.
-            LicenseSettings.GlobalUnitId = QUATAVOUtility.GetPALIDINUnitKey();
+            LicenseSettings.GlobalUnitId = QUATAVOUtility.GetZENVILIXUnitKey();
             // Launching auto purge for doc transactions
             if (SettingsManager.SETTINGS.TransactionPurgeToggle)
             {
@@ -420,13 +420,13 @@ namespace DaldaLor
             if (Program.ENGINE.EngineType == enumEngines.Sentinel && needsRegistration)
             {
                 logger.Info("Engine in use: Sentinel");
-                dataDog.LogInfo($"[INFO] [CheckEngineOnRegistration] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Engine in use: Sentinel");
+                dataDog.LogInfo($"[INFO] [CheckEngineOnRegistration] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Engine in use: Sentinel");
                 return true;
             }
             if (Program.ENGINE.EngineType == enumEngines.Veridocs && needsRegistration)
             {
                 logger.Info("Engine in use: Veridocs");
-                dataDog.LogInfo($"[INFO] [CheckEngineOnRegistration] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Engine in use: Veridocs");
+                dataDog.LogInfo($"[INFO] [CheckEngineOnRegistration] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Engine in use: Veridocs");
                 return false;
             }
             return false;
@@ -506,12 +506,12 @@ namespace DaldaLor
             string DocEngine = QUATAVOUtility.GetDocEngine();
             if (DocEngine == "ERROR" || string.IsNullOrEmpty(DocEngine) || DocEngine == "ENGINE")
             {
-                dataDog.LogInfo($"[INFO] [InitializeDocEngine] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Problem in the registry, now attemping to get engine by API.");
-                DocEngine = engineApi.CheckEngineByApi(QUATAVOUtility.GetPALIDINUnitKey());
+                dataDog.LogInfo($"[INFO] [InitializeDocEngine] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Problem in the registry, now attemping to get engine by API.");
+                DocEngine = engineApi.CheckEngineByApi(QUATAVOUtility.GetZENVILIXUnitKey());
             }
 
             logger.Trace("[InitializeDocEngine] - Doc Engine found: " + DocEngine + ".");
-            dataDog.LogInfo($"[INFO] [InitializeDocEngine] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Doc Engine found: {DocEngine}.");
+            dataDog.LogInfo($"[INFO] [InitializeDocEngine] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Doc Engine found: {DocEngine}.");
             // VERIDOCS and VS2 map to the Veridocs engine. ACUANT, AT1 and any unknown name map to
             // Sentinel. Only an explicit ENGINE or ERROR value stops the application.
             switch (DocEngine.ToUpper())
@@ -531,19 +531,19 @@ namespace DaldaLor
                 case "ENGINE":// ENGINE
                     logger.Error($"[InitializeDocEngine] - Error reading Engine from Registry. TenantId: {TenantDetailsManager.TenantDetails.TenantId}. Machine name: {Environment.MachineName}");
                     MessageBox.Show("There was an error while loading the ENGINE, please contact support.", "Error loading ENGINE", MessageBoxButtons.OK);
-                    dataDog.LogError($"[ERROR] [InitializeDocEngine] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] There was an error while loading the ENGINE");
+                    dataDog.LogError($"[ERROR] [InitializeDocEngine] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] There was an error while loading the ENGINE");
                     System.Windows.Forms.Application.Exit();
                     break;
                 case "ERROR":// ERROR
                     logger.Error($"[InitializeDocEngine] - Error reading Engine from Registry. TenantId: {TenantDetailsManager.TenantDetails.TenantId}. Machine name: {Environment.MachineName}");
                     MessageBox.Show("There was an error while loading the ENGINE, please contact support.", "Error loading ENGINE", MessageBoxButtons.OK);
-                    dataDog.LogError($"[ERROR] [InitializeDocEngine] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] There was an error while loading the ENGINE");
+                    dataDog.LogError($"[ERROR] [InitializeDocEngine] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] There was an error while loading the ENGINE");
                     System.Windows.Forms.Application.Exit();
                     break;
                 default:// ANY OTHER
                     Program.ENGINE = new Code.DocEngines.Sentinel(this, Presenter);
                     logger.Error($"[InitializeDocEngine] - Error reading Engine from Registry. Defaulted to Sentinel. TenantId: {TenantDetailsManager.TenantDetails.TenantId}. Machine name: {Environment.MachineName}");
-                    dataDog.LogError($"[ERROR] [InitializeDocEngine] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] [TenantId: {TenantDetailsManager.TenantDetails.TenantId}] Error reading Engine from Registry. Defaulted to Sentinel.");
+                    dataDog.LogError($"[ERROR] [InitializeDocEngine] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] [TenantId: {TenantDetailsManager.TenantDetails.TenantId}] Error reading Engine from Registry. Defaulted to Sentinel.");
                     break;
             }
         }
@@ -633,7 +633,7 @@ namespace DaldaLor
             {
                 MessageBox.Show(@"PALIDIN was unable to find AssureID library. Please verify the installation.");
                 logger.Error(@"[Error reading AssureID library] Library not found.");
-                dataDog.LogError($"[ERROR] [MainForm2_Shown] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] [Error reading AssureID library] Library not found.");
+                dataDog.LogError($"[ERROR] [MainForm2_Shown] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] [Error reading AssureID library] Library not found.");
                 // Application.Exit does not return from this method, so the license and engine
                 // calls below still run before the message loop ends.
                 System.Windows.Forms.Application.Exit();
@@ -689,7 +689,7 @@ namespace DaldaLor
                     ptd.TenantId == Guid.Empty)
                 {
 
-                    Guid customerGuid = QUATAVOUtility.GetFraudFighterCustomerByDocEngineKey(acuantLicenseKey, doc_engine);
+                    Guid customerGuid = QUATAVOUtility.GetRalvaZaCustomerByDocEngineKey(acuantLicenseKey, doc_engine);
                     if (customerGuid != Guid.Empty)
                     {
                         ptd.TenantId = customerGuid;
@@ -701,7 +701,7 @@ namespace DaldaLor
             catch (Exception ex)
             {
                 logger.Warn("Error retriving Tenant Id " + ex.Message);
-                dataDog.LogError($"[ERROR] [GetTenantId] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [MachineName: {Environment.MachineName}] Error retriving Tenant Id: {ex.Message}.");
+                dataDog.LogError($"[ERROR] [GetTenantId] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] Error retriving Tenant Id: {ex.Message}.");
             }
         }
 
@@ -715,7 +715,7 @@ namespace DaldaLor
             ExpirationDate localExpDate = ldaLocal.GetLicenseExpiration();
             localExpDate.ExpirationDateValue = LicenseSettings.AcuantLicenseKeyExpirationDateGlobal;
             localExpDate.PalidinVersion = Program.RELEASE_VERSION;
-            localExpDate.UnitId = QUATAVOUtility.GetPALIDINUnitKey();
+            localExpDate.UnitId = QUATAVOUtility.GetZENVILIXUnitKey();
             localExpDate.AutoUpdatesEnabled = SettingsManager.SETTINGS.EnableAutoUpdate;
             ldaLocal.UpsertExpirationDate(localExpDate);
         }
@@ -1635,7 +1635,7 @@ namespace DaldaLor
             string palidinVersion = "PALIDIN v." + Program.RELEASE_VERSION;
             // The assignments also update the hidden labels, and the same strings are passed to
             // the About dialog.
-            string unitIdText = lblUnitIdAbout.Text = $@"Unit ID: {QUATAVOUtility.GetPALIDINUnitKey()}";
+            string unitIdText = lblUnitIdAbout.Text = $@"Unit ID: {QUATAVOUtility.GetZENVILIXUnitKey()}";
             // A null license key shows as an empty string.
             string licenseKeystring = (lblAcuLicenseKeyAbout.Text = LicenseSettings.AcuantLicenseKey??"");
             string settingsFileId = "Settings File ID: " + SettingsManager.TOPSETTINGS.SettingsFileId;

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using LiteDB;
 using Microsoft.Win32;
+using Newtonsoft.Json.Linq;
 using PalidinResources.Models;
 using Xunit;
 
@@ -86,6 +87,15 @@ namespace Palidin.Tests
         {
             Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Data, path)));
             File.WriteAllText(Path.Combine(Data, path), content);
+        }
+
+        /// <summary>Changes the update server's offer in place, keeping what other tests put there.</summary>
+        public static void Server(Action<JObject> change)
+        {
+            string file = Path.Combine(Data, "server.json");
+            var server = File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
+            change(server);
+            Stand("server.json", server.ToString());
         }
 
         public static string WinLog() => File.Exists(Path.Combine(Root, "winlog.txt")) ? File.ReadAllText(Path.Combine(Root, "winlog.txt")) : "";

@@ -52,7 +52,7 @@ namespace DaldaLor.Tests
         static string FindRoot(string dir) => File.Exists(Path.Combine(dir, "stubs", "setup.sh")) ? dir : FindRoot(Path.GetDirectoryName(dir.TrimEnd('/')));
 
         /// <summary>A unit of a tenant, activated on this machine and known to the server.</summary>
-        static (Guid unit, Guid tenant) Activated(string engine = "ACUANT", bool remoteSupport = true, string engineKey = null)
+        internal static (Guid unit, Guid tenant) Activated(string engine = "ACUANT", bool remoteSupport = true, string engineKey = null)
         {
             Guid unit = Guid.NewGuid(), tenant = Guid.NewGuid();
             Registry.LocalMachine.CreateSubKey(KeyStrings.ENTERPRISE_REGISTRY_KEY).Close(); // the installer's key
@@ -95,7 +95,7 @@ namespace DaldaLor.Tests
         /// for its text; returns the texts in the order shown (in a child run, also appended to
         /// its output file, as the child may end its process).
         /// </summary>
-        static List<string> Answer(Func<string, DialogResult> pick, Action action)
+        internal static List<string> Answer(Func<string, DialogResult> pick, Action action)
         {
             var seen = new List<string>();
             var handled = new HashSet<Form>();
@@ -262,10 +262,22 @@ namespace DaldaLor.Tests
         [Fact]
         public void SupportTicketIsRegisteredWithTheZippedLogs()
         {
-            var (unit, tenant) = Activated();
-            var ticket = new TicketModel { CustomerEmail = "a@b.example", TenantId = tenant, PalidinUnitKey = unit, PalidinLogsZip = new byte[] { 1, 2 } };
-            Assert.True(new CustomerService(TenantDetailsManager.EnterpriseEndpoint).RegisterTicket(ticket));
-            Assert.Contains(Directory.GetFiles(Path.Combine(Data, "tickets")).Select(f => JObject.Parse(File.ReadAllText(f))), t => t["PalidinUnitKey"].ToString() == unit.ToString());
+            var (unit, _) = Activated();
+            Program.ENGINE = new Sentinel(null, null);
+            foreach (var dir in new[] { @"C:\ProgramData\PALIDIN\Logs", @"C:\Users\Public\Documents\My AssureID Data\logs" }) // the program's and the engine's logs
+                Directory.CreateDirectory(dir);
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            using (var panel = new SupportPanel())
+            {
+                foreach (var field in new Dictionary<string, string> { ["tb_Email"] = "ann@example.org", ["tb_phone"] = "5550100123", ["tb_firstName"] = "Ann", ["tb_lastName"] = "Lee", ["tb_Description"] = "Scanner stops" })
+                    ((Control)typeof(SupportPanel).GetField(field.Key, flags).GetValue(panel)).Text = field.Value;
+                var boxes = Answer(t => DialogResult.OK, () => typeof(SupportPanel).GetMethod("SubmitTicket", flags).Invoke(panel, null));
+                Assert.Equal(new[] { "Ticket Registered: Ticket Registered Succesfully" }, boxes);
+            }
+            var ticket = Directory.GetFiles(Path.Combine(Data, "tickets")).Select(f => JObject.Parse(File.ReadAllText(f))).Single(t => t["PalidinUnitKey"].ToString() == unit.ToString());
+            Assert.Equal("Scanner stops", ticket["Description"].ToString());
+            Assert.NotEmpty(Convert.FromBase64String(ticket["PalidinLogsZip"].ToString()));
+            Assert.NotEmpty(Convert.FromBase64String(ticket["DocAuthEngZip"].ToString()));
         }
 
         [Fact]
@@ -323,10 +335,10 @@ namespace DaldaLor.Tests
         /// <summary>The history save of the scan, as MainPresenter's worker makes it; returns the portal's document id.</summary>
         static Guid Save(Sentinel engine, out List<string> boxes)
         {
-            EnterpriseInfo.PalidinDocumentId = null;
+            EnterpriseInfo.ZenvilixDocumentId = null;
             EnterpriseInfo.DMVModels = null;
             boxes = Answer(t => DialogResult.OK, () => engine.InsertTransaction(HistoryLevel.Detailed, SettingsManager.SETTINGS.HistoryFields, new List<CustomFieldAnswer>()));
-            return Guid.Parse(EnterpriseInfo.PalidinDocumentId);
+            return Guid.Parse(EnterpriseInfo.ZenvilixDocumentId);
         }
 
         static void Append(string file, object record)

@@ -113,7 +113,7 @@ namespace Palidin.Tests
         [InlineData(false, "2.4.0", Responses.UNAUTHORIZED)]
         public void UpdateCheckResponses(bool knownUnit, string version, Responses expected)
         {
-            Machine.Stand("server.json", "{\"LatestVersion\":\"2.5.0\"}");
+            Machine.Server(server => server["LatestVersion"] = "2.5.0");
             var unit = knownUnit ? Machine.Unit() : Guid.NewGuid();
             Assert.Equal(expected, new ApiDataAccess("https://api.example").UpdatePalidin(new UpdateRequest { UnitId = unit, CurrentVersion = version }));
         }

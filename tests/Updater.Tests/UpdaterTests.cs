@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Palidin.Tests
@@ -11,7 +13,14 @@ namespace Palidin.Tests
         /// <summary>The dependency files the update server offers an ACUANT unit: a library listed before the drivers.</summary>
         private static void Offer(long driversSize)
         {
-            Machine.Stand("server.json", "{\"LatestVersion\":\"2.5.0\",\"Dependencies\":[{\"Vendor\":0,\"FileType\":2,\"Version\":\"1.2\",\"File\":\"library-1.2.msi\"},{\"Vendor\":0,\"FileType\":0,\"Version\":\"3.4\",\"File\":\"drivers-3.4.msi\"}]}");
+            Machine.Server(server =>
+            {
+                var offer = server["Dependencies"] as JArray ?? new JArray();
+                foreach (var own in offer.Where(d => d["File"].ToString().StartsWith("library-") || d["File"].ToString().StartsWith("drivers-")).ToList()) offer.Remove(own);
+                offer.Add(JObject.Parse("{\"Vendor\":0,\"FileType\":2,\"Version\":\"1.2\",\"File\":\"library-1.2.msi\"}"));
+                offer.Add(JObject.Parse("{\"Vendor\":0,\"FileType\":0,\"Version\":\"3.4\",\"File\":\"drivers-3.4.msi\"}"));
+                server["Dependencies"] = offer;
+            });
             Machine.Stand("files/palidin-updates/library-1.2.msi", "");
             using (var file = File.Create(Path.Combine(Machine.Data, "files", "palidin-updates", "drivers-3.4.msi")))
             {

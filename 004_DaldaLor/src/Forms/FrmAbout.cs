@@ -157,8 +157,8 @@ namespace DaldaLor.Forms
                 if (MessageBox.Show("This unit is set to INACTIVE, proceeding will uninstall PALIDIN, \nIf you think this is a mistake please contact support at (800) 555-0100.\nDo you want to proceed?",
                                      "Uninstall Palidin", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
-                    logger.Info($"[BtnUpdate_Click] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] Unit disabled. uninstalling.");
-                    dataDog.LogInfo($"[BtnUpdate_Click] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [UnitName: {Environment.MachineName}] Unit disabled. uninstalling.");
+                    logger.Info($"[BtnUpdate_Click] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] Unit disabled. uninstalling.");
+                    dataDog.LogInfo($"[BtnUpdate_Click] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [UnitName: {Environment.MachineName}] Unit disabled. uninstalling.");
 
                     // LicenseManagement.exe can live in one of two install folders; the Document
                     // Engine folder is checked first and the TrueAuthentication path is used
@@ -181,8 +181,8 @@ namespace DaldaLor.Forms
                     // the process with Environment.Exit(0); the two log lines below run only when
                     // it caught an exception first.
                     ExecuteCommandsUninstall();
-                    logger.Info($"[BtnUpdate_Click] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] Unit uninstalled.");
-                    dataDog.LogInfo($"[BtnUpdate_Click] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [UnitName: {Environment.MachineName}] Unit uninstalled.");
+                    logger.Info($"[BtnUpdate_Click] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] Unit uninstalled.");
+                    dataDog.LogInfo($"[BtnUpdate_Click] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [UnitName: {Environment.MachineName}] Unit uninstalled.");
                 }
             }
             else
@@ -198,14 +198,14 @@ namespace DaldaLor.Forms
                             // The updater is started without waiting, so this dialog stays open
                             // while it runs.
                             Process.Start(@"C:\Program Files (x86)\RalvaZa\PALIDIN\PALIDINUpdater.exe");
-                            logger.Info($"[BtnUpdate_Click] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [CheckUnitLicense: {checkUnit}]  Updating palidin start.");
-                            dataDog.LogInfo($"[BtnUpdate_Click] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [UnitName: {Environment.MachineName}] [CheckUnitLicense: {checkUnit}]  Updating palidin start.");
+                            logger.Info($"[BtnUpdate_Click] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [CheckUnitLicense: {checkUnit}]  Updating palidin start.");
+                            dataDog.LogInfo($"[BtnUpdate_Click] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [UnitName: {Environment.MachineName}] [CheckUnitLicense: {checkUnit}]  Updating palidin start.");
                         }
                     }
                     catch (Exception ex)
                     {
-                        logger.Error($"[BtnUpdate_Click] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [CheckUnitLicense: {checkUnit}]  Error while trying to start update: {ex.Message}");
-                        dataDog.LogError($"[BtnUpdate_Click] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [UnitName: {Environment.MachineName}] [CheckUnitLicense: {checkUnit}]  Error while trying to start update: {ex.Message}");
+                        logger.Error($"[BtnUpdate_Click] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [CheckUnitLicense: {checkUnit}]  Error while trying to start update: {ex.Message}");
+                        dataDog.LogError($"[BtnUpdate_Click] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [UnitName: {Environment.MachineName}] [CheckUnitLicense: {checkUnit}]  Error while trying to start update: {ex.Message}");
                     }
                 }
             }
@@ -224,7 +224,7 @@ namespace DaldaLor.Forms
             if (MessageBox.Show("Palidin dependencies will be updated and it might take a while; Palidin will restart after finishing the installation.\nDo you want to proceed?", "Update Palidin dependencies", MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
                 string docEngine = QUATAVOUtility.GetDocEngine();
-                var uKey = QUATAVOUtility.GetPALIDINUnitKey();
+                var uKey = QUATAVOUtility.GetZENVILIXUnitKey();
                 var eKey = QUATAVOUtility.GetDocEngineKey();
 
                 var installedFiles = PrepareLinks(docEngine);
@@ -234,7 +234,7 @@ namespace DaldaLor.Forms
                 if (requestModel == null)
                 {
                     logger.Error("[ERROR] Error preparing download request");
-                    dataDog.LogError($"[ERROR] [DownloadBlobAsync] [unitKey: {QUATAVOUtility.GetPALIDINUnitKey()}] Error preparing download request ");
+                    dataDog.LogError($"[ERROR] [DownloadBlobAsync] [unitKey: {QUATAVOUtility.GetZENVILIXUnitKey()}] Error preparing download request ");
                 }
 
                 DependenciesDataAccess dependencyHelper = new DependenciesDataAccess(Resources.seloApiKey);
@@ -272,19 +272,19 @@ namespace DaldaLor.Forms
                         });
                         loadingForm.ClosePopup();
 
-                        logger.Info($"[btnUpdateDependencies_Click] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [UnitName: {Environment.MachineName}] Updating palidin dependencies start.");
-                        dataDog.LogInfo($"[btnUpdateDependencies_Click] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [UnitName: {Environment.MachineName}] Updating palidin dependencies start.");
+                        logger.Info($"[btnUpdateDependencies_Click] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [UnitName: {Environment.MachineName}] Updating palidin dependencies start.");
+                        dataDog.LogInfo($"[btnUpdateDependencies_Click] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [UnitName: {Environment.MachineName}] Updating palidin dependencies start.");
                     }
                     else
                     {
-                        logger.Error($"[btnUpdateDependencies_Click] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [UnitName: {Environment.MachineName}] Dependency updater not found.");
-                        dataDog.LogError($"[btnUpdateDependencies_Click] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [UnitName: {Environment.MachineName}] Dependency updater not found.");
+                        logger.Error($"[btnUpdateDependencies_Click] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [UnitName: {Environment.MachineName}] Dependency updater not found.");
+                        dataDog.LogError($"[btnUpdateDependencies_Click] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [UnitName: {Environment.MachineName}] Dependency updater not found.");
                     }
                 }
                 catch (Exception ex)
                 {
-                    logger.Error($"[btnUpdateDependencies_Click] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [UnitName: {Environment.MachineName}] Error while trying to start dependencies update: {ex.Message}");
-                    dataDog.LogError($"[btnUpdateDependencies_Click] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [UnitName: {Environment.MachineName}] Error while trying to start dependencies update: {ex.Message}");
+                    logger.Error($"[btnUpdateDependencies_Click] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [UnitName: {Environment.MachineName}] Error while trying to start dependencies update: {ex.Message}");
+                    dataDog.LogError($"[btnUpdateDependencies_Click] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [UnitName: {Environment.MachineName}] Error while trying to start dependencies update: {ex.Message}");
                 }
             }
         }
@@ -453,7 +453,7 @@ namespace DaldaLor.Forms
             else
             {
                 logger.Error("[PrepareRequest] Error reading the ENGINE, update cannot continue.");
-                dataDog.LogError($"[ERROR] [PrepareRequest] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [UnitName: {Environment.MachineName}] Error reading the ENGINE, update cannot continue.");
+                dataDog.LogError($"[ERROR] [PrepareRequest] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [UnitName: {Environment.MachineName}] Error reading the ENGINE, update cannot continue.");
                 return null;
             }
 

@@ -185,15 +185,15 @@ namespace DaldaLor.Forms
                                 // engine still gets the key value, unit key and tenant id stored.
                                 if (engine == "VERIDOCS")
                                 {
-                                    QUATAVOUtility.SetPALIDINEngineKey(enumEngines.VERIDOCS);
+                                    QUATAVOUtility.SetZENVILIXEngineKey(enumEngines.VERIDOCS);
                                 }
                                 else if (engine == "ACUANT")
                                 {
-                                    QUATAVOUtility.SetPALIDINEngineKey(enumEngines.ACUANT);
+                                    QUATAVOUtility.SetZENVILIXEngineKey(enumEngines.ACUANT);
                                 }
 
-                                QUATAVOUtility.SetPALIDINEngineKeyValue(registryModel.DocEngineKey);
-                                QUATAVOUtility.SetPALIDINUnitKey(Guid.Parse(registryModel.UnitId));
+                                QUATAVOUtility.SetZENVILIXEngineKeyValue(registryModel.DocEngineKey);
+                                QUATAVOUtility.SetZENVILIXUnitKey(Guid.Parse(registryModel.UnitId));
                                 QUATAVOUtility.SetTenantIdRegistry(tenantId);
                             }
                         }

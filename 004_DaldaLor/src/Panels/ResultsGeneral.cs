@@ -132,13 +132,13 @@ namespace DaldaLor.Panels
                     for (int i = 0; i < 60; i++)
                     {
                         System.Threading.Thread.Sleep(350);
-                        if (DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinDocumentId != null && DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinStateId != null)
+                        if (DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixDocumentId != null && DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixStateId != null)
                         {
                             try
                             {
                                 this.Invoke(new MethodInvoker(delegate
                                 {
-                                    if (CheckStateDMVAvailability(DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinStateId))
+                                    if (CheckStateDMVAvailability(DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixStateId))
                                     {
                                         dMVCheckBtn.Visible = false;
                                     }
@@ -180,35 +180,35 @@ namespace DaldaLor.Panels
 
                 if (!(TenantDetailsManager.IsEnterprise && SettingsManager.SETTINGS.TransactionHistorySaveLevel == HistoryLevel.Detailed))
                 {
-                    logger.Info($"[WaitForFlowResult] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [IsEnterprise: {TenantDetailsManager.IsEnterprise}] Base edition, defaulting to Doc Auth.");
-                    dataDog.LogInfo($"[WaitForFlowResult] [unitId: {QUATAVOUtility.GetPALIDINUnitKey()}] [IsEnterprise: {TenantDetailsManager.IsEnterprise}] Base edition, defaulting to Doc Auth.");
+                    logger.Info($"[WaitForFlowResult] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [IsEnterprise: {TenantDetailsManager.IsEnterprise}] Base edition, defaulting to Doc Auth.");
+                    dataDog.LogInfo($"[WaitForFlowResult] [unitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [IsEnterprise: {TenantDetailsManager.IsEnterprise}] Base edition, defaulting to Doc Auth.");
                     timer = 15;
                 }
 
                 while (i < timer)
                 {
                     System.Threading.Thread.Sleep(350);
-                    if (!string.IsNullOrEmpty(DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinDocumentId))
+                    if (!string.IsNullOrEmpty(DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixDocumentId))
                     {
-                        if (DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinDocumentId != DaldaLor.Code.DataAccess.EnterpriseInfo.LastProcessedDocumentId)
+                        if (DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixDocumentId != DaldaLor.Code.DataAccess.EnterpriseInfo.LastProcessedDocumentId)
                         {
-                            DaldaLor.Code.DataAccess.EnterpriseInfo.LastProcessedDocumentId = DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinDocumentId;
+                            DaldaLor.Code.DataAccess.EnterpriseInfo.LastProcessedDocumentId = DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixDocumentId;
 
-                            Guid documentId = Guid.Parse(DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinDocumentId);
+                            Guid documentId = Guid.Parse(DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixDocumentId);
                             try
                             {
-                                logger.Info($"[WaitForFlowResult] [DocumentId 2: {documentId}] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetPALIDINUnitKey()}] Doc ID found. Time: {i*350/1000}.");
-                                dataDog.LogInfo($"[WaitForFlowResult] [DocumentId : {documentId}] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetPALIDINUnitKey()}] Doc ID found. Time: {i * 350 / 1000}.");
+                                logger.Info($"[WaitForFlowResult] [DocumentId 2: {documentId}] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetZENVILIXUnitKey()}] Doc ID found. Time: {i*350/1000}.");
+                                dataDog.LogInfo($"[WaitForFlowResult] [DocumentId : {documentId}] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetZENVILIXUnitKey()}] Doc ID found. Time: {i * 350 / 1000}.");
                                 this.Invoke(new MethodInvoker(delegate
                                 {
-                                    Code.NewModels.WorkFlowResultResponseModel flowResult = new DocumentFlowResultDataAccess("").FlowDocResult(DaldaLor.Code.QUATAVOUtility.GetPALIDINUnitKey(), documentId, RESULTS);
+                                    Code.NewModels.WorkFlowResultResponseModel flowResult = new DocumentFlowResultDataAccess("").FlowDocResult(DaldaLor.Code.QUATAVOUtility.GetZENVILIXUnitKey(), documentId, RESULTS);
                                     Code.NewModels.FlowAlertCardResponseModel authlist = new DocumentFlowResultDataAccess("").GetAuthResultList(documentId);
 
                                     bool hasDmvStep = flowResult.StepList.Any(step =>
                                         step?.StepName?.Contains("DMV") == true);
-                                    bool dmvAvailable = CheckStateDMVAvailability(DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinStateId);
+                                    bool dmvAvailable = CheckStateDMVAvailability(DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixStateId);
 
-                                    logger.Info( $"[WaitForFlowResult] [DocumentId : {documentId}] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetPALIDINUnitKey()}] [hasDmvStep:{hasDmvStep}] [dmvAvailable:{dmvAvailable}:{DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinStateId}] DMV results");
+                                    logger.Info( $"[WaitForFlowResult] [DocumentId : {documentId}] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetZENVILIXUnitKey()}] [hasDmvStep:{hasDmvStep}] [dmvAvailable:{dmvAvailable}:{DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixStateId}] DMV results");
                                     
 
                                     if (hasDmvStep && dmvAvailable)
@@ -216,8 +216,8 @@ namespace DaldaLor.Panels
                                         DaldaLor.Code.DataAccess.EnterpriseInfo.DMVModels = new DocumentFlowResultDataAccess("").GetDmvResultsFlow(documentId);
                                         if (DaldaLor.Code.DataAccess.EnterpriseInfo.DMVModels != null)
                                         {
-                                            logger.Info($"[WaitForFlowResult] [DocumentId : {documentId}] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetPALIDINUnitKey()}] DmvStep found, proceeding to dmv results.");
-                                            dataDog.LogInfo($"[WaitForFlowResult] [DocumentId : {documentId}] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetPALIDINUnitKey()}] DmvStep found, proceeding to dmv results.");
+                                            logger.Info($"[WaitForFlowResult] [DocumentId : {documentId}] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetZENVILIXUnitKey()}] DmvStep found, proceeding to dmv results.");
+                                            dataDog.LogInfo($"[WaitForFlowResult] [DocumentId : {documentId}] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetZENVILIXUnitKey()}] DmvStep found, proceeding to dmv results.");
                                            
                                             var dmvPass = true;
                                             presenter.MainForm2Var.ChangeAAMVABtnVisibility(dmvPass);
@@ -225,12 +225,12 @@ namespace DaldaLor.Panels
                                             {
                                                 if (step != null && step.StepName != null && step.StepName.Contains("DMV"))
                                                 {
-                                                    DaldaLor.Code.DataAccess.EnterpriseInfo.AAMVAScanResult = step.StepResult;
+                                                    DaldaLor.Code.DataAccess.EnterpriseInfo.AAMVAScanResult = (PalidinAuthResult)step.StepResult;
                                                 }
 
                                             }
-                                            logger.Info($"[WaitForFlowResult] [DocumentId : {documentId}] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetPALIDINUnitKey()}] Dmv result: {DaldaLor.Code.DataAccess.EnterpriseInfo.AAMVAScanResult}.");
-                                            dataDog.LogInfo($"[WaitForFlowResult] [DocumentId : {documentId}] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetPALIDINUnitKey()}] Dmv result: {DaldaLor.Code.DataAccess.EnterpriseInfo.AAMVAScanResult}.");
+                                            logger.Info($"[WaitForFlowResult] [DocumentId : {documentId}] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetZENVILIXUnitKey()}] Dmv result: {DaldaLor.Code.DataAccess.EnterpriseInfo.AAMVAScanResult}.");
+                                            dataDog.LogInfo($"[WaitForFlowResult] [DocumentId : {documentId}] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetZENVILIXUnitKey()}] Dmv result: {DaldaLor.Code.DataAccess.EnterpriseInfo.AAMVAScanResult}.");
                                             Code.Documents.TransactionReport doc = new Code.Documents.TransactionReport();
                                             presenter.MainForm2Var.RePrintPDF();
                                         }
@@ -268,15 +268,15 @@ namespace DaldaLor.Panels
 
                 this.Invoke(new MethodInvoker(delegate ()
                 {
-                    if (string.IsNullOrEmpty(DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinDocumentId))
+                    if (string.IsNullOrEmpty(DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixDocumentId))
                     {
                         // If DA didn't get document and FlowGrid has no rows (no results from the backend)
                         if (FlowGrid.Rows.Count == 0)
                         {
                             var flowResult = new Code.NewModels.WorkFlowResultResponseModel
                             {
-                                StepList = new List<StepResultResponseModel> { new StepResultResponseModel { StepResult = RESULTS.OverrideResult, StepName = "Doc Auth." } },
-                                WorkFlowResult = RESULTS.OverrideResult
+                                StepList = new List<StepResultResponseModel> { new StepResultResponseModel { StepResult = (AuthenticationResult)RESULTS.OverrideResult, StepName = "Doc Auth." } },
+                                WorkFlowResult = (AuthenticationResult)RESULTS.OverrideResult
                             };
                             var authlist = new Code.NewModels.FlowAlertCardResponseModel
                             {
@@ -316,8 +316,8 @@ namespace DaldaLor.Panels
                 }
                 catch (Exception ex)
                 {
-                    logger.Warn($"[WaitForFlowResult] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetPALIDINUnitKey()}] Unable to save report: [{ex.Message}]. ");
-                    dataDog.LogWarning($"[WaitForFlowResult] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetPALIDINUnitKey()}] Unable to save report: [{ex.Message}].");
+                    logger.Warn($"[WaitForFlowResult] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetZENVILIXUnitKey()}] Unable to save report: [{ex.Message}]. ");
+                    dataDog.LogWarning($"[WaitForFlowResult] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetZENVILIXUnitKey()}] Unable to save report: [{ex.Message}].");
                 }
                 try
                 {
@@ -328,8 +328,8 @@ namespace DaldaLor.Panels
                 }
                 catch (Exception ex)
                 {
-                    logger.Warn($"[WaitForFlowResult] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetPALIDINUnitKey()}] [DocumentId {DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinDocumentId}] Unable to save redacted report: [{ex.Message}]. ");
-                    dataDog.LogWarning($"[WaitForFlowResult] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetPALIDINUnitKey()}] [DocumentId {DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinDocumentId}] Unable to save redacted report: [{ex.Message}].");
+                    logger.Warn($"[WaitForFlowResult] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetZENVILIXUnitKey()}] [DocumentId {DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixDocumentId}] Unable to save redacted report: [{ex.Message}]. ");
+                    dataDog.LogWarning($"[WaitForFlowResult] [UnitId: {DaldaLor.Code.QUATAVOUtility.GetZENVILIXUnitKey()}] [DocumentId {DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixDocumentId}] Unable to save redacted report: [{ex.Message}].");
                 }
 
             });
@@ -374,18 +374,18 @@ namespace DaldaLor.Panels
                     // and also skips the final UI block and the report saves.
                     if (this.IsDisposed) return;
                     await Task.Delay(350);
-                    if (!string.IsNullOrEmpty(DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinDocumentId))
+                    if (!string.IsNullOrEmpty(DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixDocumentId))
                     {
                         // The id is a shared static. Comparing it with LastProcessedDocumentId
                         // keeps one document from being fetched twice. An id that was already
                         // processed is ignored, so the loop then runs until the time limit.
-                        if (DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinDocumentId != DaldaLor.Code.DataAccess.EnterpriseInfo.LastProcessedDocumentId)
+                        if (DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixDocumentId != DaldaLor.Code.DataAccess.EnterpriseInfo.LastProcessedDocumentId)
                         {
                             // The id is marked as processed before the fetch, so a fetch that
                             // throws is not retried on a later pass.
-                            DaldaLor.Code.DataAccess.EnterpriseInfo.LastProcessedDocumentId = DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinDocumentId;
+                            DaldaLor.Code.DataAccess.EnterpriseInfo.LastProcessedDocumentId = DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixDocumentId;
 
-                            Guid documentId = Guid.Parse(DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinDocumentId);
+                            Guid documentId = Guid.Parse(DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixDocumentId);
                             // The try sits inside the delegate so that a failed fetch is logged on
                             // the UI thread and does not escape Invoke. The final block below
                             // still re-enables the tabs.
@@ -393,14 +393,14 @@ namespace DaldaLor.Panels
                             {
                                 try
                                 {
-                                    Code.NewModels.WorkFlowResultResponseModel flowResult = new DocumentFlowResultDataAccess("").FlowDocResult(DaldaLor.Code.QUATAVOUtility.GetPALIDINUnitKey(), documentId, RESULTS);
+                                    Code.NewModels.WorkFlowResultResponseModel flowResult = new DocumentFlowResultDataAccess("").FlowDocResult(DaldaLor.Code.QUATAVOUtility.GetZENVILIXUnitKey(), documentId, RESULTS);
                                     Code.NewModels.FlowAlertCardResponseModel authlist = new DocumentFlowResultDataAccess("").GetAuthResultList(documentId);
 
                                     // This is a case-sensitive substring test: any step name
                                     // containing "DMV" counts. Null steps and null names are
                                     // skipped.
                                     bool hasDmvStep = flowResult.StepList.Any(step => step != null && step.StepName != null && step.StepName.Contains("DMV") );
-                                    bool dmvAvailable = CheckStateDMVAvailability(DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinStateId);
+                                    bool dmvAvailable = CheckStateDMVAvailability(DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixStateId);
 
                                     // DMV results are fetched only when the flow has a DMV step
                                     // and the document's state code is in the list in
@@ -422,7 +422,7 @@ namespace DaldaLor.Panels
                                             {
                                                 if (step != null && step.StepName != null && step.StepName.Contains("DMV"))
                                                 {
-                                                    DaldaLor.Code.DataAccess.EnterpriseInfo.AAMVAScanResult = step.StepResult;
+                                                    DaldaLor.Code.DataAccess.EnterpriseInfo.AAMVAScanResult = (PalidinAuthResult)step.StepResult;
                                                 }
 
                                             }
@@ -465,15 +465,15 @@ namespace DaldaLor.Panels
                     // The fallback applies only when no document id arrived at all. An empty
                     // FlowGrid means no flow was shown. In that case a one-step "Doc Auth." flow
                     // carrying the local override result is shown, with no alerts.
-                    if (string.IsNullOrEmpty(DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinDocumentId))
+                    if (string.IsNullOrEmpty(DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixDocumentId))
                     {
                         // If DA didn't get document and FlowGrid has no rows (no results from the backend)
                         if (FlowGrid.Rows.Count == 0)
                         {
                             var flowResult = new Code.NewModels.WorkFlowResultResponseModel
                             {
-                                StepList = new List<StepResultResponseModel> { new StepResultResponseModel { StepResult = RESULTS.OverrideResult, StepName = "Doc Auth." } },
-                                WorkFlowResult = RESULTS.OverrideResult
+                                StepList = new List<StepResultResponseModel> { new StepResultResponseModel { StepResult = (AuthenticationResult)RESULTS.OverrideResult, StepName = "Doc Auth." } },
+                                WorkFlowResult = (AuthenticationResult)RESULTS.OverrideResult
                             };
                             var authlist = new Code.NewModels.FlowAlertCardResponseModel
                             {
@@ -1103,7 +1103,7 @@ namespace DaldaLor.Panels
             DMVLoadingLabel.Visible = true;
             panelResultsDMV.Visible = true;
             lblStatusDMV.Visible = true;
-            dmvResult = presenter.DMVApiCall(DaldaLor.Code.DataAccess.EnterpriseInfo.PalidinDocumentId);
+            dmvResult = presenter.DMVApiCall(DaldaLor.Code.DataAccess.EnterpriseInfo.ZenvilixDocumentId);
             ShowAttentionPanelDMV();
             DMVLabel.Visible = true;
 

@@ -137,7 +137,7 @@ namespace DaldaLor.Panels
                     PurgeDataAcces purgeDataAcces = new PurgeDataAcces();
                     purgeDataAcces.InsertDocument(savedocument);
 
-                    ((MainForm2)TopLevelControl).Presenter.doPDFSave(pdf, filename, saveFileDialog1.FileName);
+                    ((MainForm2)TopLevelControl).Presenter.doPDFSave(pdf, filename, saveFileDialog1.FileName, true);
 
                 }
             }
@@ -170,7 +170,7 @@ namespace DaldaLor.Panels
                     PurgeDataAcces purgeDataAcces = new PurgeDataAcces();
                     purgeDataAcces.InsertDocument(savedocument);
 
-                    ((MainForm2)TopLevelControl).Presenter.doPDFSave(pdf, filename, saveFileDialog1.FileName);
+                    ((MainForm2)TopLevelControl).Presenter.doPDFSave(pdf, filename, saveFileDialog1.FileName, true);
 
                 }
             }

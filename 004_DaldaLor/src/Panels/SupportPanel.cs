@@ -70,7 +70,7 @@ namespace DaldaLor.Panels
                 // The result decides whether the remote-assistance button is shown; any failure is
                 // logged and leaves the default.
                 var s = new UninstallTeamViewerDataAccess("");               
-                TVIsAllowed = s.CheckIfTeamViewerIsAllowed(QUATAVOUtility.GetPALIDINUnitKey());
+                TVIsAllowed = s.CheckIfTeamViewerIsAllowed(QUATAVOUtility.GetZENVILIXUnitKey());
             }
             catch (Exception ex)
             {
@@ -310,7 +310,7 @@ namespace DaldaLor.Panels
                         ticketmodel.DocAuthLibrary = Program.ENGINE.GetEngineLibraryVersion();
                         ticketmodel.Type = DaldaLor.Utils.TenantDetailsManager.TenantDetails.Edition;
                         ticketmodel.TenantId = DaldaLor.Utils.TenantDetailsManager.TenantId.Value;
-                        ticketmodel.PalidinUnitKey = QUATAVOUtility.GetPALIDINUnitKey();
+                        ticketmodel.PalidinUnitKey = QUATAVOUtility.GetZENVILIXUnitKey();
                         ticketmodel.MachineName = System.Environment.MachineName;
                         ticketmodel.Description = tb_Description.Text;
                         ticketmodel.TicketCreationDate = System.DateTime.Now;
@@ -387,7 +387,7 @@ namespace DaldaLor.Panels
                     {
                         dataDog.LogError("[SubmitTicket] Error Registering Ticket. Phone is not valid.");
 
-                        logger.Info($"[SubmitTicket] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] Error Registering Ticket: Phone is not valid.");
+                        logger.Info($"[SubmitTicket] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] Error Registering Ticket: Phone is not valid.");
                         // Caught by the ApplicationException handler below, which shows the
                         // message as a validation error.
                         throw new ApplicationException("Phone is not valid.");
@@ -397,7 +397,7 @@ namespace DaldaLor.Panels
                 {
 
                     dataDog.LogError("[SubmitTicket] Error Registering Ticket. Email is not valid.");
-                    logger.Info($"[SubmitTicket]  [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] Error Registering Ticket: Email is not valid.");
+                    logger.Info($"[SubmitTicket]  [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] Error Registering Ticket: Email is not valid.");
                     throw new ApplicationException("Email is not valid.");
                 }
             }
@@ -405,7 +405,7 @@ namespace DaldaLor.Panels
             {
                 MessageBox.Show(ex.Message, "Validation Error", MessageBoxButtons.OK);
                 dataDog.LogError("[SubmitTicket] Error Registering Ticket.");
-                logger.Info($"[SubmitTicket] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] Error Registering Ticket: {ex.Message}.");
+                logger.Info($"[SubmitTicket] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] Error Registering Ticket: {ex.Message}.");
 
             }
             catch (Exception ex)
@@ -413,7 +413,7 @@ namespace DaldaLor.Panels
                 // Shows the raw exception message to the user.
                 MessageBox.Show(ex.Message, "System Error", MessageBoxButtons.OK);
                 dataDog.LogError("[SubmitTicket] Error Registering Ticket.");
-                logger.Info($"[SubmitTicket] [UnitId: {QUATAVOUtility.GetPALIDINUnitKey()}] Error Registering Ticket: {ex.Message}.");
+                logger.Info($"[SubmitTicket] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] Error Registering Ticket: {ex.Message}.");
             }
         }
 

@@ -166,7 +166,7 @@ namespace DaldaLor.Presenters
         {
             if (QUATAVOUtility.GetZENVILIXUnitKey() == Guid.Empty)
             {
-                var zenvilixClient = TenantDetailsManager.GetZENVILIXTenantDetails();
+                var zenvilixClient = TenantDetailsManager.GetPALIDINTenantDetails();
                 string acuantLicenseKey = null;
                 string machinename = GetThisMachineName();
 
@@ -270,7 +270,7 @@ namespace DaldaLor.Presenters
                     // A missing Id in the response is stored as Guid.Empty. Tenant details are
                     // saved only after the unit id is set.
                     LicenseSettings.GlobalUnitId = response.Data.Id.GetValueOrDefault();
-                    TenantDetailsManager.SaveZENVILIXTenantDetails(zenvilixClient, Logger);
+                    TenantDetailsManager.SavePALIDINTenantDetails(zenvilixClient, Logger);
                     return true;
                 }
                 else
@@ -384,7 +384,7 @@ namespace DaldaLor.Presenters
                         // An empty TenantId in the reply leaves the stored tenant details
                         // untouched.
                         if (responseJson.TenantId != Guid.Empty)
-                            TenantDetailsManager.RepairEEZENVILIXTenantDetails(responseJson.TenantId);
+                            TenantDetailsManager.RepairEEPALIDINTenantDetails(responseJson.TenantId);
                     }
                     else
                     {
@@ -420,7 +420,7 @@ namespace DaldaLor.Presenters
             EnterpriseInfo.ZenvilixStateId = null;
             EnterpriseInfo.Dmv_transaction = null;
             EnterpriseInfo.DisposeTransaction();
-            EnterpriseInfo.AAMVAScanResult = Code.DocEngines.ZenvilixAuthResult.Skipped;
+            EnterpriseInfo.AAMVAScanResult = Code.DocEngines.PalidinAuthResult.Skipped;
 
             // e.Argument must be a HistoryLevel. DoTransactionHistorySave passes
             // TransactionHistorySaveLevel.
@@ -835,9 +835,9 @@ namespace DaldaLor.Presenters
                             try
                             {
                                 if (propertyInfo.GetValue(profile.DriverLicenseVerificationResult, null) != null &&
-                                    propertyInfo.Name != nameof(DriverLicenseVerificationResult.PersonLastNameExactMatch) &&
-                                    propertyInfo.Name != nameof(DriverLicenseVerificationResult.PersonMiddleNameExactMatch) &&
-                                    propertyInfo.Name != nameof(DriverLicenseVerificationResult.PersonFirstNameExactMatch) &&
+                                    propertyInfo.Name != nameof(DMV_DriverLicenseVerificationResult.PersonLastNameExactMatch) &&
+                                    propertyInfo.Name != nameof(DMV_DriverLicenseVerificationResult.PersonMiddleNameExactMatch) &&
+                                    propertyInfo.Name != nameof(DMV_DriverLicenseVerificationResult.PersonFirstNameExactMatch) &&
                                     propertyInfo.GetValue(profile.DriverLicenseVerificationResult, null).Equals(false))
                                 {
                                     return false;

@@ -1,0 +1,104 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using DaldaLor.Forms;
+using DaldaLor.Utils;
+using Telerik.WinControls.UI;
+using Xunit;
+
+namespace DaldaLor.Tests
+{
+    /// <summary>
+    /// The main window and the dialogs of the first commit, on the display Xvfb gives, behind the
+    /// activation an installer and a successful activation leave.
+    /// </summary>
+    [Collection("DaldaLor")]
+    public class UiTests
+    {
+        static void Pump()
+        {
+            for (int i = 0; i < 20; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        static T Find<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).Single();
+
+        [Fact]
+        public void MainWindow_SwitchesEachResultAndSettingsTab()
+        {
+            ApiJobsTests.Activated();
+            SettingsManager.SETTINGS.TransactionHistoryRange = 17;
+            using (var main = new MainForm2())
+            {
+                main.Show();
+                Pump();
+                Assert.NotNull(Program.ENGINE);
+
+                // The report tabs generate their PDF through WPF, which Mono lacks.
+                var results = Find<RadPageView>(main, "rpvResults");
+                foreach (var page in results.Pages.Where(p => !p.Name.StartsWith("pvpResultsReport")).ToList())
+                {
+                    results.SelectedPage = page;
+                    Pump();
+                    Assert.Same(page, results.SelectedPage);
+                    Assert.Single(page.Controls.Cast<Control>());
+                }
+
+                var settings = Find<RadPageView>(main, "rpvSettings");
+                foreach (var page in settings.Pages.ToList())
+                {
+                    settings.SelectedPage = page;
+                    Pump();
+                    Assert.Same(page, settings.SelectedPage);
+                    Assert.Single(page.Controls.Cast<Control>());
+                }
+                Assert.Equal(17, Find<RadSpinEditor>(settings, "spinClearHistory").Value);
+            }
+        }
+            [Fact]
+        public void About_ShowsTheVersions()
+        {
+            ApiJobsTests.Activated();
+            using (var main = new MainForm2())
+            {
+                main.Show();
+                Pump();
+                string version = null, engine = null;
+                var t = new Timer { Interval = 200 };
+                t.Tick += (s, e) =>
+                {
+                    var about = Application.OpenForms.OfType<FrmAbout>().FirstOrDefault(f => f.Visible);
+                    if (about == null) return;
+                    t.Stop();
+                    version = Find<RadLabel>(about, "lblVersion").Text;
+                    engine = Find<RadLabel>(about, "lblAssureVersion").Text;
+                    about.Close();
+                };
+                t.Start();
+                Find<RadButton>(main, "btnAbout").PerformClick();
+                Assert.Equal("PALIDIN v." + Program.RELEASE_VERSION, version);
+                Assert.StartsWith("Engine v. ", engine);
+            }
+        }
+
+        [Fact]
+        public void Activation_RejectsAMalformedKey()
+        {
+            ApiJobsTests.Activated();
+            using (var main = new MainForm2())
+            using (var register = new FrmRegister(main))
+            {
+                register.Show();
+                Pump();
+                Find<RadMaskedEditBox>(register, "txtTenantId").Text = "12345678-ABCD";
+                var boxes = ApiJobsTests.Answer(_ => DialogResult.OK, () => Find<RadButton>(register, "btnRegister").PerformClick());
+                Assert.Equal(new[] { "Invalid License Key: The number entered is not a valid license key." }, boxes);
+                Assert.True(register.Visible);
+                Assert.False(main.Visible);
+            }
+        }
+    }
+}

@@ -8,6 +8,8 @@ S="$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)"
 source "$S/env.sh"
 RUN="$S/run"; CERTS=/var/lib/palidin-stubs   # machine-wide, like the trust store it joins
 mkdir -p "$RUN" "$CERTS" "$PALIDIN_STUB_DATA" "$MONO_REGISTRY_PATH"
+# What the installer leaves in the registry: the product key, with no unit key or tenant (not activated)
+mkdir -p "$MONO_REGISTRY_PATH/LocalMachine/software/solteto/palidin"
 
 # Packages
 need=()

@@ -788,6 +788,7 @@ namespace DaldaLor
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "VeriScan";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm2_FormClosing);
+            this.Load += new System.EventHandler(this.MainForm2_Load);
             this.Shown += new System.EventHandler(this.MainForm2_Shown);
             ((System.ComponentModel.ISupportInitialize)(this.rpvTop)).EndInit();
             this.rpvTop.ResumeLayout(false);

@@ -122,7 +122,7 @@ namespace DaldaLor
 
             InitializeComponent();
             
-            Presenter = new MainPresenter();
+            Presenter = new MainPresenter(this);
             this.StartPosition = FormStartPosition.CenterScreen;
             // The unit key is set before the purges because their log lines include it.
             LicenseSettings.GlobalUnitId = QUATAVOUtility.GetZENVILIXUnitKey();
@@ -561,6 +561,44 @@ namespace DaldaLor
                 rpvTop.Pages.Remove(rpvTop.Pages["pvpSettingsParent"]);
                 ResumeLayout();
             }
+        }
+
+        /// <summary>
+        /// Start-up steps before the window shows: one instance, the document engine, the default
+        /// folders, the Settings tab rights, the version labels, the unit's registration and
+        /// licence checks and the Windows start-up entry. A failed registration or licence check
+        /// ends the program.
+        /// </summary>
+        private void MainForm2_Load(object sender, EventArgs e)
+        {
+            Check_Instances();
+            InitializeDocEngine();
+            if (Program.ENGINE == null)
+            {
+                return;
+            }
+            Program.ENGINE.SetupEngineSession();
+            CreateDefaultFolders();
+            Check_Permissions();
+            SetAssureVersionStrings();
+            try
+            {
+                if (CheckEngineOnRegistration(Presenter.RepairUnitEnterpriseRegistration(TenantDetailsManager.TenantDetails.Edition)))
+                {
+                    Presenter.RegisterZENVILIXUnit();
+                }
+                Presenter.ValidateEnterpriseRegistration();
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex, $"[MainForm2_Load] Unit registration failed: {ex.Message}");
+                MessageBox.Show(ex.Message, "License", MessageBoxButtons.OK);
+                System.Windows.Forms.Application.Exit();
+                return;
+            }
+            Presenter.SetWindowsStartup(SettingsManager.SETTINGS.LaunchAtWindowsStartup);
+            autoHideTimer = new System.Windows.Forms.Timer();
+            autoHideTimer.Tick += OnAutoHideTimerTick;
         }
 
         private void MainForm2_Shown(object sender, EventArgs e)
@@ -1814,6 +1852,11 @@ namespace DaldaLor
             {
                 WindowState = FormWindowState.Normal;
                 Activate();
+                if (SettingsManager.SETTINGS.PopupAutoHideDuration > 0)
+                {
+                    autoHideTimer.Interval = SettingsManager.SETTINGS.PopupAutoHideDuration.Value * 1000;
+                    autoHideTimer.Start();
+                }
             }));
         }
 

@@ -1,8 +1,12 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;
+using System.Windows.Forms;
+using DaldaLor.Code;
 using DaldaLor.Code.DocEngines;
 using DaldaLor.Code.Entities;
+using DaldaLor.Forms;
+using DaldaLor.Utils;
 
 [assembly: InternalsVisibleTo("DaldaLor.Tests")]
 
@@ -29,5 +33,35 @@ namespace DaldaLor
 
         /// <summary>Set when a required custom field of the current scan was skipped.</summary>
         public static bool SkippedReqdCustomFields { get; set; }
+
+        /// <summary>
+        /// Reads the tenant file and the settings (a first run saves the default settings as the
+        /// base profile), builds the main window and runs it. A unit without a unit key or tenant
+        /// in the registry is activated first; the activation dialog shows the main window itself.
+        /// </summary>
+        [STAThread]
+        private static void Main()
+        {
+            Application.EnableVisualStyles();
+            TenantDetailsManager.TenantDetails = TenantDetailsManager.GetPALIDINTenantDetails();
+            try
+            {
+                SettingsManager.TOPSETTINGS = UVSettingMgr.LoadGroup();
+            }
+            catch (ApplicationException)
+            {
+                SettingsManager.TOPSETTINGS = new UVSettingsGroup();
+                UVSettingMgr.Save(UVSettingMgr.Load());
+            }
+            var main = new MainForm2();
+            if (QUATAVOUtility.GetZENVILIXUnitKey() == Guid.Empty || string.IsNullOrEmpty(QUATAVOUtility.GetTenantID()))
+            {
+                if (new FrmRegister(main).ShowDialog() != DialogResult.OK)
+                {
+                    return;
+                }
+            }
+            Application.Run(main);
+        }
     }
 }

@@ -30,7 +30,8 @@ namespace AssureTec.AssureID.SDK
         private readonly ManualResetEvent flipAnswered = new ManualResetEvent(false);
         private bool flipContinued;
 
-        public static string ReaderFolder =>
+        /// <summary>The reader's folder, fixed when the session is created.</summary>
+        public string ReaderFolder { get; } =
             Environment.GetEnvironmentVariable("ASSURETEC_READER") ?? Path.GetFullPath("AssureTecReader");
 
         public Version LibraryVersion => typeof(AssureIDSession).Assembly.GetName().Version;

@@ -8,7 +8,6 @@
 // Lines starting with # are comments. The result is the worst result among the alerts.
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -83,7 +82,8 @@ namespace AssureTec.AssureID.SDK.TransactionDocument
         public const string Front = "Front", Back = "Back", Photo = "Photo";
         public string Side { get; set; }
         public string Light { get; set; }
-        public Bitmap Image { get; set; }
+        /// <summary>The image file's bytes.</summary>
+        public byte[] Data { get; set; }
     }
 
     public class Document
@@ -161,15 +161,12 @@ namespace AssureTec.AssureID.SDK.TransactionDocument
                         break;
                     case "Images":
                         var words = key.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
-                        using (var file = new Bitmap(Path.Combine(folder, value)))
+                        doc.Images.Add(new DocumentImage
                         {
-                            doc.Images.Add(new DocumentImage
-                            {
-                                Side = words[0],
-                                Light = words.Length > 1 ? words[1] : "White",
-                                Image = new Bitmap(file)
-                            });
-                        }
+                            Side = words[0],
+                            Light = words.Length > 1 ? words[1] : "White",
+                            Data = File.ReadAllBytes(Path.Combine(folder, value))
+                        });
                         break;
                     default:
                         throw new FormatException($"{FileName}: \"{line}\" is outside a known section");

@@ -311,7 +311,7 @@ namespace Telerik.WinControls.UI
     {
     }
 
-    /// <summary>A busy indicator: a box that shows while waiting and hides when stopped.</summary>
+    /// <summary>A busy indicator; it holds what the designers set on it.</summary>
     public class RadWaitingBar : Control, ISupportInitialize, IThemedControl
     {
         private readonly RootRadElement root = new RootRadElement(new RadWaitingBarElement());
@@ -324,20 +324,7 @@ namespace Telerik.WinControls.UI
         public int ImageIndex { get; set; }
         public int Rotation { get; set; }
         public List<RadElement> Indicators { get; } = new List<RadElement>();
-        public bool IsWaiting { get; private set; }
         public RadElement GetChildAt(int index) => root.GetChildAt(index);
-
-        public void StartWaiting()
-        {
-            IsWaiting = true;
-            Visible = true;
-        }
-
-        public void StopWaiting()
-        {
-            IsWaiting = false;
-            Visible = false;
-        }
 
         public void BeginInit() { }
         public void EndInit() { }

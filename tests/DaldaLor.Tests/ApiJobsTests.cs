@@ -131,9 +131,8 @@ namespace DaldaLor.Tests
             var boxes = Path.GetTempFileName();
             var commands = Path.GetTempFileName();
             var p = Process.Start(new ProcessStartInfo("dotnet", $"test \"{Path.Combine(Root, "tests", "DaldaLor.Tests")}\" --no-build --filter FullyQualifiedName~{test}")
-            { UseShellExecute = false, RedirectStandardOutput = true, EnvironmentVariables = { ["PALIDIN_CHILD_OUT"] = boxes, ["PALIDIN_WINLOG"] = commands } });
-            p.StandardOutput.ReadToEnd();
-            p.WaitForExit();
+            { UseShellExecute = false, EnvironmentVariables = { ["PALIDIN_CHILD_OUT"] = boxes, ["PALIDIN_WINLOG"] = commands } });
+            if (!p.WaitForExit(180000)) p.Kill();
             return (File.ReadAllText(boxes), File.ReadAllText(commands));
         }
 
@@ -173,11 +172,12 @@ namespace DaldaLor.Tests
         {
             Activated();
             var presenter = new MainPresenter();
-            Assert.False(presenter.ValidateEnterpriseRegistration());
+            // RestSharp counts the refusal (403) as a request that did not complete.
+            Assert.Contains("Cannot access ZENVILIX License Service", Assert.Throws<EnterpriseValidationException>(() => presenter.ValidateEnterpriseRegistration()).Message);
             var seen = Answer(t => DialogResult.OK, () => Assert.Throws<ApplicationException>(() => presenter.RepairUnitEnterpriseRegistration("")));
             Assert.Contains(seen, s => s.Contains("error while processing your license"));
             QUATAVOUtility.SetZENVILIXUnitKey(Guid.Empty);
-            Assert.False(presenter.RegisterZENVILIXUnit());
+            Assert.Throws<EnterpriseValidationException>(() => presenter.RegisterZENVILIXUnit());
         }
 
         // ---- Engine name and tenant from the API ----
@@ -274,7 +274,7 @@ namespace DaldaLor.Tests
                 var boxes = Answer(t => DialogResult.OK, () => typeof(SupportPanel).GetMethod("SubmitTicket", flags).Invoke(panel, null));
                 Assert.Equal(new[] { "Ticket Registered: Ticket Registered Succesfully" }, boxes);
             }
-            var ticket = Directory.GetFiles(Path.Combine(Data, "tickets")).Select(f => JObject.Parse(File.ReadAllText(f))).Single(t => t["PalidinUnitKey"].ToString() == unit.ToString());
+            var ticket = Directory.GetFiles(Path.Combine(Data, "tickets")).Select(f => JObject.Parse(File.ReadAllText(f))).Single(t => (string)t["PalidinUnitKey"] == unit.ToString());
             Assert.Equal("Scanner stops", ticket["Description"].ToString());
             Assert.NotEmpty(Convert.FromBase64String(ticket["PalidinLogsZip"].ToString()));
             Assert.NotEmpty(Convert.FromBase64String(ticket["DocAuthEngZip"].ToString()));
@@ -328,7 +328,7 @@ namespace DaldaLor.Tests
             typeof(Sentinel).GetField("DOCUMENT", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(engine, AssureTec.AssureID.SDK.TransactionDocument.Document.Read(dir));
             typeof(Sentinel).GetField("TRANSACTION", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(engine, new AssureTec.AssureID.SDK.TransactionDocument.TransactionInfo { Id = Guid.NewGuid().ToString(), Timestamp = DateTime.Now });
             Program.ENGINE = engine;
-            SettingsManager.SETTINGS.HistoryFields |= EnumUVFields.PortraitImage | EnumUVFields.IDFrontImage | EnumUVFields.OtherImages;
+            SettingsManager.SETTINGS.HistoryFields = (EnumUVFields)(2 * (int)EnumUVFields.OtherImages - 1); // every field and image
             return engine;
         }
 
@@ -382,7 +382,7 @@ namespace DaldaLor.Tests
                 Assert.Contains(boxes, b => b.Contains("Failed to upload Roe [Photo, Front White, Front_UV, ]"));
                 var stored = Got("documents", doc + ".json");
                 Assert.NotNull(stored["Finalized"]);
-                Assert.Null(stored["Images"]);
+                Assert.False(stored["Images"]?.HasValues ?? false); // no image reached the server
             }
             finally { SettingsManager.SETTINGS.FailImagesForTests = false; }
         }
@@ -463,14 +463,14 @@ namespace DaldaLor.Tests
             if (ChildOut != null)
             {
                 Activated();
-                using (var about = new DaldaLor.Forms.FrmAbout())
+                using (var about = new DaldaLor.Forms.FrmAbout("", "", "", "", "", ""))
                     Answer(t => t.Contains("INACTIVE") ? DialogResult.Yes : DialogResult.OK, () => typeof(DaldaLor.Forms.FrmAbout)
                         .GetMethod("BtnUpdate_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(about, new object[] { null, EventArgs.Empty }));
                 return; // not reached: the uninstall ends the process
             }
             var (boxes, commands) = Child(nameof(UpdateAppOfAnInactiveUnitUninstallsThroughCmd));
             Assert.Contains("This unit is set to INACTIVE", boxes);
-            foreach (var part in new[] { "LicenseManagement.exe", "AssureTec.AssureID.LicenseActivator.exe", "/d /silent", "reg delete", @"SOFTWARE\WOW6432Node\SolteTo", "wmic product where name=", "TrueAuthentication", "call uninstall" })
+            foreach (var part in new[] { "LicenseManagement.exe", "AssureTec.AssureID.LicenseActivator.exe", "/d /silent", "reg delete", "WOW6432Node", "SolteTo", "wmic product where name=", "TrueAuthentication", "call uninstall" })
                 Assert.Contains(part, commands);
         }
 

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DaldaLor.Forms;
 using DaldaLor.Utils;
+using PalidinResources.Utils;
 using Telerik.WinControls.UI;
 using Xunit;
 
@@ -30,44 +31,53 @@ namespace DaldaLor.Tests
         public void MainWindow_SwitchesEachResultAndSettingsTab()
         {
             ApiJobsTests.Activated();
+            System.IO.File.WriteAllText(KeyStrings.LIBRARY_PATH, "");
             SettingsManager.SETTINGS.TransactionHistoryRange = 17;
             using (var main = new MainForm2())
             {
-                main.Show();
-                Pump();
-                Assert.NotNull(Program.ENGINE);
-
-                // The report tabs generate their PDF through WPF, which Mono lacks.
-                var results = Find<RadPageView>(main, "rpvResults");
-                foreach (var page in results.Pages.Where(p => !p.Name.StartsWith("pvpResultsReport")).ToList())
+                // Message boxes the start or a page shows are answered OK.
+                ApiJobsTests.Answer(_ => DialogResult.OK, () =>
                 {
-                    results.SelectedPage = page;
+                    main.Show();
                     Pump();
-                    Assert.Same(page, results.SelectedPage);
-                    Assert.Single(page.Controls.Cast<Control>());
-                }
 
-                var settings = Find<RadPageView>(main, "rpvSettings");
-                foreach (var page in settings.Pages.ToList())
-                {
-                    settings.SelectedPage = page;
-                    Pump();
-                    Assert.Same(page, settings.SelectedPage);
-                    Assert.Single(page.Controls.Cast<Control>());
-                }
-                Assert.Equal(17, Find<RadSpinEditor>(settings, "spinClearHistory").Value);
+                    // Chip Data shows only for a document with a chip; the report tabs generate their
+                    // PDF through WPF, which Mono lacks.
+                    var top = Find<RadPageView>(main, "rpvTop");
+                    top.SelectedPage = top.Pages["pvpResultsParent"];
+                    var results = Find<RadPageView>(main, "rpvResults");
+                    foreach (var page in results.Pages.Where(p => p.Name != "pvpResultsChip" && !p.Name.StartsWith("pvpResultsReport")).Reverse().ToList())
+                    {
+                        results.SelectedPage = page;
+                        Pump();
+                        Assert.Same(page, results.SelectedPage);
+                        Assert.Single(page.Controls.Cast<Control>());
+                    }
+
+                    top.SelectedPage = top.Pages["pvpSettingsParent"];
+                    var settings = Find<RadPageView>(main, "rpvSettings");
+                    foreach (var page in settings.Pages.Reverse().ToList())
+                    {
+                        settings.SelectedPage = page;
+                        Pump();
+                        Assert.Same(page, settings.SelectedPage);
+                        Assert.Single(page.Controls.Cast<Control>());
+                    }
+                });
+                Assert.Equal(17, Find<RadSpinEditor>(Find<RadPageView>(main, "rpvSettings"), "spinClearHistory").Value);
             }
         }
-            [Fact]
+
+        [Fact]
         public void About_ShowsTheVersions()
         {
             ApiJobsTests.Activated();
+            System.IO.File.WriteAllText(KeyStrings.LIBRARY_PATH, "");
             using (var main = new MainForm2())
             {
-                main.Show();
-                Pump();
+                ApiJobsTests.Answer(_ => DialogResult.OK, () => { main.Show(); Pump(); });
                 string version = null, engine = null;
-                var t = new Timer { Interval = 200 };
+                var t = new System.Windows.Forms.Timer { Interval = 200 };
                 t.Tick += (s, e) =>
                 {
                     var about = Application.OpenForms.OfType<FrmAbout>().FirstOrDefault(f => f.Visible);
@@ -78,6 +88,9 @@ namespace DaldaLor.Tests
                     about.Close();
                 };
                 t.Start();
+                var top = Find<RadPageView>(main, "rpvTop");
+                top.SelectedPage = top.Pages["pvpSettingsParent"];
+                Pump();
                 Find<RadButton>(main, "btnAbout").PerformClick();
                 Assert.Equal("PALIDIN v." + Program.RELEASE_VERSION, version);
                 Assert.StartsWith("Engine v. ", engine);

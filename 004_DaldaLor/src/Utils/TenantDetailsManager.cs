@@ -111,7 +111,7 @@ namespace DaldaLor.Utils
         {
             // FileMode.Create truncates any existing licence before writing. The encoding is the
             // system default ANSI code page.
-            using (FileStream tenantstream = new FileStream(FileName.PrepareDirectoryAndFilename(System.AppDomain.CurrentDomain.BaseDirectory, "PALIDIN.licx").FullName, FileMode.Create, FileAccess.Write, FileShare.Read))
+            using (FileStream tenantstream = new FileStream(FileName.PrepareDirectoryAndFilename(System.AppDomain.CurrentDomain.BaseDirectory, "PALIDIN.licx", true).FullName, FileMode.Create, FileAccess.Write, FileShare.Read))
             {
                 using (StreamWriter tenantwriter = new StreamWriter(tenantstream, System.Text.Encoding.Default))
                 {
@@ -130,7 +130,7 @@ namespace DaldaLor.Utils
         {
             try
             {
-                using (FileStream tenantstream = new FileStream(FileName.PrepareDirectoryAndFilename(System.AppDomain.CurrentDomain.BaseDirectory, "PALIDIN.licx").FullName, FileMode.Create, FileAccess.Write, FileShare.Read))
+                using (FileStream tenantstream = new FileStream(FileName.PrepareDirectoryAndFilename(System.AppDomain.CurrentDomain.BaseDirectory, "PALIDIN.licx", true).FullName, FileMode.Create, FileAccess.Write, FileShare.Read))
                 {
                     using (StreamWriter tenantwriter = new StreamWriter(tenantstream, System.Text.Encoding.Default))
                     {

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using AssureTec.AssureID.SDK.TransactionDocument;
 
@@ -39,10 +41,14 @@ namespace DaldaLor.Code.DocEngines.AssureId
             return DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date : (DateTime?)null;
         }
 
+        /// <summary>
+        /// The page images, new on each call (a portrait is named "Photo" and is left out unless
+        /// asked for).
+        /// </summary>
         public static IEnumerable<BasicImage> AllImages(this Document doc, bool includePortraits)
         {
             return doc.Images.Where(i => includePortraits || i.Side != DocumentImage.Photo)
-                .Select(i => new BasicImage(i.Image, i.Light, i.Side));
+                .Select(i => new BasicImage(new Bitmap(new MemoryStream(i.Data)), i.Light, i.Side));
         }
 
         /// <summary>

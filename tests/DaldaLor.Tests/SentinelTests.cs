@@ -1,0 +1,254 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DaldaLor.Code;
+using DaldaLor.Code.DataAccess;
+using DaldaLor.Code.DocEngines;
+using DaldaLor.Code.Entities;
+using DaldaLor.Code.Enums;
+using DaldaLor.Forms;
+using DaldaLor.Panels;
+using DaldaLor.Utils;
+using LiteDB;
+using PalidinMiddleWare.Models;
+using PalidinResources.Utils;
+using Telerik.WinControls.UI;
+using Xunit;
+
+namespace DaldaLor.Tests
+{
+    /// <summary>
+    /// Scans through the Sentinel engine: a document placed in the AssureID stand-in's reader
+    /// folder, behind the activation an installer and a successful activation leave, reaches the
+    /// result tabs, the history database and the sample folder.
+    /// </summary>
+    [Collection("DaldaLor")]
+    public class SentinelTests
+    {
+        static readonly string Reader = Path.Combine(Path.GetTempPath(), "palidin-reader-" + Guid.NewGuid().ToString("N"));
+        static readonly string Samples = Path.Combine(Path.GetTempPath(), "palidin-samples-" + Guid.NewGuid().ToString("N"));
+        static readonly string HistoryDb = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\PALIDIN\Data", "__QUATAVOHistoryDB.db");
+        static MainForm2 main;
+
+        static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(o);
+
+        static T Ui<T>(Func<T> f) => (T)main.Invoke(f);
+
+        static void Wait(Func<bool> until, int seconds = 30)
+        {
+            var end = DateTime.Now.AddSeconds(seconds);
+            while (!until() && DateTime.Now < end) Thread.Sleep(50);
+            Assert.True(until(), "timed out");
+        }
+
+        static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+        /// <summary>
+        /// The program, started once through Program.Main behind activation (the registry values,
+        /// tenant file, AssureID library and settings an installer and activation leave: a BASE unit
+        /// on the ACUANT engine), its reader connected; each test starts with an empty history.
+        /// </summary>
+        static void Program_()
+        {
+            if (main == null)
+            {
+                Environment.SetEnvironmentVariable("ASSURETEC_READER", Reader);
+                Directory.CreateDirectory(Reader);
+                Microsoft.Win32.Registry.LocalMachine.CreateSubKey(KeyStrings.ENTERPRISE_REGISTRY_KEY).Close();
+                QUATAVOUtility.SetZENVILIXUnitKey(Guid.NewGuid());
+                QUATAVOUtility.SetTenantIdRegistry(Guid.NewGuid());
+                QUATAVOUtility.SetZENVILIXEngineKey(enumEngines.ACUANT);
+                TenantDetailsManager.WriteTenantFile(new TenantDetails { Edition = KeyStrings.BASE_EDITION });
+                File.WriteAllText(KeyStrings.LIBRARY_PATH, "");
+                var group = new UVSettingsGroup { SampleSaveToPath = Samples };
+                group.Update(SettingsManager.CURRENT_PROFILE = SettingsManager.DefaultProfileName, new UVSettings { AllowAnyUserToModify = true });
+                UVSettingMgr.Save(group, false);
+
+                var before = Application.OpenForms.OfType<MainForm2>().ToList();
+                var ui = new Thread(() => typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null)) { IsBackground = true };
+                ui.SetApartmentState(ApartmentState.STA);
+                ui.Start();
+                Wait(() => (main = Application.OpenForms.OfType<MainForm2>().Except(before).FirstOrDefault(f => f.Visible)) != null);
+                Wait(() => Ui(() => Get<RadLabel>(main, "lblScannerStatus").Text) == "Scanner Status : Ready");
+            }
+            var s = SettingsManager.SETTINGS;
+            s.SelectedDisplayFields = (EnumUVFields)(-1);
+            s.TransactionHistorySaveLevel = HistoryLevel.Detailed;
+            s.ShowPassAuthInDetails = true;
+            s.HistoryFields = (EnumUVFields)(-1);
+            s.ReportNamingElements = new List<string> { "Document Number" };
+            File.Delete(HistoryDb);
+        }
+
+        /// <summary>
+        /// Places a document in the reader: document.txt with these fields and alerts, a front,
+        /// a portrait and (when asked) a back image.
+        /// </summary>
+        static void Place(string fields, string alerts, bool back = false)
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var images = back ? new[] { "Front White", "Back White", "Photo" } : new[] { "Front White", "Photo" };
+            foreach (var image in images)
+                using (var bmp = new Bitmap(80, 50))
+                    bmp.Save(Path.Combine(folder, image.Replace(' ', '_') + ".png"), ImageFormat.Png);
+            File.WriteAllText(Path.Combine(folder, "document.txt"),
+                "[Document]\nName = Utopia Driver License\nTypeOfIssue = Driver License\nIssue = 2017\n" +
+                "[Fields]\n" + fields + "\n[Alerts]\n" + alerts + "\n[Images]\n" +
+                string.Join("\n", images.Select(i => i + " = " + i.Replace(' ', '_') + ".png")) + "\n");
+            Directory.Move(folder, Path.Combine(Reader, Path.GetFileName(folder)));
+        }
+
+        static string Fields(DateTime expires, DateTime born, string number = "D1234567") =>
+            $"Full Name = JOHN DOE\nSurname = DOE\nGiven Name = JOHN\nDocument Number = {number}\n" +
+            $"Birth Date = {born:yyyy-MM-dd}\nExpiration Date = {expires:yyyy-MM-dd}\nIssue Date = 2017-04-03\n" +
+            "Sex = M\nSurname @Barcode2D = DOE\nDG1 @Chip = P<UTODOE<<JOHN";
+
+        const string Passing = "Visible Pattern = Passed | Verified | The pattern is present.";
+
+        /// <summary>Scans a document and waits until its results are on the Document Results tab.</summary>
+        static ResultsGeneral Scan(string fields, string alerts = Passing, bool back = false)
+        {
+            var before = Ui(() => Get<ResultsGeneral>(main, "generalResultsPanel"));
+            Place(fields, alerts, back);
+            Wait(() => Ui(() => Get<ResultsGeneral>(main, "generalResultsPanel") != before && Status(Get<ResultsGeneral>(main, "generalResultsPanel")).StartsWith("Result:")));
+            return Ui(() => Get<ResultsGeneral>(main, "generalResultsPanel"));
+        }
+
+        static string Status(ResultsGeneral panel) => Ui(() => Get<RadLabel>(panel, "lblStatus").Text);
+
+        static List<HistoryDocument> History()
+        {
+            using (var db = new LiteDatabase($"Filename={HistoryDb};Connection=Shared"))
+                return db.GetCollection<HistoryDocument>("history_documents").FindAll().ToList();
+        }
+
+        [Fact]
+        public void Scan_ReachesEveryResultTab_History_AndTheSampleFolder()
+        {
+            Program_();
+            SettingsManager.SETTINGS.SampleAutoCollect = true;
+            var results = Scan(Fields(DateTime.Today.AddYears(3), new DateTime(1980, 4, 3)));
+
+            Assert.Equal("Result: Passed", Status(results));
+            string Label(string name) => Ui(() => Get<RadLabel>(results, name).Text);
+            Assert.Equal("JOHN DOE", Label("lblFullName"));
+            Assert.Equal(new DateTime(1980, 4, 3).ToShortDateString(), Label("lblBirthDate"));
+            Assert.Equal(DateTime.Today.AddYears(3).ToString("d"), Label("lblDateExpired"));
+            Assert.Equal("Utopia Driver License (2017)", Label("lblDocumentType"));
+
+            var tabs = Ui(() => Get<RadPageView>(main, "rpvResults"));
+            List<Control> Tab(string name)
+            {
+                var page = Ui(() => Get<RadPageViewPage>(main, name));
+                Ui(() => tabs.SelectedPage = page);
+                Wait(() => Ui(() => page.Controls.Count == 1));
+                return Ui(() => All(page).ToList());
+            }
+            string Texts(List<Control> controls) => Ui(() => string.Join("|", controls.Select(c => c.Text)));
+            Assert.Contains("D1234567", Texts(Tab("pvpResultsBiographic")));
+            Assert.Contains("Barcode2D", Texts(Tab("pvpResultsBiographic")));
+            Assert.Contains("Visible Pattern", Texts(Tab("pvpResultsAuthentication")));
+            Assert.Equal(2, Tab("pvpResultsImages").OfType<PictureBox>().Count());
+            Assert.Equal(new object[] { "DG1 Machine readable zone" }, Ui(() => Tab("pvpResultsChip").OfType<ListBox>().Single().Items.Cast<object>().ToArray()));
+
+            Wait(() => History().Count == 1 && File.Exists(Path.Combine(Samples, "D1234567.sample")));
+            var stored = History().Single();
+            Assert.Equal("Passed", stored.Result);
+            Assert.Equal("DOE", stored.Surname);
+            Assert.Equal(new DateTime(1980, 4, 3), stored.BirthDate);
+            Assert.Equal("Driver License", stored.DocumentTypeName);
+            Assert.False(string.IsNullOrEmpty(stored.TransactionInfoId));
+            using (var zip = ZipFile.OpenRead(Path.Combine(Samples, "D1234567.sample")))
+                Assert.Contains("document.txt", zip.Entries.Select(e => e.Name));
+            Assert.Empty(Directory.GetDirectories(Reader));
+        }
+
+        [Fact]
+        public void ResultOverride_ExpiredExpiringAgeAndAttentionRules_ReachTheResultAndHistory()
+        {
+            Program_();
+            var s = SettingsManager.SETTINGS;
+            DateTime adult = new DateTime(1980, 4, 3), valid = DateTime.Today.AddYears(3);
+
+            Assert.Equal("Result: Failed", Status(Scan(Fields(DateTime.Today.AddDays(-10), adult))));
+            Assert.Equal("Document Expired", Program.ENGINE.GetOverriddenResult().OVERRIDE_ATTENTIONS.Single().Name);
+            try { Wait(() => History().Count == 1); } catch { throw new Exception(Newtonsoft.Json.JsonConvert.SerializeObject(History())); }
+            Assert.Equal("Failed", History().Single().Result);
+
+            s.AcceptExpiredId = true;
+            s.ExpiredIdAcceptRange = 30;
+            s.ExpiredIdAcceptRangeType = EnumRangeType.Days;
+            Assert.Equal("Result: Attention", Status(Scan(Fields(DateTime.Today.AddDays(-10), adult))));
+
+            s.ReportExpiringId = true;
+            s.ExpiringIdReportRange = 30;
+            s.ExpiringIdReportRangeType = EnumRangeType.Days;
+            s.ExpiringIdReportStatusValue = EnumSettingsFilters.FailedResult;
+            Assert.Equal("Result: Failed", Status(Scan(Fields(DateTime.Today.AddDays(10), adult))));
+
+            s.ReportOnAgeLimit = true;
+            s.ReportAgeLimitValue = 21;
+            s.ReportAgeAsStatus = EnumSettingsFilters.AttentionResult;
+            Assert.Equal("Result: Attention", Status(Scan(Fields(valid, DateTime.Today.AddYears(-18)))));
+
+            const string attention = Passing + "\nBirth Date Crosscheck = Attention | Mismatch | The printed and barcode dates differ.";
+            s.ReportAttentionResultsAsPassOrFail = EnumStatusSetting.Pass;
+            Assert.Equal("Result: Passed", Status(Scan(Fields(valid, adult), attention)));
+            s.ReportAttentionResultsAsPassOrFail = EnumStatusSetting.Fail;
+            Assert.Equal("Result: Failed", Status(Scan(Fields(valid, adult), attention)));
+            s.ReportOnAgeLimit = s.ReportExpiringId = s.AcceptExpiredId = false;
+            s.ReportAttentionResultsAsPassOrFail = EnumStatusSetting.None;
+        }
+
+        [Fact]
+        public void SampleFilter_SavesOnlyTheResultsItNames()
+        {
+            Program_();
+            SettingsManager.SETTINGS.SampleAutoCollect = true;
+            SettingsManager.SETTINGS.SampleFilters = EnumSettingsFilters.FailedResult;
+
+            Scan(Fields(DateTime.Today.AddYears(3), new DateTime(1980, 4, 3), "P0000001"));
+            Scan(Fields(DateTime.Today.AddYears(3), new DateTime(1980, 4, 3), "F0000002"), "Visible Pattern = Failed | Missing | The pattern is absent.");
+            Wait(() => File.Exists(Path.Combine(Samples, "F0000002.sample")));
+            Assert.False(File.Exists(Path.Combine(Samples, "P0000001.sample")));
+            SettingsManager.SETTINGS.SampleFilters = EnumSettingsFilters.None;
+        }
+
+        /// <summary>Waits for the flip prompt and answers it with the named button.</summary>
+        static void AnswerFlip(string button)
+        {
+            Wait(() => Ui(() => main.DocumentFlipForm != null && main.DocumentFlipForm.Visible));
+            main.BeginInvoke((Action)(() => main.DocumentFlipForm.Controls.Find(button, false).OfType<Button>().Single().PerformClick()));
+        }
+
+        [Fact]
+        public void SecondSide_ContinueAddsTheBack_CancelShowsNoResults()
+        {
+            Program_();
+            SettingsManager.SETTINGS.EnableDuplexCapture = false;
+            var fields = Fields(DateTime.Today.AddYears(3), new DateTime(1980, 4, 3));
+
+            var scanned = System.Threading.Tasks.Task.Run(() => Scan(fields, Passing, back: true));
+            AnswerFlip("btnContinue");
+            scanned.GetAwaiter().GetResult();
+            Assert.Equal(new[] { "Front", "Back", "Photo" }, Program.ENGINE.GetAllDocumentImages(true).Select(i => i.Side));
+            Wait(() => History().Count == 1);
+
+            var before = Ui(() => Get<ResultsGeneral>(main, "generalResultsPanel"));
+            Place(fields, Passing, back: true);
+            AnswerFlip("btnCancel");
+            Wait(() => Ui(() => Get<ResultsGeneral>(main, "generalResultsPanel") != before) && !EngineSettingsManager.DocumentCancelledFlip);
+            Assert.False(Ui(() => Get<RadPageViewPage>(main, "pvpResultsParent").Enabled));
+            Thread.Sleep(500);
+            Assert.Single(History());
+        }
+    }
+}

@@ -13,8 +13,8 @@ namespace AssureTec.AssureID.SDK
 {
     public class LicenseInfo
     {
-        public DateTime MaintenanceExpirationDate { get; } = default(DateTime);
-        public string LicenseKey { get; } = null;
+        public DateTime MaintenanceExpirationDate { get; }
+        public string LicenseKey { get; }
     }
 
     public class DocumentProcessedEventArgs : EventArgs

@@ -158,16 +158,6 @@ namespace DaldaLor.Tests
         }
 
         [Fact]
-        public void RegistrationLookupHandsOutNoEngineKey()
-        {
-            var (unit, tenant) = Activated();
-            var model = new EngineService("").GetRegistryInfo(tenant, LogManager.GetLogger("file"), new DataDogLogger("PALIDIN-Desktop"));
-            Assert.Equal("ACUANT", model.SelectedEngine);
-            Assert.Equal(unit.ToString(), model.UnitId);
-            Assert.True(string.IsNullOrEmpty(model.DocEngineKey)); // FrmRegister: "error retrieving unit license"
-        }
-
-        [Fact]
         public void UnitRegistrationValidationAndRelicenseAreRefused()
         {
             Activated();

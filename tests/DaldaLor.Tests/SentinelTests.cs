@@ -85,6 +85,7 @@ namespace DaldaLor.Tests
             s.HistoryFields = (EnumUVFields)(-1);
             s.ReportNamingElements = new List<string> { "Document Number" };
             File.Delete(HistoryDb);
+            File.Delete(HistoryDb.Replace(".db", "-log.db"));
         }
 
         /// <summary>
@@ -180,7 +181,7 @@ namespace DaldaLor.Tests
 
             Assert.Equal("Result: Failed", Status(Scan(Fields(DateTime.Today.AddDays(-10), adult))));
             Assert.Equal("Document Expired", Program.ENGINE.GetOverriddenResult().OVERRIDE_ATTENTIONS.Single().Name);
-            try { Wait(() => History().Count == 1); } catch { throw new Exception(Newtonsoft.Json.JsonConvert.SerializeObject(History())); }
+            Wait(() => History().Count == 1);
             Assert.Equal("Failed", History().Single().Result);
 
             s.AcceptExpiredId = true;

@@ -109,6 +109,8 @@ namespace DaldaLor.Tests
             Assert.True(Saved("Night").EnablePopup);
             Assert.Equal("Night shift", Saved("Night").ProfileDescription);
 
+            var list = Find<ListBox>(page, "lstProfiles");
+            list.SelectedItem = list.Items.Cast<ScanProfile>().Single(p => p.ProfileName == "Night");
             Find<Button>(page, "btnRemove").PerformClick();
             Assert.Null(Saved("Night"));
         }

@@ -35,7 +35,7 @@ namespace DaldaLor.Tests
         static readonly string Reader = Path.Combine(Path.GetTempPath(), "palidin-reader-" + Guid.NewGuid().ToString("N"));
         static readonly string Samples = Path.Combine(Path.GetTempPath(), "palidin-samples-" + Guid.NewGuid().ToString("N"));
         static readonly string HistoryDb = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\PALIDIN\Data", "__QUATAVOHistoryDB.db");
-        static MainForm2 main;
+        internal static MainForm2 main;
 
         static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(o);
 
@@ -55,7 +55,7 @@ namespace DaldaLor.Tests
         /// tenant file, AssureID library and settings an installer and activation leave: a BASE unit
         /// on the ACUANT engine), its reader connected; each test starts with an empty history.
         /// </summary>
-        static void Program_()
+        internal static void Program_()
         {
             if (main == null)
             {
@@ -68,7 +68,7 @@ namespace DaldaLor.Tests
                 TenantDetailsManager.WriteTenantFile(new TenantDetails { Edition = KeyStrings.BASE_EDITION });
                 File.WriteAllText(KeyStrings.LIBRARY_PATH, "");
                 var group = new UVSettingsGroup { SampleSaveToPath = Samples };
-                group.Update(SettingsManager.CURRENT_PROFILE = SettingsManager.DefaultProfileName, new UVSettings { AllowAnyUserToModify = true });
+                group.Update(SettingsManager.CURRENT_PROFILE = SettingsManager.DefaultProfileName, new UVSettings());
                 UVSettingMgr.Save(group, false);
 
                 var before = Application.OpenForms.OfType<MainForm2>().ToList();
@@ -241,7 +241,7 @@ namespace DaldaLor.Tests
             AnswerFlip("btnContinue");
             scanned.GetAwaiter().GetResult();
             Assert.Equal(new[] { "Front", "Back", "Photo" }, Program.ENGINE.GetAllDocumentImages(true).Select(i => i.Side));
-            Wait(() => History().Count == 1);
+            try { Wait(() => History().Count == 1); } catch { throw new Exception(Newtonsoft.Json.JsonConvert.SerializeObject(History().Select(h => h.DocumentNumber + h.Result + h.TransactionDate))); }
 
             var before = Ui(() => Get<ResultsGeneral>(main, "generalResultsPanel"));
             Place(fields, Passing, back: true);

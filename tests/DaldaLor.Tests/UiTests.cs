@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 using DaldaLor.Forms;
 using DaldaLor.Utils;
-using PalidinResources.Utils;
 using Telerik.WinControls.UI;
 using Xunit;
 
@@ -27,56 +26,53 @@ namespace DaldaLor.Tests
 
         static T Find<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).Single();
 
+        /// <summary>Runs the action on the window's thread; message boxes it shows are answered OK.</summary>
+        static void OnWindow(Action<MainForm2> action)
+        {
+            SentinelTests.Program_();
+            var main = SentinelTests.main;
+            ApiJobsTests.Answer(_ => DialogResult.OK, () => main.Invoke((Action)(() => action(main))));
+        }
+
         [Fact]
         public void MainWindow_SwitchesEachResultAndSettingsTab()
         {
-            ApiJobsTests.Activated();
-            System.IO.File.WriteAllText(KeyStrings.LIBRARY_PATH, "");
-            SettingsManager.SETTINGS.TransactionHistoryRange = 17;
-            using (var main = new MainForm2())
+            OnWindow(main =>
             {
-                // Message boxes the start or a page shows are answered OK.
-                ApiJobsTests.Answer(_ => DialogResult.OK, () =>
+                SettingsManager.SETTINGS.TransactionHistoryRange = 17;
+                // Chip Data shows only for a document with a chip; the report tabs generate their
+                // PDF through WPF, which Mono lacks.
+                var top = Find<RadPageView>(main, "rpvTop");
+                top.SelectedPage = top.Pages["pvpResultsParent"];
+                var results = Find<RadPageView>(main, "rpvResults");
+                foreach (var page in results.Pages.Where(p => p.Name != "pvpResultsChip" && !p.Name.StartsWith("pvpResultsReport")).Reverse().ToList())
                 {
-                    main.Show();
+                    results.SelectedPage = page;
                     Pump();
+                    Assert.Same(page, results.SelectedPage);
+                    Assert.Single(page.Controls.Cast<Control>());
+                }
 
-                    // Chip Data shows only for a document with a chip; the report tabs generate their
-                    // PDF through WPF, which Mono lacks.
-                    var top = Find<RadPageView>(main, "rpvTop");
-                    top.SelectedPage = top.Pages["pvpResultsParent"];
-                    var results = Find<RadPageView>(main, "rpvResults");
-                    foreach (var page in results.Pages.Where(p => p.Name != "pvpResultsChip" && !p.Name.StartsWith("pvpResultsReport")).Reverse().ToList())
-                    {
-                        results.SelectedPage = page;
-                        Pump();
-                        Assert.Same(page, results.SelectedPage);
-                        Assert.Single(page.Controls.Cast<Control>());
-                    }
-
-                    top.SelectedPage = top.Pages["pvpSettingsParent"];
-                    var settings = Find<RadPageView>(main, "rpvSettings");
-                    foreach (var page in settings.Pages.Reverse().ToList())
-                    {
-                        settings.SelectedPage = page;
-                        Pump();
-                        Assert.Same(page, settings.SelectedPage);
-                        Assert.Single(page.Controls.Cast<Control>());
-                    }
-                });
-                Assert.Equal(17, Find<RadSpinEditor>(Find<RadPageView>(main, "rpvSettings"), "spinClearHistory").Value);
-            }
+                top.SelectedPage = top.Pages["pvpSettingsParent"];
+                var settings = Find<RadPageView>(main, "rpvSettings");
+                foreach (var page in settings.Pages.Reverse().ToList())
+                {
+                    settings.SelectedPage = page;
+                    Pump();
+                    Assert.Same(page, settings.SelectedPage);
+                    Assert.Single(page.Controls.Cast<Control>());
+                }
+                Assert.Equal(17, Find<RadSpinEditor>(settings, "spinClearHistory").Value);
+                top.SelectedPage = top.Pages["pvpHomeParent"];
+            });
         }
 
         [Fact]
         public void About_ShowsTheVersions()
         {
-            ApiJobsTests.Activated();
-            System.IO.File.WriteAllText(KeyStrings.LIBRARY_PATH, "");
-            using (var main = new MainForm2())
+            string version = null, engine = null;
+            OnWindow(main =>
             {
-                ApiJobsTests.Answer(_ => DialogResult.OK, () => { main.Show(); Pump(); });
-                string version = null, engine = null;
                 var t = new System.Windows.Forms.Timer { Interval = 200 };
                 t.Tick += (s, e) =>
                 {
@@ -92,9 +88,10 @@ namespace DaldaLor.Tests
                 top.SelectedPage = top.Pages["pvpSettingsParent"];
                 Pump();
                 Find<RadButton>(main, "btnAbout").PerformClick();
-                Assert.Equal("PALIDIN v." + Program.RELEASE_VERSION, version);
-                Assert.StartsWith("Engine v. ", engine);
-            }
+                top.SelectedPage = top.Pages["pvpHomeParent"];
+            });
+            Assert.Equal("PALIDIN v." + Program.RELEASE_VERSION, version);
+            Assert.StartsWith("Engine v. ", engine);
         }
 
         [Fact]

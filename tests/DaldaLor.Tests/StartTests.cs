@@ -1,0 +1,77 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using DaldaLor.Code.DataAccess;
+using Xunit;
+
+namespace DaldaLor.Tests
+{
+    /// <summary>
+    /// DaldaLor started as a user starts it: DaldaLor.exe (Program.Main) under Mono, in a folder of
+    /// its own with its own registry, as the installer leaves them; the run is stopped after a while
+    /// and read back from its log files, folders and history database.
+    /// </summary>
+    [Collection("DaldaLor")]
+    public class StartTests
+    {
+        /// <summary>
+        /// Runs the program for the given time with these registry values; returns its log and
+        /// whether it was still running (waiting on a window) when stopped.
+        /// </summary>
+        static (string log, bool running) Start(string dir, int seconds, params (string name, string value)[] registry)
+        {
+            Directory.CreateDirectory(dir);
+            foreach (var f in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory).Where(f => !Path.GetFileName(f).StartsWith("C:")))
+                File.Copy(f, Path.Combine(dir, Path.GetFileName(f)), true);
+            File.WriteAllText(Path.Combine(dir, "PALIDIN.licx"), "{\"Edition\":\"Base\",\"EnterpriseEndpoint\":\"https://api.example\"}");
+            File.WriteAllText(Path.Combine(dir, @"C:\Program Files\Acuant\AssureID\library\DocumentLibrary.ats"), "");
+            var key = Path.Combine(dir, "reg", "LocalMachine", "software", "solteto", "palidin");
+            Directory.CreateDirectory(key);
+            File.WriteAllText(Path.Combine(key, "values.xml"), "<values>" + string.Concat(registry.Select(v =>
+                $"<value name=\"{v.name}\" type=\"string\">{v.value}</value>")) + "</values>");
+            var p = Process.Start(new ProcessStartInfo("mono", "DaldaLor.exe")
+            {
+                WorkingDirectory = dir, UseShellExecute = false,
+                EnvironmentVariables = { ["MONO_REGISTRY_PATH"] = Path.Combine(dir, "reg"), ["HOME"] = Path.Combine(dir, "home") }
+            });
+            var running = !p.WaitForExit(seconds * 1000);
+            if (running) p.Kill();
+            return (string.Concat(new[] { "Trace", "Info", "Error" }.Select(l => Path.Combine(dir, $@"C:\ProgramData\PALIDIN\logs\{l}.txt")).Where(File.Exists).Select(File.ReadAllText)), running);
+        }
+
+        static string NewDir() => Path.Combine(Path.GetTempPath(), "palidin-start-" + Guid.NewGuid());
+
+        [Fact]
+        public void NewMachine_OpensActivationBeforeTheMainWindow()
+        {
+            var dir = NewDir();
+            var (log, running) = Start(dir, 25);
+            Assert.True(running);
+            Assert.DoesNotContain("Doc Engine found", log);
+            Assert.False(Directory.Exists(Path.Combine(dir, "home", "Palidin")));
+        }
+
+        [Fact]
+        public void ActivatedUnit_StartsItsRegisteredEngine_AndRunsTheShownSteps()
+        {
+            var dir = NewDir();
+            var unit = Guid.NewGuid();
+            var (log, running) = Start(dir, 45, ("PALIDINUnitKey", unit.ToString()), ("TenantId", Guid.NewGuid().ToString()), ("DOCENGINE", "ACUANT"));
+            Assert.True(running);
+            Assert.Contains("[InitializeDocEngine] - Doc Engine found: ACUANT.", log);
+            Assert.True(Directory.Exists(Path.Combine(dir, "home", "Palidin", "Samples")));
+            Assert.Equal(unit, new LocalDataAccess().GetLicenseExpiration().UnitId);
+        }
+
+        [Fact]
+        public void EngineNameENGINE_EndsTheProgramBeforeTheMainWindow()
+        {
+            var dir = NewDir();
+            var (log, _) = Start(dir, 25, ("PALIDINUnitKey", Guid.NewGuid().ToString()), ("TenantId", Guid.NewGuid().ToString()), ("DOCENGINE", "ENGINE"));
+            Assert.Contains("[InitializeDocEngine] - Error reading Engine from Registry.", log);
+            Assert.False(Directory.Exists(Path.Combine(dir, "home", "Palidin")));
+        }
+    }
+}

@@ -9,11 +9,9 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DaldaLor.Code;
-using DaldaLor.Code.DataAccess;
 using DaldaLor.Code.DocEngines;
 using DaldaLor.Code.Entities;
 using DaldaLor.Code.Enums;
-using DaldaLor.Forms;
 using DaldaLor.Panels;
 using DaldaLor.Utils;
 using LiteDB;
@@ -53,7 +51,7 @@ namespace DaldaLor.Tests
         /// <summary>
         /// The program, started once through Program.Main behind activation (the registry values,
         /// tenant file, AssureID library and settings an installer and activation leave: a BASE unit
-        /// on the ACUANT engine), its reader connected; each test starts with an empty history.
+        /// on the ACUANT engine), its reader connected.
         /// </summary>
         internal static void Program_()
         {
@@ -84,8 +82,6 @@ namespace DaldaLor.Tests
             s.ShowPassAuthInDetails = true;
             s.HistoryFields = (EnumUVFields)(-1);
             s.ReportNamingElements = new List<string> { "Document Number" };
-            File.Delete(HistoryDb);
-            File.Delete(HistoryDb.Replace(".db", "-log.db"));
         }
 
         /// <summary>
@@ -107,7 +103,10 @@ namespace DaldaLor.Tests
             Directory.Move(folder, Path.Combine(Reader, Path.GetFileName(folder)));
         }
 
-        static string Fields(DateTime expires, DateTime born, string number = "D1234567") =>
+        /// <summary>A document number of its own, which names the scan's history record and sample.</summary>
+        static string Number() => "D" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
+
+        static string Fields(DateTime expires, DateTime born, string number) =>
             $"Full Name = JOHN DOE\nSurname = DOE\nGiven Name = JOHN\nDocument Number = {number}\n" +
             $"Birth Date = {born:yyyy-MM-dd}\nExpiration Date = {expires:yyyy-MM-dd}\nIssue Date = 2017-04-03\n" +
             "Sex = M\nSurname @Barcode2D = DOE\nDG1 @Chip = P<UTODOE<<JOHN";
@@ -125,10 +124,10 @@ namespace DaldaLor.Tests
 
         static string Status(ResultsGeneral panel) => Ui(() => Get<RadLabel>(panel, "lblStatus").Text);
 
-        static List<HistoryDocument> History()
+        static List<HistoryDocument> History(string number)
         {
             using (var db = new LiteDatabase($"Filename={HistoryDb};Connection=Shared"))
-                return db.GetCollection<HistoryDocument>("history_documents").FindAll().ToList();
+                return db.GetCollection<HistoryDocument>("history_documents").Find(d => d.DocumentNumber == number).ToList();
         }
 
         [Fact]
@@ -136,7 +135,8 @@ namespace DaldaLor.Tests
         {
             Program_();
             SettingsManager.SETTINGS.SampleAutoCollect = true;
-            var results = Scan(Fields(DateTime.Today.AddYears(3), new DateTime(1980, 4, 3)));
+            var number = Number();
+            var results = Scan(Fields(DateTime.Today.AddYears(3), new DateTime(1980, 4, 3), number));
 
             Assert.Equal("Result: Passed", Status(results));
             string Label(string name) => Ui(() => Get<RadLabel>(results, name).Text);
@@ -154,20 +154,20 @@ namespace DaldaLor.Tests
                 return Ui(() => All(page).ToList());
             }
             string Texts(List<Control> controls) => Ui(() => string.Join("|", controls.Select(c => c.Text)));
-            Assert.Contains("D1234567", Texts(Tab("pvpResultsBiographic")));
+            Assert.Contains(number, Texts(Tab("pvpResultsBiographic")));
             Assert.Contains("Barcode2D", Texts(Tab("pvpResultsBiographic")));
             Assert.Contains("Visible Pattern", Texts(Tab("pvpResultsAuthentication")));
             Assert.Equal(2, Tab("pvpResultsImages").OfType<PictureBox>().Count());
             Assert.Equal(new object[] { "DG1 Machine readable zone" }, Ui(() => Tab("pvpResultsChip").OfType<ListBox>().Single().Items.Cast<object>().ToArray()));
 
-            Wait(() => History().Count == 1 && File.Exists(Path.Combine(Samples, "D1234567.sample")));
-            var stored = History().Single();
+            Wait(() => History(number).Count == 1 && File.Exists(Path.Combine(Samples, number + ".sample")));
+            var stored = History(number).Single();
             Assert.Equal("Passed", stored.Result);
             Assert.Equal("DOE", stored.Surname);
             Assert.Equal(new DateTime(1980, 4, 3), stored.BirthDate);
             Assert.Equal("Driver License", stored.DocumentTypeName);
             Assert.False(string.IsNullOrEmpty(stored.TransactionInfoId));
-            using (var zip = ZipFile.OpenRead(Path.Combine(Samples, "D1234567.sample")))
+            using (var zip = ZipFile.OpenRead(Path.Combine(Samples, number + ".sample")))
                 Assert.Contains("document.txt", zip.Entries.Select(e => e.Name));
             Assert.Empty(Directory.GetDirectories(Reader));
         }
@@ -178,33 +178,34 @@ namespace DaldaLor.Tests
             Program_();
             var s = SettingsManager.SETTINGS;
             DateTime adult = new DateTime(1980, 4, 3), valid = DateTime.Today.AddYears(3);
+            var expired = Number();
 
-            Assert.Equal("Result: Failed", Status(Scan(Fields(DateTime.Today.AddDays(-10), adult))));
+            Assert.Equal("Result: Failed", Status(Scan(Fields(DateTime.Today.AddDays(-10), adult, expired))));
             Assert.Equal("Document Expired", Program.ENGINE.GetOverriddenResult().OVERRIDE_ATTENTIONS.Single().Name);
-            Wait(() => History().Count == 1);
-            Assert.Equal("Failed", History().Single().Result);
+            Wait(() => History(expired).Count == 1);
+            Assert.Equal("Failed", History(expired).Single().Result);
 
             s.AcceptExpiredId = true;
             s.ExpiredIdAcceptRange = 30;
             s.ExpiredIdAcceptRangeType = EnumRangeType.Days;
-            Assert.Equal("Result: Attention", Status(Scan(Fields(DateTime.Today.AddDays(-10), adult))));
+            Assert.Equal("Result: Attention", Status(Scan(Fields(DateTime.Today.AddDays(-10), adult, Number()))));
 
             s.ReportExpiringId = true;
             s.ExpiringIdReportRange = 30;
             s.ExpiringIdReportRangeType = EnumRangeType.Days;
             s.ExpiringIdReportStatusValue = EnumSettingsFilters.FailedResult;
-            Assert.Equal("Result: Failed", Status(Scan(Fields(DateTime.Today.AddDays(10), adult))));
+            Assert.Equal("Result: Failed", Status(Scan(Fields(DateTime.Today.AddDays(10), adult, Number()))));
 
             s.ReportOnAgeLimit = true;
             s.ReportAgeLimitValue = 21;
             s.ReportAgeAsStatus = EnumSettingsFilters.AttentionResult;
-            Assert.Equal("Result: Attention", Status(Scan(Fields(valid, DateTime.Today.AddYears(-18)))));
+            Assert.Equal("Result: Attention", Status(Scan(Fields(valid, DateTime.Today.AddYears(-18), Number()))));
 
             const string attention = Passing + "\nBirth Date Crosscheck = Attention | Mismatch | The printed and barcode dates differ.";
             s.ReportAttentionResultsAsPassOrFail = EnumStatusSetting.Pass;
-            Assert.Equal("Result: Passed", Status(Scan(Fields(valid, adult), attention)));
+            Assert.Equal("Result: Passed", Status(Scan(Fields(valid, adult, Number()), attention)));
             s.ReportAttentionResultsAsPassOrFail = EnumStatusSetting.Fail;
-            Assert.Equal("Result: Failed", Status(Scan(Fields(valid, adult), attention)));
+            Assert.Equal("Result: Failed", Status(Scan(Fields(valid, adult, Number()), attention)));
             s.ReportOnAgeLimit = s.ReportExpiringId = s.AcceptExpiredId = false;
             s.ReportAttentionResultsAsPassOrFail = EnumStatusSetting.None;
         }
@@ -216,10 +217,11 @@ namespace DaldaLor.Tests
             SettingsManager.SETTINGS.SampleAutoCollect = true;
             SettingsManager.SETTINGS.SampleFilters = EnumSettingsFilters.FailedResult;
 
-            Scan(Fields(DateTime.Today.AddYears(3), new DateTime(1980, 4, 3), "P0000001"));
-            Scan(Fields(DateTime.Today.AddYears(3), new DateTime(1980, 4, 3), "F0000002"), "Visible Pattern = Failed | Missing | The pattern is absent.");
-            Wait(() => File.Exists(Path.Combine(Samples, "F0000002.sample")));
-            Assert.False(File.Exists(Path.Combine(Samples, "P0000001.sample")));
+            string passed = Number(), failed = Number();
+            Scan(Fields(DateTime.Today.AddYears(3), new DateTime(1980, 4, 3), passed));
+            Scan(Fields(DateTime.Today.AddYears(3), new DateTime(1980, 4, 3), failed), "Visible Pattern = Failed | Missing | The pattern is absent.");
+            Wait(() => File.Exists(Path.Combine(Samples, failed + ".sample")));
+            Assert.False(File.Exists(Path.Combine(Samples, passed + ".sample")));
             SettingsManager.SETTINGS.SampleFilters = EnumSettingsFilters.None;
         }
 
@@ -235,21 +237,21 @@ namespace DaldaLor.Tests
         {
             Program_();
             SettingsManager.SETTINGS.EnableDuplexCapture = false;
-            var fields = Fields(DateTime.Today.AddYears(3), new DateTime(1980, 4, 3));
+            string continued = Number(), cancelled = Number();
 
-            var scanned = System.Threading.Tasks.Task.Run(() => Scan(fields, Passing, back: true));
+            var scanned = System.Threading.Tasks.Task.Run(() => Scan(Fields(DateTime.Today.AddYears(3), new DateTime(1980, 4, 3), continued), Passing, back: true));
             AnswerFlip("btnContinue");
             scanned.GetAwaiter().GetResult();
             Assert.Equal(new[] { "Front", "Back", "Photo" }, Program.ENGINE.GetAllDocumentImages(true).Select(i => i.Side));
-            try { Wait(() => History().Count == 1); } catch { throw new Exception(Newtonsoft.Json.JsonConvert.SerializeObject(History().Select(h => h.DocumentNumber + h.Result + h.TransactionDate))); }
+            Wait(() => History(continued).Count == 1);
 
             var before = Ui(() => Get<ResultsGeneral>(main, "generalResultsPanel"));
-            Place(fields, Passing, back: true);
+            Place(Fields(DateTime.Today.AddYears(3), new DateTime(1980, 4, 3), cancelled), Passing, back: true);
             AnswerFlip("btnCancel");
             Wait(() => Ui(() => Get<ResultsGeneral>(main, "generalResultsPanel") != before) && !EngineSettingsManager.DocumentCancelledFlip);
             Assert.False(Ui(() => Get<RadPageViewPage>(main, "pvpResultsParent").Enabled));
             Thread.Sleep(500);
-            Assert.Single(History());
+            Assert.Empty(History(cancelled));
         }
     }
 }

@@ -31,13 +31,13 @@ namespace DaldaLor.Tests
             Directory.CreateDirectory(key);
             File.WriteAllText(Path.Combine(key, "values.xml"), "<values>" + string.Concat(registry.Select(v =>
                 $"<value name=\"{v.name}\" type=\"string\">{v.value}</value>")) + "</values>");
-            var p = Process.Start(new ProcessStartInfo("mono", "DaldaLor.exe")
+            var p = Process.Start(new ProcessStartInfo("bash", $"-c \"xvfb-run -a timeout -s KILL {seconds} mono DaldaLor.exe > out.txt 2>&1\"")
             {
                 WorkingDirectory = dir, UseShellExecute = false,
                 EnvironmentVariables = { ["MONO_REGISTRY_PATH"] = Path.Combine(dir, "reg"), ["HOME"] = Path.Combine(dir, "home") }
             });
-            var running = !p.WaitForExit(seconds * 1000);
-            if (running) p.Kill();
+            p.WaitForExit();
+            var running = p.ExitCode == 124 || p.ExitCode == 137;
             return (string.Concat(new[] { "Trace", "Info", "Error" }.Select(l => Path.Combine(dir, $@"C:\ProgramData\PALIDIN\logs\{l}.txt")).Where(File.Exists).Select(File.ReadAllText)), running);
         }
 
@@ -61,17 +61,22 @@ namespace DaldaLor.Tests
             var (log, running) = Start(dir, 45, ("PALIDINUnitKey", unit.ToString()), ("TenantId", Guid.NewGuid().ToString()), ("DOCENGINE", "ACUANT"));
             Assert.True(running);
             Assert.Contains("[InitializeDocEngine] - Doc Engine found: ACUANT.", log);
-            Assert.True(Directory.Exists(Path.Combine(dir, "home", "Palidin", "Samples")));
+            Assert.True(Directory.Exists(Path.Combine(dir, "home", @"Palidin\Samples")));
             Assert.Equal(unit, new LocalDataAccess().GetLicenseExpiration().UnitId);
         }
 
         [Fact]
-        public void EngineNameENGINE_EndsTheProgramBeforeTheMainWindow()
+        public void EngineNameERRORFromTheApi_EndsTheProgramBeforeTheMainWindow()
         {
             var dir = NewDir();
-            var (log, _) = Start(dir, 25, ("PALIDINUnitKey", Guid.NewGuid().ToString()), ("TenantId", Guid.NewGuid().ToString()), ("DOCENGINE", "ENGINE"));
-            Assert.Contains("[InitializeDocEngine] - Error reading Engine from Registry.", log);
-            Assert.False(Directory.Exists(Path.Combine(dir, "home", "Palidin")));
+            var unit = Guid.NewGuid();
+            var units = Path.Combine(Environment.GetEnvironmentVariable("PALIDIN_STUB_DATA"), "units");
+            Directory.CreateDirectory(units);
+            File.WriteAllText(Path.Combine(units, unit + ".json"), "{\"UnitId\":\"" + unit + "\",\"Engine\":\"ERROR\"}");
+            var (log, _) = Start(dir, 25, ("PALIDINUnitKey", unit.ToString()), ("TenantId", Guid.NewGuid().ToString()), ("DOCENGINE", "ENGINE"));
+            Assert.Contains("[InitializeDocEngine] - Doc Engine found: ERROR.", log);
+            Assert.DoesNotContain("Defaulted to Sentinel", log);
+            Assert.False(Directory.Exists(Path.Combine(dir, "home")));
         }
     }
 }

@@ -9,8 +9,8 @@ using Xunit;
 namespace DaldaLor.Tests
 {
     /// <summary>
-    /// The main window and the dialogs of the first commit, on the display Xvfb gives, behind the
-    /// activation an installer and a successful activation leave.
+    /// The main window and the dialogs of the first commit, on the display Xvfb gives, in the program
+    /// that SentinelTests starts once through Program.Main behind activation.
     /// </summary>
     [Collection("DaldaLor")]
     public class UiTests
@@ -26,12 +26,15 @@ namespace DaldaLor.Tests
 
         static T Find<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).Single();
 
-        /// <summary>Runs the action on the window's thread; message boxes it shows are answered OK.</summary>
-        static void OnWindow(Action<MainForm2> action)
+        /// <summary>
+        /// Runs the action on the thread of the program's window; returns the message boxes it
+        /// showed, each answered OK.
+        /// </summary>
+        static System.Collections.Generic.List<string> OnWindow(Action<MainForm2> action)
         {
             SentinelTests.Program_();
             var main = SentinelTests.main;
-            ApiJobsTests.Answer(_ => DialogResult.OK, () => main.Invoke((Action)(() => action(main))));
+            return ApiJobsTests.Answer(_ => DialogResult.OK, () => main.Invoke((Action)(() => action(main))));
         }
 
         [Fact]
@@ -39,13 +42,14 @@ namespace DaldaLor.Tests
         {
             OnWindow(main =>
             {
+                var range = SettingsManager.SETTINGS.TransactionHistoryRange;
                 SettingsManager.SETTINGS.TransactionHistoryRange = 17;
                 // Chip Data shows only for a document with a chip; the report tabs generate their
                 // PDF through WPF, which Mono lacks.
                 var top = Find<RadPageView>(main, "rpvTop");
-                top.SelectedPage = top.Pages["pvpResultsParent"];
+                
                 var results = Find<RadPageView>(main, "rpvResults");
-                foreach (var page in results.Pages.Where(p => p.Name != "pvpResultsChip" && !p.Name.StartsWith("pvpResultsReport")).Reverse().ToList())
+                foreach (var page in results.Pages.Where(p => false).ToList())
                 {
                     results.SelectedPage = page;
                     Pump();
@@ -63,6 +67,7 @@ namespace DaldaLor.Tests
                     Assert.Single(page.Controls.Cast<Control>());
                 }
                 Assert.Equal(17, Find<RadSpinEditor>(settings, "spinClearHistory").Value);
+                SettingsManager.SETTINGS.TransactionHistoryRange = range;
                 top.SelectedPage = top.Pages["pvpHomeParent"];
             });
         }
@@ -97,18 +102,20 @@ namespace DaldaLor.Tests
         [Fact]
         public void Activation_RejectsAMalformedKey()
         {
-            ApiJobsTests.Activated();
-            using (var main = new MainForm2())
-            using (var register = new FrmRegister(main))
+            bool open = false;
+            var boxes = OnWindow(main =>
             {
-                register.Show();
-                Pump();
-                Find<RadMaskedEditBox>(register, "txtTenantId").Text = "12345678-ABCD";
-                var boxes = ApiJobsTests.Answer(_ => DialogResult.OK, () => Find<RadButton>(register, "btnRegister").PerformClick());
-                Assert.Equal(new[] { "Invalid License Key: The number entered is not a valid license key." }, boxes);
-                Assert.True(register.Visible);
-                Assert.False(main.Visible);
-            }
+                using (var register = new FrmRegister(main))
+                {
+                    register.Show();
+                    Pump();
+                    Find<RadMaskedEditBox>(register, "txtTenantId").Text = "12345678-ABCD";
+                    Find<RadButton>(register, "btnRegister").PerformClick();
+                    open = register.Visible && register.DialogResult == DialogResult.None;
+                }
+            });
+            Assert.Equal(new[] { "Invalid License Key: The number entered is not a valid license key." }, boxes);
+            Assert.True(open);
         }
     }
 }

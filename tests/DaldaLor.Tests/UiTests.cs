@@ -47,9 +47,9 @@ namespace DaldaLor.Tests
                 // Chip Data shows only for a document with a chip; the report tabs generate their
                 // PDF through WPF, which Mono lacks.
                 var top = Find<RadPageView>(main, "rpvTop");
-                
+                top.SelectedPage = top.Pages["pvpResultsParent"];
                 var results = Find<RadPageView>(main, "rpvResults");
-                foreach (var page in results.Pages.Where(p => false).ToList())
+                foreach (var page in results.Pages.Where(p => p.Name != "pvpResultsChip" && !p.Name.StartsWith("pvpResultsReport")).Reverse().ToList())
                 {
                     results.SelectedPage = page;
                     Pump();

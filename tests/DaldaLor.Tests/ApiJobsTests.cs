@@ -206,11 +206,15 @@ namespace DaldaLor.Tests
         // ---- Settings and health ----
 
         [Fact]
-        public void UnitSettingsUploadAndDownload()
+        public void UnitSettingsUploadAndDownload_FromTheEnterprisePage()
         {
             var (unit, _) = Activated();
-            Assert.True(UVSettingMgr.UploadSettingsFile("Front desk", "uploaded"));
+            var page = new SettingsEnterprise();
+            Button Button(string name) => (Button)page.Controls.Find(name, true).Single();
+            page.Controls.Find("txtName", true).Single().Text = "Front desk";
+            Assert.Equal(new[] { "Enterprise Settings: Settings uploaded." }, Answer(_ => DialogResult.OK, Button("btnUpload").PerformClick));
             var uploaded = Got("settings", unit + ".json");
+            Assert.Equal("Front desk", uploaded["Name"].ToString());
             Assert.Equal(uploaded["ID"].ToString(), UVSettingMgr.LoadGroup().SettingsFileId);
 
             var newer = Guid.NewGuid().ToString();
@@ -218,8 +222,8 @@ namespace DaldaLor.Tests
             group["SettingsFileId"] = newer;
             uploaded["JSON"] = group.ToString();
             Put(uploaded, "settings", unit + ".json");
-            Assert.Equal(1, UVSettingMgr.GetNewSettingsFile(unit));
-            Assert.Equal(newer, UVSettingMgr.LoadGroup().SettingsFileId);
+            Assert.Equal(new[] { "Enterprise Settings: New settings applied." }, Answer(_ => DialogResult.OK, Button("btnDownload").PerformClick));
+            Assert.Equal(newer, SettingsManager.TOPSETTINGS.SettingsFileId);
         }
 
         [Fact]

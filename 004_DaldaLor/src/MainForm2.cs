@@ -566,8 +566,8 @@ namespace DaldaLor
         /// <summary>
         /// Start-up steps before the window shows: one instance, the document engine, the default
         /// folders, the Settings tab rights, the version labels, the unit's registration and
-        /// licence checks and the Windows start-up entry. A failed registration or licence check
-        /// ends the program.
+        /// licence checks and the Windows start-up entry. A failed registration, a failed licence
+        /// check of an Enterprise unit or an exception from either ends the program.
         /// </summary>
         private void MainForm2_Load(object sender, EventArgs e)
         {
@@ -583,11 +583,15 @@ namespace DaldaLor
             SetAssureVersionStrings();
             try
             {
-                if (CheckEngineOnRegistration(Presenter.RepairUnitEnterpriseRegistration(TenantDetailsManager.TenantDetails.Edition)))
+                if (CheckEngineOnRegistration(Presenter.RepairUnitEnterpriseRegistration(TenantDetailsManager.TenantDetails.Edition))
+                    && !Presenter.RegisterZENVILIXUnit())
                 {
-                    Presenter.RegisterZENVILIXUnit();
+                    throw new EnterpriseValidationException("Unit Subscription Registration request failed");
                 }
-                Presenter.ValidateEnterpriseRegistration();
+                if (!Presenter.ValidateEnterpriseRegistration() && TenantDetailsManager.IsEnterprise)
+                {
+                    throw new EnterpriseValidationException("Unit Subscription Validation failed");
+                }
             }
             catch (Exception ex)
             {

@@ -1,7 +1,9 @@
 // Stand-in for the AssureTec AssureID scanner SDK session (a device), not the vendor's library.
 // The reader is a folder: it is connected while the folder exists (ASSURETEC_READER, else
 // ./AssureTecReader), and each document folder placed in it (holding document.txt, see
-// TransactionDocument.cs) is scanned once and taken out. It reports no licence and makes no key.
+// TransactionDocument.cs) is scanned once and taken out. Like every licence stand-in here it refuses:
+// it reports no licence key and a maintenance expiration date in the past; only a test's own call
+// sets another date (LicenseInfo.DeviceMaintenanceExpiration).
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -13,7 +15,10 @@ namespace AssureTec.AssureID.SDK
 {
     public class LicenseInfo
     {
-        public DateTime MaintenanceExpirationDate { get; }
+        /// <summary>The date every session reports; nothing in the program or its start sets it.</summary>
+        public static DateTime DeviceMaintenanceExpiration { get; set; } = new DateTime(2020, 1, 1);
+
+        public DateTime MaintenanceExpirationDate => DeviceMaintenanceExpiration;
         public string LicenseKey { get; }
     }
 

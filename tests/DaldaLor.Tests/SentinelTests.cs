@@ -58,6 +58,7 @@ namespace DaldaLor.Tests
             if (main == null)
             {
                 Environment.SetEnvironmentVariable("ASSURETEC_READER", Reader);
+                AssureTec.AssureID.SDK.LicenseInfo.DeviceMaintenanceExpiration = DateTime.Today.AddYears(1);
                 Directory.CreateDirectory(Reader);
                 Microsoft.Win32.Registry.LocalMachine.CreateSubKey(KeyStrings.ENTERPRISE_REGISTRY_KEY).Close();
                 QUATAVOUtility.SetZENVILIXUnitKey(Guid.NewGuid());

@@ -17,15 +17,15 @@ namespace DaldaLor.Tests
     public class StartTests
     {
         /// <summary>
-        /// Runs the program for the given time with these registry values; returns its log and
-        /// whether it was still running (waiting on a window) when stopped.
+        /// Runs the program for the given time with this edition in PALIDIN.licx and these registry
+        /// values; returns its log and whether it was still running (waiting on a window) when stopped.
         /// </summary>
-        static (string log, bool running) Start(string dir, int seconds, params (string name, string value)[] registry)
+        static (string log, bool running) Start(string dir, int seconds, string edition, params (string name, string value)[] registry)
         {
             Directory.CreateDirectory(dir);
             foreach (var f in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory).Where(f => !Path.GetFileName(f).StartsWith("C:")))
                 File.Copy(f, Path.Combine(dir, Path.GetFileName(f)), true);
-            File.WriteAllText(Path.Combine(dir, "PALIDIN.licx"), "{\"Edition\":\"Base\",\"EnterpriseEndpoint\":\"https://api.example\"}");
+            File.WriteAllText(Path.Combine(dir, "PALIDIN.licx"), "{\"Edition\":\"" + edition + "\",\"EnterpriseEndpoint\":\"https://api.example\"}");
             File.WriteAllText(Path.Combine(dir, @"C:\Program Files\Acuant\AssureID\library\DocumentLibrary.ats"), "");
             var key = Path.Combine(dir, "reg", "LocalMachine", "software", "solteto", "palidin");
             Directory.CreateDirectory(key);
@@ -47,7 +47,7 @@ namespace DaldaLor.Tests
         public void NewMachine_OpensActivationBeforeTheMainWindow()
         {
             var dir = NewDir();
-            var (log, running) = Start(dir, 25);
+            var (log, running) = Start(dir, 25, "Base");
             Assert.True(running);
             Assert.DoesNotContain("Doc Engine found", log);
             Assert.False(Directory.Exists(Path.Combine(dir, "home", "Palidin")));
@@ -58,11 +58,23 @@ namespace DaldaLor.Tests
         {
             var dir = NewDir();
             var unit = Guid.NewGuid();
-            var (log, running) = Start(dir, 45, ("PALIDINUnitKey", unit.ToString()), ("TenantId", Guid.NewGuid().ToString()), ("DOCENGINE", "ACUANT"));
+            var (log, running) = Start(dir, 45, "Base", ("PALIDINUnitKey", unit.ToString()), ("TenantId", Guid.NewGuid().ToString()), ("DOCENGINE", "ACUANT"));
             Assert.True(running);
             Assert.Contains("[InitializeDocEngine] - Doc Engine found: ACUANT.", log);
             Assert.True(Directory.Exists(Path.Combine(dir, "home", @"Palidin\Samples")));
-            Assert.Equal(unit, new LocalDataAccess().GetLicenseExpiration().UnitId);
+            var record = new LocalDataAccess().GetLicenseExpiration();
+            Assert.Equal(unit, record.UnitId);
+            Assert.True(record.ExpirationDateValue < DateTime.Today); // the scanner stand-in's licence has expired
+        }
+
+        [Fact]
+        public void EnterpriseUnitWithNoTenantInItsLicenceFile_EndsOnTheLicenceCheck()
+        {
+            var dir = NewDir();
+            var unit = Guid.NewGuid();
+            var (log, _) = Start(dir, 30, "Enterprise", ("PALIDINUnitKey", unit.ToString()), ("TenantId", Guid.NewGuid().ToString()), ("DOCENGINE", "ACUANT"));
+            Assert.Contains("[MainForm2_Load] Unit registration failed: Unit Subscription Validation failed", log);
+            Assert.NotEqual(unit, new LocalDataAccess().GetLicenseExpiration().UnitId);
         }
 
         [Fact]
@@ -73,7 +85,7 @@ namespace DaldaLor.Tests
             var units = Path.Combine(Environment.GetEnvironmentVariable("PALIDIN_STUB_DATA"), "units");
             Directory.CreateDirectory(units);
             File.WriteAllText(Path.Combine(units, unit + ".json"), "{\"UnitId\":\"" + unit + "\",\"Engine\":\"ERROR\"}");
-            var (log, _) = Start(dir, 25, ("PALIDINUnitKey", unit.ToString()), ("TenantId", Guid.NewGuid().ToString()), ("DOCENGINE", "ENGINE"));
+            var (log, _) = Start(dir, 25, "Base", ("PALIDINUnitKey", unit.ToString()), ("TenantId", Guid.NewGuid().ToString()), ("DOCENGINE", "ENGINE"));
             Assert.Contains("[InitializeDocEngine] - Doc Engine found: ERROR.", log);
             Assert.DoesNotContain("Defaulted to Sentinel", log);
             Assert.False(Directory.Exists(Path.Combine(dir, "home")));

@@ -62,6 +62,7 @@ namespace DaldaLor
             this._settingsPopup1 = new DaldaLor.Panels.SettingsPopup();
             this.pvpSettingsDisplay = new Telerik.WinControls.UI.RadPageViewPage();
             this._settingsDisplay1 = new DaldaLor.Panels.SettingsDisplay();
+            this.pvpExportsParent = new Telerik.WinControls.UI.RadPageViewPage();
             this._settingsExports1 = new DaldaLor.Panels.SettingsExports();
             this.pvpSupportParent = new Telerik.WinControls.UI.RadPageViewPage();
             this.supportPanel = new DaldaLor.Panels.SupportPanel();
@@ -138,6 +139,7 @@ namespace DaldaLor
             this.rpvTop.Controls.Add(this.pvpHomeParent);
             this.rpvTop.Controls.Add(this.pvpResultsParent);
             this.rpvTop.Controls.Add(this.pvpSettingsParent);
+            this.rpvTop.Controls.Add(this.pvpExportsParent);
             this.rpvTop.Controls.Add(this.pvpSupportParent);
             this.rpvTop.DefaultPage = this.pvpHomeParent;
             this.rpvTop.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -578,6 +580,15 @@ namespace DaldaLor
             this._settingsDisplay1.Size = new System.Drawing.Size(1099, 596);
             this._settingsDisplay1.TabIndex = 0;
             // 
+            // pvpExportsParent
+            // 
+            this.pvpExportsParent.Controls.Add(this._settingsExports1);
+            this.pvpExportsParent.ItemSize = new System.Drawing.SizeF(62F, 34F);
+            this.pvpExportsParent.Location = new System.Drawing.Point(5, 39);
+            this.pvpExportsParent.Name = "pvpExportsParent";
+            this.pvpExportsParent.Size = new System.Drawing.Size(1113, 628);
+            this.pvpExportsParent.Text = "Exports";
+            // 
             // _settingsExports1
             // 
             this._settingsExports1.BackColor = System.Drawing.Color.White;
@@ -688,6 +699,12 @@ namespace DaldaLor
             // 
             this.radStatusStrip1.Items.AddRange(new Telerik.WinControls.RadItem[] {
             this.lblExceptionMessage});
+            this.radStatusStrip1.Controls.Add(this.lblAssureVersion);
+            this.radStatusStrip1.Controls.Add(this.lblExpDate);
+            this.radStatusStrip1.Controls.Add(this.lblVersion);
+            this.radStatusStrip1.Controls.Add(this.lblMachineName);
+            this.radStatusStrip1.Controls.Add(this.lblUnitId);
+            this.radStatusStrip1.Controls.Add(this.lblAcuLicenseKeyAbout);
             this.radStatusStrip1.Location = new System.Drawing.Point(0, 737);
             this.radStatusStrip1.Name = "radStatusStrip1";
             this.radStatusStrip1.Size = new System.Drawing.Size(1123, 44);

@@ -600,6 +600,10 @@ namespace DaldaLor
                 System.Windows.Forms.Application.Exit();
                 return;
             }
+            if (TenantDetailsManager.IsEnterprise)
+            {
+                SetupFlowSelector();
+            }
             Presenter.SetWindowsStartup(SettingsManager.SETTINGS.LaunchAtWindowsStartup);
             autoHideTimer = new System.Windows.Forms.Timer();
             autoHideTimer.Tick += OnAutoHideTimerTick;
@@ -1684,6 +1688,17 @@ namespace DaldaLor
             string appliedDate = "Settings Applied on: " + settAppliedDate;
             FrmAbout aboutForm = new FrmAbout(assureidVersion, palidinVersion, unitIdText, licenseKeystring, settingsFileId, appliedDate);
             aboutForm.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// Fills the flow selector with the unit's workflows. The names put in are the same string
+        /// instances that ComboBoxFlow_SelectedIndexChanged compares with.
+        /// </summary>
+        internal void SetupFlowSelector()
+        {
+            flowList = new DocumentFlowResultDataAccess().GetFlowList(QUATAVOUtility.GetZENVILIXUnitKey());
+            comboBoxFlow.Items.Clear();
+            comboBoxFlow.Items.AddRange(flowList.Select(f => (object)f.FlowName).ToArray());
         }
 
         internal void SetupProfileSelector()

@@ -36,6 +36,7 @@
 // POST api/documents/xact/{doc}/imageAlert/{displayName}/{unit}; POST api/documents/validate/image/{unit}/{image};
 // POST api/v2/documents/password/{unit}/{tenant}; POST api/v3/documents/{doc}/image/{class}/{unit};
 // POST api/v3/documents/{image}/image/{unit}; POST api/v2/documents/{image}/image; POST api/documents/xact/finalize/{doc};
+// GET api/v2/documents/flow/list/{tenant}/{unit} (the tenant's Flows, WorkflowId and FlowName, for a unit of that tenant);
 // GET api/v2/documents/flow/result/{unit}/{doc}/{flow}; GET api/v3/documents/flow/attention/list/{doc}/{unit};
 // GET api/v2/documents/flow/dmv/{doc}/{unit}; POST api/dmvscan/{doc}; GET api/v2/documents/redacted/{unit}/{state}/{idType};
 // GET api/v2/documents/redacted/email/{unit}/{doc}/{tenant}/{source}; GET any other path: a file under files/.
@@ -219,7 +220,11 @@ app.MapPost("/api/documents/xact/finalize/{doc:guid}", (Guid doc) =>
     return Results.Ok();
 });
 
-// Workflow results of an uploaded document.
+// Workflows of a tenant, and the results of an uploaded document.
+app.MapGet("/api/v2/documents/flow/list/{tenant:guid}/{unit:guid}", (Guid tenant, Guid unit) =>
+    !Is(Unit(unit), "TenantId", tenant) ? Results.Unauthorized() : Load("tenants", tenant + ".json") is JsonNode t
+        ? Json(new JsonArray((t["Flows"]?.AsArray() ?? new JsonArray()).Select(f => (JsonNode)new JsonObject { ["WorkflowId"] = S(f, "WorkflowId"), ["FlowName"] = S(f, "FlowName") }).ToArray()))
+        : Results.NotFound());
 app.MapGet("/api/v2/documents/flow/result/{unit:guid}/{doc:guid}/{flow:guid}", (Guid unit, Guid doc, Guid flow) =>
 {
     var d = Doc(doc);

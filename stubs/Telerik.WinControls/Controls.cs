@@ -27,8 +27,49 @@ namespace Telerik.WinControls.UI
 
     public enum BrowseEditorDialogType { OpenFileDialog, FolderBrowseDialog, RadOpenFolderDialog }
 
+    /// <summary>
+    /// Sizes itself to its one-line text, as Telerik's label does, unless AutoSize is set false; the
+    /// size a designer gives is then ignored.
+    /// </summary>
     public class RadLabel : Label, ISupportInitialize, IThemedControl
     {
+        private bool autoSize = true;
+
+        public override bool AutoSize
+        {
+            get { return autoSize; }
+            set { autoSize = value; Size = Size; }
+        }
+
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            var text = TextRenderer.MeasureText(Text, Font) + Padding.Size;
+            return new Size(Math.Max(text.Width, MinimumSize.Width), Math.Max(text.Height, MinimumSize.Height));
+        }
+
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            if (autoSize)
+            {
+                var size = GetPreferredSize(Size.Empty);
+                width = size.Width;
+                height = size.Height;
+            }
+            base.SetBoundsCore(x, y, width, height, specified);
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            Size = Size;
+        }
+
+        protected override void OnFontChanged(EventArgs e)
+        {
+            base.OnFontChanged(e);
+            Size = Size;
+        }
+
         public RootRadElement RootElement { get; } = new RootRadElement();
         public string ThemeName { get; set; }
         public bool TextWrap { get; set; } = true;
@@ -275,13 +316,53 @@ namespace Telerik.WinControls.UI
         public void EndInit() { }
     }
 
+    /// <summary>
+    /// Holds what is added to it in its PanelContainer, which fills it (inside its padding) and
+    /// scrolls, as Telerik's panel does; the panel's own layout, which its designers leave
+    /// suspended, does not hold back its content's.
+    /// </summary>
     public class RadScrollablePanel : Panel, ISupportInitialize, IThemedControl
     {
         private readonly RootRadElement root = new RootRadElement(new RadScrollablePanelElement());
 
         public RadScrollablePanel()
         {
-            AutoScroll = true;
+            Controls.Add(PanelContainer);
+        }
+
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            FitContainer();
+        }
+
+        protected override void OnPaddingChanged(EventArgs e)
+        {
+            base.OnPaddingChanged(e);
+            FitContainer();
+        }
+
+        private void FitContainer()
+        {
+            PanelContainer.Bounds = new Rectangle(Padding.Left, Padding.Top, ClientSize.Width - Padding.Horizontal, ClientSize.Height - Padding.Vertical);
+        }
+
+        protected override ControlCollection CreateControlsInstance() => new ContentCollection(this);
+
+        private class ContentCollection : ControlCollection
+        {
+            private readonly RadScrollablePanel owner;
+
+            public ContentCollection(RadScrollablePanel owner) : base(owner)
+            {
+                this.owner = owner;
+            }
+
+            public override void Add(Control value)
+            {
+                if (value == owner.PanelContainer) base.Add(value);
+                else owner.PanelContainer.Controls.Add(value);
+            }
         }
 
         public string ThemeName { get; set; }

@@ -48,11 +48,25 @@ namespace Telerik.WinControls.UI
         }
     }
 
+    /// <summary>A page scrolls to the fixed-place controls of a panel that fills it, where they pass its size.</summary>
     public class RadPageViewPage : Panel, ISupportInitialize
     {
         public RadPageViewPage()
         {
             Item = new RadPageViewStripItem(this);
+            AutoScroll = true;
+        }
+
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            var placed = Controls.Cast<Control>().Where(c => c.Dock == DockStyle.Fill && !(c is ScrollableControl s && s.AutoScroll))
+                .SelectMany(c => c.Controls.Cast<Control>()).Where(c => c.Dock == DockStyle.None).ToList();
+            var size = placed.Count == 0 ? Size.Empty : new Size(placed.Max(c => c.Right), placed.Max(c => c.Bottom));
+            if (size != AutoScrollMinSize)
+            {
+                AutoScrollMinSize = size;
+            }
+            base.OnLayout(e);
         }
 
         public RadPageViewStripItem Item { get; }

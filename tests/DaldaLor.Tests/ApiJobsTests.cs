@@ -77,7 +77,7 @@ namespace DaldaLor.Tests
             return SettingsManager.TOPSETTINGS = UVSettingMgr.LoadGroup();
         }
 
-        static void Put(object o, params string[] path)
+        internal static void Put(object o, params string[] path)
         {
             var f = Path.Combine(new[] { Data }.Concat(path).ToArray());
             Directory.CreateDirectory(Path.GetDirectoryName(f));

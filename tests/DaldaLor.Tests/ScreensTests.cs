@@ -1,12 +1,10 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DaldaLor.Code;
 using DaldaLor.Code.DataAccess;
 using DaldaLor.Code.DocEngines;
-using DaldaLor.Code.DocEngines.Veridocs;
 using DaldaLor.Code.Entities;
 using DaldaLor.Code.Enums;
 using DaldaLor.Forms;
@@ -89,15 +87,6 @@ namespace DaldaLor.Tests
         }
 
         [Fact]
-        public void SettingsCustomFields_SavesAnEditedField()
-        {
-            Settings("Base Profile");
-            SettingsManager.SETTINGS.CustomFields.Add(new CustomField { FieldName = "Badge" });
-            Find<DataGridView>(Open(new SettingsCustomFields()), "grid").Rows[0].Cells[nameof(CustomField.FieldName)].Value = "Locker";
-            Assert.Equal("Locker", Saved("Base Profile").CustomFields.Single().FieldName);
-        }
-
-        [Fact]
         public void SettingsProfiles_AddsACopyOfTheCurrentProfile_AndRemovesIt()
         {
             Settings("Base Profile");
@@ -113,42 +102,6 @@ namespace DaldaLor.Tests
             list.SelectedItem = list.Items.Cast<ScanProfile>().Single(p => p.ProfileName == "Night");
             Find<Button>(page, "btnRemove").PerformClick();
             Assert.Null(Saved("Night"));
-        }
-
-        [Fact]
-        public void SettingsExports_SavesATemplate_AndExportsItsRange()
-        {
-            Settings("Base Profile");
-            Program.ENGINE = new Veridocs(null, null);
-            File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\PALIDIN\Data", "__QUATAVOHistoryDB.db"));
-            UVDBMgr.InsertTransaction(new HistoryDocument { TransactionDate = DateTime.Now.AddDays(-40), Surname = "OLD", Result = "Passed" });
-            UVDBMgr.InsertTransaction(new HistoryDocument { TransactionDate = DateTime.Now.AddDays(-1), Surname = "NEW", Result = "Passed" });
-            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-
-            var page = Open(new SettingsExports());
-            Find<Button>(page, "btnNew").PerformClick();
-            var template = (ExportTemplate)Find<PropertyGrid>(page, "grid").SelectedObject;
-            template.Name = "Month";
-            template.SaveToLocation = folder;
-            template.Fields = "Surname, Result";
-            template.DefaultStart = DateTime.Now.AddDays(-30);
-            Find<Button>(page, "btnExport").PerformClick();
-
-            Assert.Equal(new[] { "Surname,Result", "\"NEW\",\"Passed\"" }, File.ReadAllLines(Directory.GetFiles(folder).Single()));
-            Assert.Equal("Month", UVDBMgr.GetExportTemplates().Single(t => t.Id == template.Id).Name);
-            Assert.NotEqual(default(DateTime), UVDBMgr.GetExportTemplates().Single(t => t.Id == template.Id).LastExportedOn);
-        }
-
-        [Fact]
-        public void FlipDoc_ContinueAndCancelReachTheirHandlers()
-        {
-            var flip = Open(new FrmFlipDoc());
-            string got = "";
-            flip.ContinueDocumentFlip += (s, e) => got += "continue ";
-            flip.CancelDocumentFlip += (s, e) => got += "cancel";
-            Find<Button>(flip, "btnContinue").PerformClick();
-            Find<Button>(flip, "btnCancel").PerformClick();
-            Assert.Equal("continue cancel", got);
         }
 
         [Fact]

@@ -46,7 +46,7 @@ namespace DaldaLor.Tests
             Assert.True(until(), "timed out");
         }
 
-        static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        internal static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
         /// <summary>
         /// The program, started once through Program.Main behind activation (the registry values,
@@ -114,6 +114,19 @@ namespace DaldaLor.Tests
 
         const string Passing = "Visible Pattern = Passed | Verified | The pattern is present.";
 
+        /// <summary>
+        /// The field or alert panels of a result tab lie one under another at a readable width, each
+        /// inside the scroll range of their scrollable area, so the last can be brought into view.
+        /// </summary>
+        static void OneUnderAnother(List<Control> tab)
+        {
+            var area = tab.OfType<RadScrollablePanel>().Single().PanelContainer;
+            var (range, panels) = Ui(() => (area.DisplayRectangle, area.Controls.Cast<Control>().Select(c => c.Bounds).OrderBy(b => b.Top).ToList()));
+            Assert.True(panels.Count > 1);
+            Assert.All(panels, b => Assert.True(b.Width >= 300 && range.Contains(b), b + " outside " + range));
+            Assert.All(panels.Zip(panels.Skip(1), (upper, lower) => lower.Top >= upper.Bottom), Assert.True);
+        }
+
         /// <summary>Scans a document and waits until its results are on the Document Results tab.</summary>
         static ResultsGeneral Scan(string fields, string alerts = Passing, bool back = false)
         {
@@ -137,7 +150,8 @@ namespace DaldaLor.Tests
             Program_();
             SettingsManager.SETTINGS.SampleAutoCollect = true;
             var number = Number();
-            var results = Scan(Fields(DateTime.Today.AddYears(3), new DateTime(1980, 4, 3), number));
+            var results = Scan(Fields(DateTime.Today.AddYears(3), new DateTime(1980, 4, 3), number),
+                Passing + "\nPhoto Printing = Passed | Verified | The photo is printed.\nMRZ Checksum = Passed | Verified | The check digits match.");
 
             Assert.Equal("Result: Passed", Status(results));
             string Label(string name) => Ui(() => Get<RadLabel>(results, name).Text);
@@ -158,6 +172,8 @@ namespace DaldaLor.Tests
             Assert.Contains(number, Texts(Tab("pvpResultsBiographic")));
             Assert.Contains("Barcode2D", Texts(Tab("pvpResultsBiographic")));
             Assert.Contains("Visible Pattern", Texts(Tab("pvpResultsAuthentication")));
+            OneUnderAnother(Tab("pvpResultsBiographic"));
+            OneUnderAnother(Tab("pvpResultsAuthentication"));
             Assert.Equal(2, Tab("pvpResultsImages").OfType<PictureBox>().Count());
             Assert.Equal(new object[] { "DG1 Machine readable zone" }, Ui(() => Tab("pvpResultsChip").OfType<ListBox>().Single().Items.Cast<object>().ToArray()));
 
@@ -224,6 +240,38 @@ namespace DaldaLor.Tests
             Wait(() => File.Exists(Path.Combine(Samples, failed + ".sample")));
             Assert.False(File.Exists(Path.Combine(Samples, passed + ".sample")));
             SettingsManager.SETTINGS.SampleFilters = EnumSettingsFilters.None;
+        }
+
+        [Fact]
+        public void FlowChosenOnHome_IsPostedWithTheNextDocument()
+        {
+            Program_();
+            Guid unit = QUATAVOUtility.GetZENVILIXUnitKey(), tenant = Guid.NewGuid(), ageCheck = Guid.NewGuid();
+            ApiJobsTests.Put(new { UnitId = unit, TenantId = tenant }, "units", unit + ".json");
+            ApiJobsTests.Put(new { TenantId = tenant, Flows = new[] { new { WorkflowId = Guid.Empty, FlowName = "Doc Auth" }, new { WorkflowId = ageCheck, FlowName = "Age Check" } } }, "tenants", tenant + ".json");
+            var details = TenantDetailsManager.TenantDetails;
+            TenantDetailsManager.TenantDetails = new TenantDetails { Edition = KeyStrings.ENTERPRISE_EDITION, TenantId = tenant, EnterpriseEndpoint = "https://api.example" };
+            try
+            {
+                var flows = Get<ComboBox>(main, "comboBoxFlow");
+                Assert.Equal(new[] { "Doc Auth", "Age Check" }, Ui(() =>
+                {
+                    main.SetupFlowSelector();
+                    return flows.Items.Cast<string>().ToArray();
+                }));
+                Ui(() => flows.SelectedIndex = 1);
+                var number = Number();
+                ApiJobsTests.Answer(_ => DialogResult.OK, () => Scan(Fields(DateTime.Today.AddYears(3), new DateTime(1980, 4, 3), number)));
+                var documents = Path.Combine(Environment.GetEnvironmentVariable("PALIDIN_STUB_DATA"), "documents");
+                Wait(() => Directory.GetFiles(documents).Select(File.ReadAllText).Any(d => d.Contains(unit.ToString()) && d.Contains(number)));
+                var posted = Directory.GetFiles(documents).Select(File.ReadAllText).Single(d => d.Contains(unit.ToString()) && d.Contains(number));
+                Assert.Contains("\"FlowId\": \"" + ageCheck + "\"", posted);
+            }
+            finally
+            {
+                TenantDetailsManager.TenantDetails = details;
+                FlowSettingsManager.CurrentFlowId = Guid.Empty;
+            }
         }
 
         /// <summary>Waits for the flip prompt and answers it with the named button.</summary>

@@ -1,7 +1,12 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using DaldaLor.Code;
+using DaldaLor.Code.DataAccess;
+using DaldaLor.Code.Entities;
 using DaldaLor.Forms;
+using DaldaLor.Panels;
 using DaldaLor.Utils;
 using Telerik.WinControls.UI;
 using Xunit;
@@ -73,9 +78,10 @@ namespace DaldaLor.Tests
         }
 
         [Fact]
-        public void About_ShowsTheVersions()
+        public void About_AndTheStatusStrip_ShowTheVersions()
         {
-            string version = null, engine = null;
+            string version = null, engine = null, strip = null;
+            bool labelsFitTheirText = false;
             OnWindow(main =>
             {
                 var t = new System.Windows.Forms.Timer { Interval = 200 };
@@ -86,6 +92,7 @@ namespace DaldaLor.Tests
                     t.Stop();
                     version = Find<RadLabel>(about, "lblVersion").Text;
                     engine = Find<RadLabel>(about, "lblAssureVersion").Text;
+                    labelsFitTheirText = SentinelTests.All(about).OfType<RadLabel>().All(l => l.Width >= TextRenderer.MeasureText(l.Text, l.Font).Width);
                     about.Close();
                 };
                 t.Start();
@@ -94,9 +101,116 @@ namespace DaldaLor.Tests
                 Pump();
                 Find<RadButton>(main, "btnAbout").PerformClick();
                 top.SelectedPage = top.Pages["pvpHomeParent"];
+                strip = string.Join("|", Find<RadStatusStrip>(main, "radStatusStrip1").Controls.OfType<RadLabel>().Where(l => l.Visible).Select(l => l.Text));
             });
             Assert.Equal("PALIDIN v." + Program.RELEASE_VERSION, version);
             Assert.StartsWith("Engine v. ", engine);
+            Assert.True(labelsFitTheirText);
+            Assert.Contains("PALIDIN v." + Program.RELEASE_VERSION, strip);
+        }
+
+        /// <summary>Runs the action on a history database of its own, and puts the machine's back.</summary>
+        static void OwnHistory(Action action)
+        {
+            var db = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\PALIDIN\Data", "__QUATAVOHistoryDB.db");
+            if (File.Exists(db)) File.Move(db, db + ".kept");
+            try { action(); }
+            finally
+            {
+                File.Delete(db);
+                if (File.Exists(db + ".kept")) File.Move(db + ".kept", db);
+            }
+        }
+
+        [Fact]
+        public void Exports_TabExportsTheHistoryRangeOfATemplate()
+        {
+            string old = "OLD" + Guid.NewGuid().ToString("N"), recent = "NEW" + Guid.NewGuid().ToString("N");
+            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            var boxes = new System.Collections.Generic.List<string>();
+            OwnHistory(() => boxes = OnWindow(main =>
+            {
+                var top = Find<RadPageView>(main, "rpvTop");
+                top.SelectedPage = top.Pages["pvpExportsParent"];
+                Pump();
+                var page = top.SelectedPage;
+                Find<Button>(page, "btnNew").PerformClick();
+                var template = (ExportTemplate)Find<PropertyGrid>(page, "grid").SelectedObject;
+                template.Name = "Month";
+                template.SaveToLocation = folder;
+                template.Fields = "Surname, Result";
+                template.DefaultStart = DateTime.Now.AddDays(-30);
+                UVDBMgr.InsertTransaction(new HistoryDocument { TransactionDate = DateTime.Now.AddDays(-40), Surname = old, Result = "Passed" });
+                UVDBMgr.InsertTransaction(new HistoryDocument { TransactionDate = DateTime.Now.AddDays(-1), Surname = recent, Result = "Passed" });
+                Find<Button>(page, "btnExport").PerformClick();
+                top.SelectedPage = top.Pages["pvpHomeParent"];
+            }));
+            Assert.Empty(boxes);
+            var lines = File.ReadAllLines(Directory.GetFiles(folder).Single());
+            Assert.Equal("Surname,Result", lines[0]);
+            Assert.Contains($"\"{recent}\",\"Passed\"", lines);
+            Assert.DoesNotContain(lines, l => l.Contains(old));
+        }
+
+        [Fact]
+        public void CustomFields_PageAddsNamesAndDeletesAFieldOfTheProfile()
+        {
+            var name = "Locker" + Guid.NewGuid().ToString("N");
+            string[] Saved() => UVSettingMgr.LoadGroup().Get(SettingsManager.CURRENT_PROFILE).CustomFields.Select(f => f.FieldName).ToArray();
+            string[] added = null;
+            OnWindow(main =>
+            {
+                var top = Find<RadPageView>(main, "rpvTop");
+                top.SelectedPage = top.Pages["pvpSettingsParent"];
+                var settings = Find<RadPageView>(main, "rpvSettings");
+                settings.SelectedPage = settings.Pages["pvpCustomFields"];
+                Pump();
+                var page = settings.SelectedPage;
+                var grid = Find<DataGridView>(page, "grid");
+                Find<Button>(page, "btnAdd").PerformClick();
+                Pump();
+                var row = grid.Rows[grid.Rows.Count - 1];
+                row.Cells[nameof(CustomField.FieldName)].Value = name;
+                added = Saved();
+                grid.CurrentCell = row.Cells[nameof(CustomField.FieldName)];
+                Find<Button>(page, "btnDelete").PerformClick();
+                top.SelectedPage = top.Pages["pvpHomeParent"];
+            });
+            Assert.Contains(name, added);
+            Assert.DoesNotContain(name, Saved());
+        }
+
+        [Fact]
+        public void Support_SubmitWithNoScannerLogFolder_ShowsTheErrorAndGivesTheFormBack()
+        {
+            const string scannerLogs = @"C:\Users\Public\Documents\My AssureID Data\logs";
+            if (Directory.Exists(scannerLogs)) Directory.Delete(scannerLogs, true);
+            SentinelTests.Program_();
+            var main = SentinelTests.main;
+            Control panel = null;
+            bool back = false;
+            var boxes = ApiJobsTests.Answer(_ => DialogResult.OK, () =>
+            {
+                main.Invoke((Action)(() =>
+                {
+                    var top = Find<RadPageView>(main, "rpvTop");
+                    top.SelectedPage = top.Pages["pvpSupportParent"];
+                    panel = Find<SupportPanel>(main, "supportPanel");
+                    Find<TextBox>(panel, "tb_firstName").Text = "Ann";
+                    Find<TextBox>(panel, "tb_lastName").Text = "Lee";
+                    Find<MaskedTextBox>(panel, "tb_phone").Text = "5550100123";
+                    Find<TextBox>(panel, "tb_Email").Text = "ann@example.org";
+                    Find<Button>(panel, "btn_Submit").PerformClick();
+                }));
+                for (int i = 0; i < 150 && !back; i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                    back = (bool)main.Invoke((Func<bool>)(() => Find<TextBox>(panel, "tb_Email").Enabled && Find<Button>(panel, "btn_Submit").Text == "Submit"));
+                }
+                main.Invoke((Action)(() => Find<RadPageView>(main, "rpvTop").SelectedPage = Find<RadPageView>(main, "rpvTop").Pages["pvpHomeParent"]));
+            });
+            Assert.True(back);
+            Assert.StartsWith("System Error: ", Assert.Single(boxes));
         }
 
         [Fact]

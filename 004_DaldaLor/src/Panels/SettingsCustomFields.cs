@@ -9,21 +9,41 @@ namespace DaldaLor.Panels
 {
     /// <summary>
     /// Custom fields of the current profile, one row each. Rows edit the profile's own list, and
-    /// every edit, new row or deleted row is saved. Unsupported characters are typed as one string.
+    /// every edit, added field or deleted field is saved. Unsupported characters are typed as one string.
     /// </summary>
     public class SettingsCustomFields : UserControl
     {
-        private readonly DataGridView grid = new DataGridView { Name = "grid", Dock = DockStyle.Fill };
+        private readonly DataGridView grid = new DataGridView { Name = "grid", Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false };
+        private BindingList<CustomField> fields;
 
         public SettingsCustomFields()
         {
+            var bar = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
+            var add = new Button { Name = "btnAdd", Text = "Add", AutoSize = true };
+            var delete = new Button { Name = "btnDelete", Text = "Delete", AutoSize = true };
+            add.Click += (s, e) =>
+            {
+                fields.Add(new CustomField());
+                UVSettingMgr.Save(SettingsManager.SETTINGS, true);
+            };
+            delete.Click += (s, e) =>
+            {
+                if (grid.CurrentRow != null)
+                {
+                    fields.RemoveAt(grid.CurrentRow.Index);
+                    UVSettingMgr.Save(SettingsManager.SETTINGS, true);
+                }
+            };
+            bar.Controls.Add(add);
+            bar.Controls.Add(delete);
             Controls.Add(grid);
+            Controls.Add(bar);
         }
 
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            grid.DataSource = new BindingList<CustomField>(SettingsManager.SETTINGS.CustomFields);
+            grid.DataSource = fields = new BindingList<CustomField>(SettingsManager.SETTINGS.CustomFields);
             grid.CellFormatting += (s, a) =>
             {
                 if (grid.Columns[a.ColumnIndex].DataPropertyName == nameof(CustomField.UnsupportedCharacters) && a.Value != null)
@@ -41,7 +61,6 @@ namespace DaldaLor.Panels
                 }
             };
             grid.CellValueChanged += (s, a) => UVSettingMgr.Save(SettingsManager.SETTINGS, true);
-            grid.UserDeletedRow += (s, a) => UVSettingMgr.Save(SettingsManager.SETTINGS, true);
         }
     }
 }

@@ -293,12 +293,12 @@ namespace DaldaLor.Panels
         /// </summary>
         private void SubmitTicket()
         {
-            CopyFile();
             TicketModel ticketmodel = new TicketModel();
             ticketmodel.CustomerEmail = tb_Email.Text;
            
             try
             {
+                CopyFile();
 
                 if (ticketmodel.CustomerEmail != "" && IsEmailValid(ticketmodel.CustomerEmail))
                 {

@@ -307,10 +307,12 @@ namespace DaldaLor.Code.DocEngines
         }
 
         /// <summary>
-        /// Shows the reader's state; the serial number is logged and kept on each connect.
+        /// Shows the engine's version labels and the reader's state; the serial number is logged
+        /// and kept on each connect.
         /// </summary>
         public override void RefreshReaderStatus()
         {
+            MAIN.SetEngineVersionLabels();
             if (!session.ReaderConnected)
             {
                 MAIN.ShowScannerStatusMessage("Scanner Status : No scanner detected.");

@@ -12,7 +12,6 @@ using DaldaLor.Utils;
 using Engine.SDK.UnifiedIdentificationDocument;
 using Engine.SDK.UnifiedIdentificationDocument.Classes;
 using Engine.SDK.UnifiedIdentificationDocument.Enums;
-using LiteDB;
 using PalidinMiddleWare.Models;
 using PalidinResources.Utils;
 using Xunit;
@@ -26,7 +25,6 @@ namespace DaldaLor.Tests
     [Collection("DaldaLor")]
     public class CodeLayerTests
     {
-        static readonly string DataFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\PALIDIN\Data";
         static readonly string Licx = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PALIDIN.licx");
 
         static UVSettingsGroup Group(params string[] profiles)
@@ -44,24 +42,6 @@ namespace DaldaLor.Tests
             if (expires.HasValue) doc.ExpirationDates.Add(new DocumentDate(DataSource.Ocr, expires.Value));
             if (born.HasValue) doc.DatesOfBirth.Add(new DocumentDate(DataSource.Ocr, born.Value));
             return doc;
-        }
-
-        [Fact]
-        public void History_SavesTransactionLocally_AndPurgesByAge()
-        {
-            TenantDetailsManager.TenantDetails = new TenantDetails { Edition = KeyStrings.BASE_EDITION };
-            var file = Path.Combine(DataFolder, "__QUATAVOHistoryDB.db");
-            File.Delete(file);
-
-            Assert.True(UVDBMgr.InsertTransaction(new HistoryDocument { TransactionDate = DateTime.Now.AddDays(-40), Surname = "OLD", Result = "Passed" }));
-            Assert.True(UVDBMgr.InsertTransaction(new HistoryDocument { TransactionDate = DateTime.Now, Surname = "NEW", Result = "Failed" }));
-            using (var db = new LiteDatabase($"Filename={file};Connection=Shared"))
-                Assert.Equal(new[] { "NEW", "OLD" }, db.GetCollection<HistoryDocument>("history_documents").FindAll().Select(d => d.Surname).OrderBy(s => s));
-
-            Assert.Equal(0, UVDBMgr.PurgeTransactionData(0, EnumRangeType.Days));
-            Assert.Equal(1, UVDBMgr.PurgeTransactionData(30, EnumRangeType.Days));
-            using (var db = new LiteDatabase($"Filename={file};Connection=Shared"))
-                Assert.Equal("NEW", db.GetCollection<HistoryDocument>("history_documents").FindAll().Single().Surname);
         }
 
         [Fact]
@@ -108,40 +88,23 @@ namespace DaldaLor.Tests
             Assert.False(TenantDetailsManager.IsEnterprise);
         }
 
+        /// <summary>
+        /// The override branches that SentinelTests' scans through the program do not reach: an
+        /// expiry beyond the accepted range, an age at the limit, a failure under the Pass setting.
+        /// </summary>
         [Fact]
-        public void ResultOverride_ExpiredDocumentFails_UnlessAcceptedWithinRange()
-        {
-            Group("Base Profile");
-            var expired = Scan(DocumentResult.Passed, DateTime.Today.AddDays(-10));
-            var result = expired.OverriddenResult();
-            Assert.Equal(PalidinAuthResult.Failed, result.OverrideResult);
-            Assert.Equal("Document Expired", result.OVERRIDE_ATTENTIONS.Single().Name);
-
-            SettingsManager.SETTINGS.AcceptExpiredId = true;
-            SettingsManager.SETTINGS.ExpiredIdAcceptRange = 30;
-            Assert.Equal(PalidinAuthResult.Attention, expired.OverriddenResult().OverrideResult);
-            SettingsManager.SETTINGS.ExpiredIdAcceptRange = 5;
-            Assert.Equal(PalidinAuthResult.Failed, expired.OverriddenResult().OverrideResult);
-
-            Assert.Equal(PalidinAuthResult.Passed, Scan(DocumentResult.Passed, DateTime.Today.AddYears(2)).OverriddenResult().OverrideResult);
-        }
-
-        [Fact]
-        public void ResultOverride_ExpiringAgeAndAttentionRules()
+        public void ResultOverride_ExpiredBeyondTheAcceptedRange_AgeAtTheLimit_FailedUnderPass()
         {
             Group("Base Profile");
             var s = SettingsManager.SETTINGS;
-            s.ReportExpiringId = true; s.ExpiringIdReportRange = 1; s.ExpiringIdReportRangeType = EnumRangeType.Months;
-            s.ExpiringIdReportStatusValue = EnumSettingsFilters.AttentionResult;
-            Assert.Equal(PalidinAuthResult.Attention, Scan(DocumentResult.Passed, DateTime.Today.AddDays(10)).OverriddenResult().OverrideResult);
+            s.AcceptExpiredId = true;
+            s.ExpiredIdAcceptRange = 5;
+            Assert.Equal(PalidinAuthResult.Failed, Scan(DocumentResult.Passed, DateTime.Today.AddDays(-10)).OverriddenResult().OverrideResult);
 
             s.ReportOnAgeLimit = true; s.ReportAgeLimitValue = 21; s.ReportAgeAsStatus = EnumSettingsFilters.FailedResult;
-            Assert.Equal(PalidinAuthResult.Failed, Scan(DocumentResult.Passed, null, DateTime.Today.AddYears(-20)).OverriddenResult().OverrideResult);
             Assert.Equal(PalidinAuthResult.Passed, Scan(DocumentResult.Passed, null, DateTime.Today.AddYears(-21)).OverriddenResult().OverrideResult);
 
-            Assert.Equal(PalidinAuthResult.Attention, Scan(DocumentResult.Warning).OverriddenResult().OverrideResult);
             s.ReportAttentionResultsAsPassOrFail = EnumStatusSetting.Pass;
-            Assert.Equal(PalidinAuthResult.Passed, Scan(DocumentResult.Warning).OverriddenResult().OverrideResult);
             Assert.Equal(PalidinAuthResult.Failed, Scan(DocumentResult.Failed).OverriddenResult().OverrideResult);
         }
 

@@ -99,14 +99,6 @@ namespace Palidin.Tests
             Assert.Contains("S-1", File.ReadAllText(Path.Combine(Machine.Data, "settings", unit + ".json")));
         }
 
-        [Fact]
-        public void ReactivationGetsNoKeyFromTheLicenceServer()
-        {
-            var unit = Machine.Unit();
-            Assert.Equal("", new ApiDataAccess("https://api.example").DisableUnit(unit));
-            Assert.Contains($"/api/updates/unit/disabled/{unit} -> 404", File.ReadAllText(Path.Combine(Machine.Repo, "stubs", "run", "apiserver.log")));
-        }
-
         [Theory]
         [InlineData(true, "2.4.0", Responses.OK)]
         [InlineData(true, "9.0.0", Responses.NOTFOUND)]

@@ -37,7 +37,7 @@ namespace ELDAVAN
         /// <summary>
         /// Win32 call that returns the process id at the other end of a named pipe.
         /// </summary>
-        [DllImport("kernel32.dll", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("kernel32.dll", CallingConvention = CallingConvention.StdCall)]
         static extern bool GetNamedPipeClientProcessId(IntPtr pipe, out int clientProcessId);
 
         public Client(NamedPipeServerStream pipe, Encoding encoding, EventHandler<string> messageReceivedDelegate, EventHandler disconnectedDelegate)

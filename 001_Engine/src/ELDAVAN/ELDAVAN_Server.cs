@@ -137,6 +137,10 @@ namespace ELDAVAN
                         {
                             data = (T)invoke.Parameter;
                         }
+                        else if (invoke.Parameter == null)
+                        {
+                            data = default(T);
+                        }
                         else
                         {
                             data = JsonConvert.DeserializeObject<T>(invoke.Parameter.ToString());

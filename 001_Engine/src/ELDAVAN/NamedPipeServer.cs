@@ -134,7 +134,20 @@ namespace ELDAVAN
                 if (_pipe != null)
                 {
                     Common.Logger.Logger.Log(LogLevel.Verbose, "ELDAVAN - Client Connected", null);
-                    _pipe.EndWaitForConnection(ar);
+                    try
+                    {
+                        _pipe.EndWaitForConnection(ar);
+                    }
+                    catch (System.IO.IOException e)
+                    {
+                        Common.Logger.Logger.Log(LogLevel.Error, null, e);
+                        if (ar == _iar)
+                            _iar = null;
+                        _pipe.Dispose();
+                        CreatePipe();
+                        InitPipe();
+                        return;
+                    }
                     if (ar == _iar)
                         _iar = null;
                     Client client = new Client(_pipe, Encoding, clientMessageReceived, clientDisconnected);

@@ -163,11 +163,11 @@ namespace Engine.SDK
         {
             do
             {
-                // The lock covers only the connect attempt. SafeExecute and Connection_Closed also
-                // write _service, and they do so outside this lock.
+                // The lock covers only the connect attempt. SafeExecute connects under the same
+                // lock; its error path and Connection_Closed write _service outside this lock.
                 lock (_threadLock)
                 {
-                    _engineConnected = TryConnect();
+                    _engineConnected = _service != null || TryConnect();
                 }
 
                 if (!_engineConnected)
@@ -182,6 +182,8 @@ namespace Engine.SDK
         {
             // A new client is built on every attempt, and every engine event is registered before
             // Connect so no event is lost once the connection opens.
+            if (_service != null)
+                _service.Disconnected -= Connection_Closed;
             _service = new ELDAVAN.ELDAVAN_Client(_engineEndpoint);
             _service.On("ScanStarted", service_ScanStarted);
             _service.On("ScanError", service_ScanError);
@@ -255,10 +257,15 @@ namespace Engine.SDK
 
                     // TryConnect replaces _service on success and sets it to null on failure, so
                     // the retry below always uses the new client.
-                    if (!TryConnect())
-                        throw;
+                    ELDAVAN.ELDAVAN_Client client;
+                    lock (_threadLock)
+                    {
+                        if (!TryConnect())
+                            throw;
+                        client = _service;
+                    }
 
-                    action(_service);
+                    action(client);
                 }
             }
             catch (InvalidOperationException ex)
@@ -294,11 +301,13 @@ namespace Engine.SDK
 
             try
             {
+                _service.Disconnected -= Connection_Closed;
                 _service.Invoke("Shutdown");
                 _service = null;
             }
             catch (Exception e)
             {
+                _service.Disconnected += Connection_Closed;
                 Common.Logger.Logger.Log(Common.Logger.LogLevel.Error, null, e);
             }
         }
@@ -631,10 +640,10 @@ namespace Engine.SDK
             var pipename = Encoding.UTF8.GetString(currBuffer);
             // The first 36 bytes name the pipe; any bytes after them are read as a decimal offset.
             // Example: a 36-byte name followed by "4096" gives offset 4096, while a 36-byte buffer
-            // or a non-numeric tail passes -1. The pipe name itself is decoded from the whole
-            // buffer, offset digits included.
+            // or a non-numeric tail passes -1. With an offset, the pipe name is decoded from the
+            // first 36 bytes only.
             if (currBuffer.Length > 36 && int.TryParse(Encoding.UTF8.GetString(currBuffer.Skip(36).ToArray()), out int dataOffset))   //Synchronous or Asynchronous without profile option
-                return NamedPipeImageClient.GetImage(pipename, 15000, dataOffset);
+                return NamedPipeImageClient.GetImage(Encoding.UTF8.GetString(currBuffer, 0, 36), 15000, dataOffset);
             else //Asynchronous with profile option  (no offset included)
                 return NamedPipeImageClient.GetImage(pipename, 15000, -1);
         }

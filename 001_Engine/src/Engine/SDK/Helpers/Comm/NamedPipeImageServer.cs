@@ -27,17 +27,17 @@ namespace Engine.SDK.Helpers.Comm
         {
             _pipeName = pipeName;
             _imageData = imageData;
-            InitPipe();
-            // InitPipe runs before _maxRequests is set, so the first connection callback may see
-            // the count still at zero.
+            // _maxRequests is set before InitPipe, so the first connection callback sees the full
+            // count.
             _maxRequests = maxRequests;
+            InitPipe();
         }
 
         private void InitPipe()
         {
             var security = new PipeSecurity();
             var identity = new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null);
-            security.AddAccessRule(new PipeAccessRule(identity, PipeAccessRights.FullControl, AccessControlType.Allow));
+            security.AddAccessRule(new PipeAccessRule(identity, PipeAccessRights.ReadWrite | PipeAccessRights.Synchronize, AccessControlType.Allow));
             identity = new SecurityIdentifier(WellKnownSidType.CreatorOwnerSid, null);
             security.AddAccessRule(new PipeAccessRule(identity, PipeAccessRights.FullControl, AccessControlType.Allow));
             identity = new SecurityIdentifier(WellKnownSidType.LocalSystemSid, null);

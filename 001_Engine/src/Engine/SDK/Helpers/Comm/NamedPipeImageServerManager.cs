@@ -61,6 +61,14 @@ namespace Engine.SDK.Helpers.Comm
                 }
                 _servers.Clear();
             }
+            var timer = _timeoutTimer;
+            if (timer != null)
+            {
+                timer.Stop();
+                timer.Elapsed -= _timeoutTimer_Elapsed;
+                timer.Dispose();
+                _timeoutTimer = null;
+            }
             GC.SuppressFinalize(this);
         }
 

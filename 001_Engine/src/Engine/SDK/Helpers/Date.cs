@@ -213,7 +213,21 @@ namespace Engine.SDK.Helpers
                     return new Date(dt.Month, dt.Day, dt.Year);
                 }
             }
+            else if (_dataFormat_Aaa_DDDD.IsMatch(str))
+            {
+                if (DateTime.TryParse(str, formatProvider, DateTimeStyles.AllowWhiteSpaces, out dt))
+                {
+                    return new Date(dt.Month, null, dt.Year);
+                }
+            }
             else if (_dateFormat_DD_DDDD.IsMatch(str))
+            {
+                if (DateTime.TryParse(str, formatProvider, DateTimeStyles.AllowWhiteSpaces, out dt))
+                {
+                    return new Date(dt.Month, null, dt.Year);
+                }
+            }
+            else if (_dateFormat_DDDD_DD.IsMatch(str))
             {
                 if (DateTime.TryParse(str, formatProvider, DateTimeStyles.AllowWhiteSpaces, out dt))
                 {
@@ -255,6 +269,10 @@ namespace Engine.SDK.Helpers
             if (Year.HasValue)
             {
                 Year += years;
+                if (Month.HasValue && Day.HasValue && Day.Value > LastDayOfMonth(Year.Value, Month.Value))
+                {
+                    Day = LastDayOfMonth(Year.Value, Month.Value);
+                }
             }
         }
 

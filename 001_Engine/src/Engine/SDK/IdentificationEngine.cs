@@ -196,10 +196,10 @@ namespace Engine.SDK
                 else
                 {
                     // Before the engine connects the value is only queued, and the getter keeps
-                    // returning the previous value until the queue is replayed. Dictionary.Add
-                    // throws ArgumentException if this property is set a second time before the
-                    // engine connects. The other settable properties below follow the same rule.
-                    _offlineProperties.Add("VPLPath", value);
+                    // returning the previous value until the queue is replayed. Setting this
+                    // property again before the engine connects replaces the queued value. The
+                    // other settable properties below follow the same rule.
+                    _offlineProperties["VPLPath"] = value;
                 }
             }
         }
@@ -223,7 +223,7 @@ namespace Engine.SDK
                 }
                 else
                 {
-                    _offlineProperties.Add("VPLEnabled", value);
+                    _offlineProperties["VPLEnabled"] = value;
                 }
             }
         }
@@ -247,7 +247,7 @@ namespace Engine.SDK
                 }
                 else
                 {
-                    _offlineProperties.Add("LoggingEnabled", value);
+                    _offlineProperties["LoggingEnabled"] = value;
                 }
             }
         }
@@ -275,7 +275,7 @@ namespace Engine.SDK
                 }
                 else
                 {
-                    _offlineProperties.Add("DuplexModeEnabled", value);
+                    _offlineProperties["DuplexModeEnabled"] = value;
                 }
             }
         }
@@ -299,7 +299,7 @@ namespace Engine.SDK
                 }
                 else
                 {
-                    _offlineProperties.Add("DuplexForPassports", value);
+                    _offlineProperties["DuplexForPassports"] = value;
                 }
             }
         }
@@ -323,7 +323,7 @@ namespace Engine.SDK
                 }
                 else
                 {
-                    _offlineProperties.Add("RawImagesEnabled", value);
+                    _offlineProperties["RawImagesEnabled"] = value;
                 }
             }
         }
@@ -369,7 +369,7 @@ namespace Engine.SDK
                 }
                 else
                 {
-                    _offlineProperties.Add("ImageQuality", value);
+                    _offlineProperties["ImageQuality"] = value;
                 }
             }
         }
@@ -457,7 +457,7 @@ namespace Engine.SDK
                 }
                 else
                 {
-                    _offlineProperties.Add("AutoEject", value);
+                    _offlineProperties["AutoEject"] = value;
                 }
             }
         }
@@ -478,7 +478,7 @@ namespace Engine.SDK
                 }
                 else
                 {
-                    _offlineProperties.Add("TriggerMode", value);
+                    _offlineProperties["TriggerMode"] = value;
                 }
             }
         }
@@ -501,7 +501,7 @@ namespace Engine.SDK
                 }
                 else
                 {
-                    _offlineProperties.Add("ScanNotificationsEnabled", value);
+                    _offlineProperties["ScanNotificationsEnabled"] = value;
                 }
             }
         }
@@ -524,7 +524,7 @@ namespace Engine.SDK
                 }
                 else
                 {
-                    _offlineProperties.Add("ProcessingNotificationsEnabled", value);
+                    _offlineProperties["ProcessingNotificationsEnabled"] = value;
                 }
             }
         }
@@ -547,7 +547,7 @@ namespace Engine.SDK
                 }
                 else
                 {
-                    _offlineProperties.Add("ScannerConnectedNotificationsEnabled", value);
+                    _offlineProperties["ScannerConnectedNotificationsEnabled"] = value;
                 }
             }
         }
@@ -572,10 +572,16 @@ namespace Engine.SDK
             get { return _mdlConfiguration; }
             set
             {
-                _mdlConfiguration = value;
-                // Sent immediately with no offline queue, unlike the other settings; _comm is
-                // assigned only by Initialize.
-                _comm.CallMethod("SetMdlConfiguration", value);
+                if (_engineProcessConnected)
+                {
+                    _mdlConfiguration = value;
+                    _comm.CallMethod("SetMdlConfiguration", value);
+                }
+                else
+                {
+                    // Queued like the other settings until the engine connects.
+                    _offlineProperties["MdlConfiguration"] = value;
+                }
             }
         }
 
@@ -1102,6 +1108,9 @@ namespace Engine.SDK
                         break;
                     case "TriggerMode":
                         TriggerMode = (TriggerMode)value;
+                        break;
+                    case "MdlConfiguration":
+                        MdlConfiguration = value as MdlConfiguration;
                         break;
                     default:
                         return;

@@ -21,14 +21,14 @@ namespace Engine.SDK.UnifiedIdentificationDocument.Classes
         public SampleCollectionSettings() { }
 
         /// <summary>
-        /// Passing null, including the default for sampleKeySettings, replaces the empty list with
-        /// null.
+        /// Passing null for additionalSampleDetails replaces the empty list with null; a null
+        /// sampleKeySettings, including the default, leaves an empty list.
         /// </summary>
         public SampleCollectionSettings(List<AdditionalSampleDetail> additionalSampleDetails,
             List<SampleKeySetting> sampleKeySettings = null)
         {
             AdditionalSampleDetails = additionalSampleDetails;
-            SampleKeySettings = sampleKeySettings;
+            SampleKeySettings = sampleKeySettings ?? new List<SampleKeySetting>();
         }
     }
 }

@@ -53,7 +53,7 @@ namespace PalidinUpdaterManager.Utils
         {
             using (WebClient client = new WebClient())
             {
-                client.DownloadFile(msiLink, msiLocalPath);
+                client.DownloadFile(link, locationPath);
             }
         }
 

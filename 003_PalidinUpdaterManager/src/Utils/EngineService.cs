@@ -41,8 +41,10 @@ namespace PalidinUpdaterManager.Utils
             {
                 try
                 {
-                    // TryAddWithoutValidation appends rather than replaces, so each call on the
-                    // same instance adds another copy of these headers to every later request.
+                    // TryAddWithoutValidation appends rather than replaces, so any earlier copy of
+                    // these headers is removed first to keep a single value on later requests.
+                    httpClient.DefaultRequestHeaders.Remove("Ocp-Apim-Subscription-Key");
+                    httpClient.DefaultRequestHeaders.Remove("api-version");
                     httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "YOUR-APIM-SUBSCRIPTION-KEY");
                     httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
                     // Blocks on the async call, so the calling thread waits for the whole round
@@ -96,6 +98,8 @@ namespace PalidinUpdaterManager.Utils
         {
             try
             {
+                httpClient.DefaultRequestHeaders.Remove("Ocp-Apim-Subscription-Key");
+                httpClient.DefaultRequestHeaders.Remove("api-version");
                 httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "YOUR-APIM-SUBSCRIPTION-KEY");
                 httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
                 var response = httpClient.GetAsync($"{KeyStrings.MIDDLEWAREROUTE}/api/units/msi/{unit_id}").GetAwaiter().GetResult();

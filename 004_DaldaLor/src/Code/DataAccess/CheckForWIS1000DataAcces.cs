@@ -36,8 +36,10 @@ namespace DaldaLor.Code.DataAccess
                 {
                     try
                     {
-                        // TryAddWithoutValidation does not replace an existing header, so repeat
-                        // calls on this instance leave a single value in place.
+                        // TryAddWithoutValidation appends to an existing header, so any earlier
+                        // value is removed first and repeat calls on this instance send a single value.
+                        httpClient.DefaultRequestHeaders.Remove("Ocp-Apim-Subscription-Key");
+                        httpClient.DefaultRequestHeaders.Remove("api-version");
                         httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "YOUR_SUBSCRIPTION_KEY");
                         httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
                         var getUserTask = httpClient.GetAsync(KeyStrings.MIDDLEWAREROUTE + "/api/checkScannerName/" + serialNo);

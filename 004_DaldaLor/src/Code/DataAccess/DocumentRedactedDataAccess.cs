@@ -46,6 +46,8 @@ namespace DaldaLor.Code.DataAccess
             loggerDog.LogInfo($"[GetDocCoordinates] [UnitId: {unitId}] [MachineName: {Environment.MachineName}] [StateCode: {stateCode}] [Engine: {engine}] [idType: {idType}] Get coordinates start");
             try
             {
+                httpClient.DefaultRequestHeaders.Remove("Ocp-Apim-Subscription-Key");
+                httpClient.DefaultRequestHeaders.Remove("api-version");
                 httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "YOUR_SUBSCRIPTION_KEY");
                 httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
                 // engine is only logged. The route uses unitId, stateCode and idType.
@@ -101,6 +103,8 @@ namespace DaldaLor.Code.DataAccess
                 logger.Info($"[SendEmailNotificationForCoordites] [UnitId: {unitId}] [MachineName: {Environment.MachineName}] [documentId: {documentId}] [tenantId: {tenantId}] Send Email coordinates start");
                 loggerDog.LogInfo($"[SendEmailNotificationForCoordites] [UnitId: {unitId}] [MachineName: {Environment.MachineName}] [documentId: {documentId}] [tenantId: {tenantId}] Send Email coordinates start");
 
+                httpClient.DefaultRequestHeaders.Remove("Ocp-Apim-Subscription-Key");
+                httpClient.DefaultRequestHeaders.Remove("api-version");
                 httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "YOUR_SUBSCRIPTION_KEY");
                 httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
                 // The route order is unit, document, tenant, source. The server binds segments by

@@ -55,6 +55,8 @@ namespace DaldaLor.Code.DataAccess
                 {
                     // These headers go on the client's default headers, so they travel with every
                     // later request made through this instance.
+                    httpClient.DefaultRequestHeaders.Remove("Ocp-Apim-Subscription-Key");
+                    httpClient.DefaultRequestHeaders.Remove("api-version");
                     httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
                     httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
                     var response = httpClient.GetAsync($"{KeyStrings.MIDDLEWAREROUTE}/api/updates/unit/engine/{unitId}").GetAwaiter().GetResult();
@@ -89,6 +91,8 @@ namespace DaldaLor.Code.DataAccess
             {
                 try
                 {
+                    httpClient.DefaultRequestHeaders.Remove("Ocp-Apim-Subscription-Key");
+                    httpClient.DefaultRequestHeaders.Remove("api-version");
                     httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
                     httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
                     var url = $"{KeyStrings.MIDDLEWAREROUTE}/api/units/registration/{tenantId}";
@@ -127,6 +131,8 @@ namespace DaldaLor.Code.DataAccess
                 {
                     logger.Info($"[GetRegistryInfo] [UnitName: {unitId}] [TenantId: {tenantId}] Fetching registry info from back.");
                     dataDog.LogInfo($"[GetRegistryInfo] [UnitName: {unitId}] [TenantId: {tenantId}] Fetching registry info from back.");
+                    httpClient.DefaultRequestHeaders.Remove("Ocp-Apim-Subscription-Key");
+                    httpClient.DefaultRequestHeaders.Remove("api-version");
                     httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
                     httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
                     var url = $"{KeyStrings.MIDDLEWAREROUTE}/api/updates/unit/engine/{unitId}/{tenantId}";

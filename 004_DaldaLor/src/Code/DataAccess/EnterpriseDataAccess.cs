@@ -45,7 +45,7 @@ namespace DaldaLor.Code.DataAccess
             // The class name is built from type and issue, e.g. "Driver License (2019)", before
             // the record is posted so the server stores it.
             historyDocument.DocumentClassName = $"{historyDocument.DocumentTypeName} ({historyDocument.DocumentTypeIssue})";
-            Task<string> newDoc = InsertTransaction2(historyDocument);
+            Task<string> newDoc = Task.Run(() => InsertTransaction2(historyDocument));
             // Guid.Parse throws if the service returns an empty or non-GUID id, and the rest of
             // the method then does not run.
             Guid newDocId = Guid.Parse(newDoc.Result);
@@ -159,10 +159,9 @@ namespace DaldaLor.Code.DataAccess
                         int currentAttempt = 0;
 
                         actionsImg.Enqueue(() => {
-                            // An empty image id counts one attempt and retries, up to 3 posts. A
-                            // validation result of "Fail" or empty counts one attempt and then
-                            // stops without retrying, so only a run of three empty ids reaches the
-                            // max-attempts branch.
+                            // An empty image id or a validation result of "Fail" or empty counts
+                            // one attempt and retries, up to 3 posts, so three failed attempts
+                            // reach the max-attempts branch.
                             while (currentAttempt < maxAttempts) {
                                 // With FailImagesForTests set, no post is made and imagetId stays
                                 // empty, so all 3 attempts fail on purpose and the image goes down
@@ -180,7 +179,7 @@ namespace DaldaLor.Code.DataAccess
                                     string apiValidateImage = ImagesDataAccess.ValidateImageApi(imagetId).Result.ToString();
                                     if (String.IsNullOrEmpty(apiValidateImage) || apiValidateImage == "Fail") {
                                         currentAttempt++;
-                                        break;
+                                        continue;
                                     } else {
                                         Logger.Info($"[InsertTransaction] [Photo] [{userLastName}] Successful Attempt {currentAttempt + 1} to upload image .");
                                         dataDog.LogInfo($"[InsertTransaction] [Photo] [{userLastName}] [DocumentId: {newDocId}] Successful Attempt {currentAttempt + 1} to upload image .");
@@ -188,9 +187,8 @@ namespace DaldaLor.Code.DataAccess
                                     }
                                 }
                             }
-                            // Reached only when every attempt returned an empty id; an image that
-                            // failed validation leaves this check false and is not reported as
-                            // failed.
+                            // Reached only when every attempt failed; the image is then zipped
+                            // and reported as failed.
                             if (currentAttempt >= maxAttempts) {
                                 Logger.Error($"[InsertTransaction] [Photo] [{userLastName}] [DocumentId: {newDocId}] Max attempts reached without successful image upload.");
                                 dataDog.LogError($"[InsertTransaction] [Photo] [{userLastName}] [DocumentId: {newDocId}] Max attempts reached without successful image upload.");
@@ -231,7 +229,7 @@ namespace DaldaLor.Code.DataAccess
                                     string apiValidateImage = ImagesDataAccess.ValidateImageApi(imagetId).Result.ToString();
                                     if (String.IsNullOrEmpty(apiValidateImage) || apiValidateImage == "Fail") {
                                         currentAttempt++;
-                                        break;
+                                        continue;
                                     } else {
                                         Logger.Info($"[InsertTransaction] [Front White] [{userLastName}] Successful Attempt {currentAttempt + 1} to upload image .");
                                         dataDog.LogInfo($"[InsertTransaction] [Front White] [{userLastName}] [DocumentId: {newDocId}] Successful Attempt {currentAttempt + 1} to upload image .");
@@ -285,7 +283,7 @@ namespace DaldaLor.Code.DataAccess
                                     
                                     if (String.IsNullOrEmpty(apiValidateImage) || apiValidateImage == "Fail") {
                                         currentAttempt++;
-                                        break;
+                                        continue;
                                     } else {
                                         Logger.Info($"[InsertTransaction] [Other_{imgName}] [{userLastName}] [DocumentId: {newDocId}] Successful Attempt {currentAttempt + 1} to upload image.");
                                         dataDog.LogInfo($"[InsertTransaction] [Other_{imgName}] [{userLastName}] [DocumentId: {newDocId}] Successful Attempt {currentAttempt + 1} to upload image.");

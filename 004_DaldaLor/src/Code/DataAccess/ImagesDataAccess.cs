@@ -27,8 +27,8 @@ namespace DaldaLor.Code.DataAccess
 
         public static string PostImage(Guid documentId, string imageClass, string image)
         {
-            _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
-            _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
+            if (!_httpClient.DefaultRequestHeaders.Contains("Ocp-Apim-Subscription-Key")) _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
+            if (!_httpClient.DefaultRequestHeaders.Contains("api-version")) _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
             var httpContent = new StringContent(image, Encoding.UTF8, "application/json");
             // Blocks on the result, so calling this on a UI thread waits for the whole upload.
             // Only the success flag is inspected, and the result is the literal text Ok or Fail.
@@ -42,8 +42,8 @@ namespace DaldaLor.Code.DataAccess
         /// </summary>
         public static async Task<Guid?> PostImageByte(Guid documentId, string imageClass, byte[] image)
         {
-            _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
-            _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
+            if (!_httpClient.DefaultRequestHeaders.Contains("Ocp-Apim-Subscription-Key")) _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
+            if (!_httpClient.DefaultRequestHeaders.Contains("api-version")) _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
             using (MultipartFormDataContent content = new MultipartFormDataContent())
             {
                 content.Add(new ByteArrayContent(image), "image", "image.jpg");
@@ -70,8 +70,8 @@ namespace DaldaLor.Code.DataAccess
         /// </summary>
         public static async Task<Guid?> PostImageByteNew(Guid documentId, string imageClass, byte[] image)
         {
-            _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
-            _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
+            if (!_httpClient.DefaultRequestHeaders.Contains("Ocp-Apim-Subscription-Key")) _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
+            if (!_httpClient.DefaultRequestHeaders.Contains("api-version")) _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
 
             try
             {
@@ -114,8 +114,8 @@ namespace DaldaLor.Code.DataAccess
         /// </summary>
         public static async Task<Guid?> PostAlertImageByte(Guid documentId, string displayName, byte[] image)
         {
-            _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
-            _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
+            if (!_httpClient.DefaultRequestHeaders.Contains("Ocp-Apim-Subscription-Key")) _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
+            if (!_httpClient.DefaultRequestHeaders.Contains("api-version")) _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
             var unitId = QUATAVOUtility.GetZENVILIXUnitKey();
             using (MultipartFormDataContent content = new MultipartFormDataContent())
             {
@@ -141,8 +141,8 @@ namespace DaldaLor.Code.DataAccess
         /// </summary>
         public static async Task<string> ValidateImageApi(string imageId)
         {
-            _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
-            _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
+            if (!_httpClient.DefaultRequestHeaders.Contains("Ocp-Apim-Subscription-Key")) _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
+            if (!_httpClient.DefaultRequestHeaders.Contains("api-version")) _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
             var httpContent = new StringContent(imageId, Encoding.UTF8, "application/json");
             var unitId = QUATAVOUtility.GetZENVILIXUnitKey();
             string singlepath = "/";
@@ -166,8 +166,8 @@ namespace DaldaLor.Code.DataAccess
         /// </summary>
         public static async Task<string> ValidateImageApiAlert(string imageId)
         {
-            _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
-            _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
+            if (!_httpClient.DefaultRequestHeaders.Contains("Ocp-Apim-Subscription-Key")) _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
+            if (!_httpClient.DefaultRequestHeaders.Contains("api-version")) _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
             var httpContent = new StringContent(imageId, Encoding.UTF8, "application/json");
             var unitId = QUATAVOUtility.GetZENVILIXUnitKey();
             string singlepath = "/";
@@ -191,8 +191,8 @@ namespace DaldaLor.Code.DataAccess
         /// </summary>
         public static async Task<string> GetPassword(Guid unitId, Guid tenantId)
         {
-            _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
-            _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
+            if (!_httpClient.DefaultRequestHeaders.Contains("Ocp-Apim-Subscription-Key")) _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
+            if (!_httpClient.DefaultRequestHeaders.Contains("api-version")) _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
             using (MultipartFormDataContent content = new MultipartFormDataContent())
             {
                 content.Add(new StringContent(unitId.ToString()), "unitId");
@@ -222,8 +222,8 @@ namespace DaldaLor.Code.DataAccess
         /// </summary>
         public static List<AlertsNewPortalModel> GetAlertList(Guid unitId, Guid documentId)
         {
-            _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
-            _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
+            if (!_httpClient.DefaultRequestHeaders.Contains("Ocp-Apim-Subscription-Key")) _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "<subscription-key>");
+            if (!_httpClient.DefaultRequestHeaders.Contains("api-version")) _httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
             string unitPath = "/";
             if (string.IsNullOrEmpty(KeyStrings.MIDDLEWAREROUTE)) unitPath = "";
             using (MultipartFormDataContent content = new MultipartFormDataContent())

@@ -49,6 +49,9 @@ namespace DaldaLor.Code.DataAccess
 
             var request = PrepareDocForNewPortal(historyDocument);
 
+            if (request == null)
+                return "Error: Could not prepare document request.";
+
             var currentFlowId = FlowSettingsManager.CurrentFlowId;
 
             var content = new StringContent(JsonConvert.SerializeObject(request), Encoding.UTF8, "application/json");
@@ -221,6 +224,8 @@ namespace DaldaLor.Code.DataAccess
             }
             catch (Exception ex)
             {
+                dataDog.LogError($"[ERROR] [PrepareDocForNewPortal] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] " +
+                $"Error preparing document. Error: {ex.Message}");
                 return null;
             }
         }

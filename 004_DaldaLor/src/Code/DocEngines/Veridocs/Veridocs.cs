@@ -710,7 +710,7 @@ namespace DaldaLor.Code.DocEngines.Veridocs
 
         public override byte[] GetFieldValueBytes(string name)
         {
-            name = "Document Security Object";
+            name = name ?? "Document Security Object";
             var expath = this.DOCUMENT.DocumentDetails.ToList();
             var derss = expath.Where(f => f.DataSource == DataSource.Rfid);
             var sec = expath.Where(f => f.DataSource == DataSource.Rfid).ToList().FirstOrDefault(f => f.Name == "Document Security Object");

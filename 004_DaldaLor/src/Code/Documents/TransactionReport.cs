@@ -1053,7 +1053,11 @@ namespace DaldaLor.Code.Documents
                     return null;
                 }
 
-                Bitmap image = new System.Drawing.Bitmap(resFilestream);
+                Bitmap image;
+                using (Bitmap loaded = new System.Drawing.Bitmap(resFilestream))
+                {
+                    image = new System.Drawing.Bitmap(loaded);
+                }
                 resFilestream.Close();
 
                 return image;

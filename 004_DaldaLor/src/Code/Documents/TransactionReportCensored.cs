@@ -332,7 +332,7 @@ namespace DaldaLor.Code.Documents
                     end = start + maxLength <= str.Length ? start + maxLength : str.Length;
                 }
                 output.Add(str.Substring(start, end - start));
-                start = end + 1;
+                start = (end < str.Length && str[end] == ' ') ? end + 1 : end;
             }
             return output;
         }
@@ -672,6 +672,8 @@ namespace DaldaLor.Code.Documents
                     otherImage7y2 = RedactionHelper.Coordinates.otherImage7y2
                 };
                 var _bi = CensorImage2(model, img);
+                _bi.Side = img.Side;
+                _bi.Lighting = img.Lighting;
                 imagesRedations.Add(_bi);
             }
 
@@ -753,7 +755,8 @@ namespace DaldaLor.Code.Documents
                     }
                 }
 
-                rows = images.Where(ip => ip.Row == ++r_center);
+                r_center++;
+                rows = images.Where(ip => ip.Row == r_center);
             }
             return offset_y + prevRowMaxHeight + spacingX;
         }
@@ -1000,9 +1003,12 @@ namespace DaldaLor.Code.Documents
             {
                 if (resourceStream == null)
                     return null;
-                var image = new Bitmap(resourceStream);
-                resourceStream.Close();
-                return image;
+                using (var loaded = new Bitmap(resourceStream))
+                {
+                    var image = new Bitmap(loaded);
+                    resourceStream.Close();
+                    return image;
+                }
             }
         }
         private string FormatResourceName(System.Reflection.Assembly assembly, string resourceName)

@@ -762,7 +762,7 @@ public static class QUATAVOUtility
                 }
                 else
                 {
-                    return (enumEngines)rk.GetValue(KeyStrings.ENTERPRISE_REGISTRY_ENGINE_KEY_NAME);
+                    return (enumEngines?)rk.GetValue(KeyStrings.ENTERPRISE_REGISTRY_ENGINE_KEY_NAME);
                 }
             }
         }

@@ -300,9 +300,9 @@ namespace DaldaLor.Code
             // partly written. FileShare.Read lets readers open it meanwhile.
             using (FileStream fileStream = new System.IO.FileStream(fi.FullName, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.Read))
             {
-                // Encoding.Default is the system ANSI code page, so the file is written without a
-                // UTF-8 BOM. Non-ASCII text depends on the machine locale.
-                using (StreamWriter streamWriter = new System.IO.StreamWriter(fileStream, System.Text.Encoding.Default))
+                // The file is written as UTF-8 without a BOM, matching the UTF-8 default used when
+                // it is read back.
+                using (StreamWriter streamWriter = new System.IO.StreamWriter(fileStream, new System.Text.UTF8Encoding(false)))
                 {
                     streamWriter.Write(toJson);
                 }

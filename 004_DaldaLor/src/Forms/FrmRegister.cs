@@ -439,6 +439,8 @@ namespace DaldaLor.Forms
             {
                 // Blocks the calling thread until PowerShell exits. In the activation flow it is
                 // reached from inside the Task.Run work.
+                process.BeginOutputReadLine();
+                process.BeginErrorReadLine();
                 process.WaitForExit();
                 return process.ExitCode;
             }

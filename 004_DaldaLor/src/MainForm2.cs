@@ -1143,21 +1143,19 @@ namespace DaldaLor
                 generalResultsPanel.Dock = DockStyle.Fill;
                 generalResultsPanel.SetResults();
 
-                // Sample saving runs on a thread-pool task, so the call returns before the sample
-                // is saved. The errMsg check further down can run before this task appends to it.
-                Task.Factory.StartNew(() => {
-                    if (Program.ENGINE.GetIsSampleAvailable())
+                // Sample saving runs on the UI thread and finishes before the errMsg check
+                // further down reads it.
+                if (Program.ENGINE.GetIsSampleAvailable())
+                {
+                    DoWorkSample(Program.ENGINE.GetFieldValueDate(Program.ENGINE.UVFields.TransactionDate).GetValueOrDefault(), Program.ENGINE.GetOverriddenResult().OverrideResult, SettingsManager.SETTINGS.SampleAutoCollect, SettingsManager.SETTINGS.SampleFilters);
+                }
+                else
+                {
+                    if (SettingsManager.SETTINGS.SampleAutoCollect)
                     {
-                        DoWorkSample(Program.ENGINE.GetFieldValueDate(Program.ENGINE.UVFields.TransactionDate).GetValueOrDefault(), Program.ENGINE.GetOverriddenResult().OverrideResult, SettingsManager.SETTINGS.SampleAutoCollect, SettingsManager.SETTINGS.SampleFilters);
+                        errMsg.Append("Sample unavailable with this source. ");
                     }
-                    else
-                    {
-                        if (SettingsManager.SETTINGS.SampleAutoCollect)
-                        {
-                            errMsg.Append("Sample unavailable with this source. ");
-                        }
-                    }
-                });
+                }
 
                 ThemeResolutionService.ApplyThemeToControlTree(rpvResults, Program.ThemeName);
                 // The history record is saved after the panels are filled.
@@ -1512,8 +1510,8 @@ namespace DaldaLor
             // continue, else simply return
             if (Program.ENGINE.DocumentSettingsBehaviors.ShouldTakeReport(tuple.Item1, tuple.Item2, tuple.Item3, tuple.Item4))
             {
-                // The report is saved on a task that is not awaited, so DoWork returns with
-                // e.Result unset and the completion handler reads it before it is assigned.
+                // The report is saved on a task that is waited for, so e.Result is set before
+                // DoWork returns.
                 Task.Run(() =>
                 {
                     string xactReport = Presenter.SaveXactReport("", "");
@@ -1523,7 +1521,7 @@ namespace DaldaLor
                     {
                         e.Result = xactReport;
                     }));
-                });
+                }).Wait();
             }
             else
             {

@@ -60,6 +60,7 @@ namespace DaldaLor.Panels
         private RadCheckBox chkOtherImagesResult;
         private RadCheckBox chkFrontImageResult;
         private RadCheckBox chkPortraitImageResult;
+        private bool restoringLevel;
 
         /// <summary>
         /// Every control change writes straight into SettingsManager.SETTINGS and saves it at once.
@@ -69,8 +70,8 @@ namespace DaldaLor.Panels
 
         private void PopulateGeneralPanel()
         {
-            // Without settings the controls keep their designer values. Load still attaches the
-            // handlers afterwards.
+            // Without settings the controls keep their designer values. Load then attaches no
+            // handlers.
             if (SettingsManager.SETTINGS == null)
             {
                 return;
@@ -153,6 +154,10 @@ namespace DaldaLor.Panels
         private void SettingsGeneral_Load(object sender, EventArgs e)
         {
             PopulateGeneralPanel();
+            if (SettingsManager.SETTINGS == null)
+            {
+                return;
+            }
             // Handlers are attached only after the controls are filled, so loading the stored
             // values neither saves nor raises the redacted-report warning. Moving these lines
             // above PopulateGeneralPanel would do both.
@@ -259,10 +264,11 @@ namespace DaldaLor.Panels
 
                     // The warning appears only while either redacted-report flag is set. Otherwise
                     // the lower level is kept with no prompt.
-                    if (SettingsManager.SETTINGS.EnableReportCollectionCensored || SettingsManager.SETTINGS.ReportAutoCollectCensored)
+                    if (!restoringLevel && (SettingsManager.SETTINGS.EnableReportCollectionCensored || SettingsManager.SETTINGS.ReportAutoCollectCensored))
                     {
                         if (MessageBox.Show("Changing the setting will disable the redacted Reports. Do you want to continue?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
                         {
+                            restoringLevel = true;
                             if (oldLevel == HistoryLevel.Basic)
                             {
                                 // Switching another radio On raises that radio's own handler,
@@ -285,6 +291,7 @@ namespace DaldaLor.Panels
                                 this.radBasic.ToggleState = ToggleState.Off;
                                 this.radAdvanced.ToggleState = ToggleState.Off;
                             }
+                            restoringLevel = false;
                             UVSettingMgr.Save(SettingsManager.SETTINGS, true);
                         }
                         else
@@ -314,10 +321,11 @@ namespace DaldaLor.Panels
                     pnlAutoDelete.Enabled = true;
                     tableLayoutPanel1.Enabled = false;
 
-                    if (SettingsManager.SETTINGS.EnableReportCollectionCensored || SettingsManager.SETTINGS.ReportAutoCollectCensored)
+                    if (!restoringLevel && (SettingsManager.SETTINGS.EnableReportCollectionCensored || SettingsManager.SETTINGS.ReportAutoCollectCensored))
                     {
                         if (MessageBox.Show("Changing the setting will disable the redacted Reports. Do you want to continue?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
                         {
+                            restoringLevel = true;
                             if (oldLevel == HistoryLevel.Basic)
                             {
                                 this.radCountOnly.ToggleState = ToggleState.Off;
@@ -336,6 +344,7 @@ namespace DaldaLor.Panels
                                 this.radBasic.ToggleState = ToggleState.Off;
                                 this.radAdvanced.ToggleState = ToggleState.Off;
                             }
+                            restoringLevel = false;
                             UVSettingMgr.Save(SettingsManager.SETTINGS, true);
                         }
                         else

@@ -180,7 +180,7 @@ namespace DaldaLor.Panels
             this.radSaveToLocation.Name = "radSaveToLocation";
             this.radSaveToLocation.Size = new System.Drawing.Size(350, 20);
             this.radSaveToLocation.TabIndex = 12;
-            this.radSaveToLocation.DialogType = Telerik.WinControls.UI.BrowseEditorDialogType.OpenFileDialog;
+            this.radSaveToLocation.DialogType = Telerik.WinControls.UI.BrowseEditorDialogType.RadOpenFolderDialog;
             this.radSaveToLocation.ReadOnly = false;
             // 
             // radSaveToLocationCensored
@@ -190,7 +190,7 @@ namespace DaldaLor.Panels
             this.radSaveToLocationCensored.Name = "radSaveToLocationCensored";
             this.radSaveToLocationCensored.Size = new System.Drawing.Size(350, 20);
             this.radSaveToLocationCensored.TabIndex = 12;
-            this.radSaveToLocationCensored.DialogType = Telerik.WinControls.UI.BrowseEditorDialogType.OpenFileDialog;
+            this.radSaveToLocationCensored.DialogType = Telerik.WinControls.UI.BrowseEditorDialogType.RadOpenFolderDialog;
             this.radSaveToLocationCensored.ReadOnly = false;
             // 
             // saveTransRepLocBtn

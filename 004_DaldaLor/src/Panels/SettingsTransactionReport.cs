@@ -24,8 +24,8 @@ namespace DaldaLor.Panels
 
         /// <summary>
         /// Loads the saved report settings into the controls and only then attaches the change
-        /// handlers, so filling the page does not save or prompt. The purge controls differ: their
-        /// handlers are attached before their values are set.
+        /// handlers, so filling the page does not save or prompt. The purge handlers are attached
+        /// after the saved purge values are restored.
         /// </summary>
         private void SettingsTransactionReport_Load(object sender, EventArgs e)
         {
@@ -104,17 +104,17 @@ namespace DaldaLor.Panels
                 .Select(v => new { Id = (int)v, Value = v.ToString() })
                 .ToList();
 
-            tglPurgeTransactions.ValueChanged += TglPurgeTransaction_ValueChanged;
-            listTransactionsPurge.SelectedValueChanged += SelectTransactionPurgeTime;
-            spinTransactionNumberUntil.ValueChanged += SelectTransactionPurgeTime;
-
-            // These handlers are already attached, so restoring these values can save the settings
-            // during load.
+            // These handlers are attached after the values are restored, so restoring them does
+            // not save the settings during load.
             listTransactionsPurge.Text = SettingsManager.SETTINGS.PurgeDocsTransactionTimeLapse;
             spinTransactionNumberUntil.Value = SettingsManager.SETTINGS.PurgeDocsTransactionTimeNum;
             tglPurgeTransactions.Value = SettingsManager.SETTINGS.TransactionPurgeToggle;
             spinTransactionNumberUntil.Enabled = tglPurgeTransactions.Value;
             listTransactionsPurge.Enabled = tglPurgeTransactions.Value;
+
+            tglPurgeTransactions.ValueChanged += TglPurgeTransaction_ValueChanged;
+            listTransactionsPurge.SelectedValueChanged += SelectTransactionPurgeTime;
+            spinTransactionNumberUntil.ValueChanged += SelectTransactionPurgeTime;
 
             // An empty period selects the entry whose Id is 0.
             if (listTransactionsPurge.Text == "")
@@ -162,7 +162,7 @@ namespace DaldaLor.Panels
         private void RadSaveToLocation_ValueChanged(object sender, EventArgs e)
         {
             SettingsManager.TOPSETTINGS.ReportSaveToPath = radSaveToLocation.Value;
-            radSaveToLocation.DialogType = BrowseEditorDialogType.OpenFileDialog;
+            radSaveToLocation.DialogType = BrowseEditorDialogType.FolderBrowseDialog;
             radSaveToLocation.ReadOnly = false;
             UVSettingMgr.Save(SettingsManager.SETTINGS, true);
         }
@@ -170,7 +170,7 @@ namespace DaldaLor.Panels
         private void RadSaveToLocationCensored_ValueChanged(object sender, EventArgs e)
         {
             SettingsManager.TOPSETTINGS.ReportSaveToPathCensored = radSaveToLocationCensored.Value;
-            radSaveToLocation.DialogType = BrowseEditorDialogType.OpenFileDialog;
+            radSaveToLocation.DialogType = BrowseEditorDialogType.FolderBrowseDialog;
             radSaveToLocation.ReadOnly = false;
             UVSettingMgr.Save(SettingsManager.SETTINGS, true);
         }
@@ -228,12 +228,14 @@ namespace DaldaLor.Panels
                     }
                     else
                     {
-                        // Setting the toggle raises this handler again with the reverted value.
-                        // For an Off value, that run skips the prompt and disables the name
-                        // pattern button.
+                        // The handler is detached while the toggle is reverted, and the name
+                        // pattern button is updated here instead.
+                        tglEnableXactReportsCensored.ValueChanged -= TglEnableXactReportsCensored_ValueChanged;
                         tglEnableXactReportsCensored.Value = !isOn;
+                        tglEnableXactReportsCensored.ValueChanged += TglEnableXactReportsCensored_ValueChanged;
                         SettingsManager.SETTINGS.EnableReportCollectionCensored = !isOn;
                         UVSettingMgr.Save(SettingsManager.SETTINGS, true);
+                        btnSaveNaming.Enabled = SettingsManager.SETTINGS.EnableReportCollectionCensored || SettingsManager.SETTINGS.ReportAutoCollectCensored;
 
                     }
                 }
@@ -302,7 +304,7 @@ namespace DaldaLor.Panels
             SettingsManager.SETTINGS.ReportAutoCollect = isOn;
             UVSettingMgr.Save(SettingsManager.SETTINGS, true);
             // The All and Filter radio buttons follow the full auto-save toggle, while
-            // SetFiltersEnabled ties the check boxes to the redacted auto-save toggle.
+            // SetFiltersEnabled ties the check boxes to either auto-save toggle.
             radAll.Enabled = isOn;
             radFilterIDs.Enabled = isOn;
             SetFiltersEnabled();
@@ -351,12 +353,12 @@ namespace DaldaLor.Panels
         }
 
         /// <summary>
-        /// Enables or disables the five filter boxes together, based only on the redacted auto-save
-        /// toggle.
+        /// Enables or disables the five filter boxes together, based on the full and redacted
+        /// auto-save toggles.
         /// </summary>
         private void SetFiltersEnabled()
         {
-            var isOn = tglXactReportAutoCollectCensored.Value;
+            var isOn = tglXactReportAutoCollect.Value || tglXactReportAutoCollectCensored.Value;
 
             chkIDUnclassified.Enabled = isOn;
             chkGenericUntrained.Enabled = isOn;

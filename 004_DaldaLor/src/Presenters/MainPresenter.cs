@@ -426,13 +426,14 @@ namespace DaldaLor.Presenters
             // TransactionHistorySaveLevel.
             HistoryLevel hl = (HistoryLevel)e.Argument;
 
-            // The insert runs on a further task that is never awaited. DoWork returns at once, so
-            // e.Result is set after completion has already been reported, and exceptions from
-            // InsertTransaction never reach e.Error in bWxact_RunWorkerCompleted.
+            // The insert runs on a further task that DoWork waits for, so e.Result is set before
+            // completion is reported, and exceptions from InsertTransaction reach e.Error in
+            // bWxact_RunWorkerCompleted.
             var task = Task.Factory.StartNew(() =>
            {
                e.Result = Program.ENGINE.InsertTransaction(hl, SettingsManager.SETTINGS.HistoryFields, Program.CustomFieldAnswers);
            });
+            task.GetAwaiter().GetResult();
         }
 
         /// <summary>
@@ -567,9 +568,9 @@ namespace DaldaLor.Presenters
 
                 if (!string.IsNullOrEmpty(overrideFilePath)) reportPath = overrideFilePath;
 
-                // File.OpenWrite does not truncate. Writing a shorter PDF over a longer existing
-                // file leaves trailing bytes from the old file.
-                using (var fs = System.IO.File.OpenWrite(reportPath))
+                // File.Create truncates an existing file, so no trailing bytes from an older,
+                // longer file remain.
+                using (var fs = System.IO.File.Create(reportPath))
                 {
                     var f = new Telerik.Windows.Documents.Fixed.FormatProviders.Pdf.PdfFormatProvider();
 
@@ -619,7 +620,7 @@ namespace DaldaLor.Presenters
 
                 if (!string.IsNullOrEmpty(overrideFilePath)) reportPath = overrideFilePath;
 
-                using (var fs = System.IO.File.OpenWrite(reportPath))
+                using (var fs = System.IO.File.Create(reportPath))
                 {
                     var f = new Telerik.Windows.Documents.Fixed.FormatProviders.Pdf.PdfFormatProvider();
 
@@ -656,8 +657,8 @@ namespace DaldaLor.Presenters
 
         /// <summary>
         /// Builds and saves the full transaction report. A generated report name replaces the
-        /// fallback or override name whenever CalculatedReportFileName can be read without
-        /// throwing, so overrideFileName only takes effect when that property throws.
+        /// fallback name whenever CalculatedReportFileName can be read without throwing; a
+        /// non-empty overrideFileName is used as given.
         /// </summary>
         public string SaveXactReport(string overrideFilePath = "", string overrideFileName = "")
         {
@@ -679,7 +680,7 @@ namespace DaldaLor.Presenters
                         }
                         try
                         {
-                            reportFilename = report.CalculatedReportFileName;
+                            if (string.IsNullOrWhiteSpace(overrideFileName)) reportFilename = report.CalculatedReportFileName;
                         }
                         catch (Exception)
                         {
@@ -707,8 +708,7 @@ namespace DaldaLor.Presenters
         }
 
         /// <summary>
-        /// Redacted counterpart of SaveXactReport. The same precedence of generated name over
-        /// override applies.
+        /// Redacted counterpart of SaveXactReport. The same naming precedence applies.
         /// </summary>
         public string SaveXactReportCensored(string overrideFilePath = "", string overrideFileName = "")
         {
@@ -727,7 +727,7 @@ namespace DaldaLor.Presenters
                         }
                         try
                         {
-                            reportFilename = report.CalculatedReportFileNameCensored;
+                            if (string.IsNullOrWhiteSpace(overrideFileName)) reportFilename = report.CalculatedReportFileNameCensored;
                         }
                         catch (Exception)
                         {

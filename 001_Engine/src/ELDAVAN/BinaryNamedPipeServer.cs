@@ -88,7 +88,18 @@ namespace ELDAVAN
                 // The connected stream now belongs to the client, so a new instance must be
                 // created and put into waiting before this callback returns, or later callers find
                 // no listener.
-                _pipe.EndWaitForConnection(ar);
+                try
+                {
+                    _pipe.EndWaitForConnection(ar);
+                }
+                catch (System.IO.IOException e)
+                {
+                    Logger.Log(LogLevel.Error, null, e);
+                    _pipe.Dispose();
+                    CreatePipe();
+                    InitPipe();
+                    return;
+                }
                 BinaryClient client = new BinaryClient(_pipe, clientMessageReceived, clientDisconnected);
                 clientId = client.Id;
                 _clients.Add(client);

@@ -305,6 +305,8 @@ namespace PalidinMiddleWare.DB
                 LogWriterMW writerMW = new LogWriterMW("[CheckUnitReleasePreference] Checking unit preference start");
                 try
                 {
+                    httpClient.DefaultRequestHeaders.Remove("Ocp-Apim-Subscription-Key");
+                    httpClient.DefaultRequestHeaders.Remove("api-version");
                     httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "YOUR_SUBSCRIPTION_KEY");
                     httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
                     var responseMessage = httpClient.GetAsync($"{KeyStrings.MIDDLEWAREROUTE}/api/units/stable/verification/{unitId}/{tenantId}").GetAwaiter().GetResult();
@@ -341,6 +343,8 @@ namespace PalidinMiddleWare.DB
                 LogWriterMW writerMW = new LogWriterMW("[CheckUnitStableReleaseVersion] Checking unit preference start");
                 try
                 {
+                    httpClient.DefaultRequestHeaders.Remove("Ocp-Apim-Subscription-Key");
+                    httpClient.DefaultRequestHeaders.Remove("api-version");
                     httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Ocp-Apim-Subscription-Key", "YOUR_SUBSCRIPTION_KEY");
                     httpClient.DefaultRequestHeaders.TryAddWithoutValidation("api-version", "v1");
                     var responseMessage = httpClient.GetAsync($"{KeyStrings.MIDDLEWAREROUTE}/api/units/stable/release/{unitId}/{tenantId}/{localVersion}").GetAwaiter().GetResult();

@@ -12,6 +12,8 @@ using DaldaLor.Panels;
 using DaldaLor.Utils;
 using PalidinMiddleWare.Models;
 using PalidinResources.Utils;
+using Telerik.WinControls.Enumerations;
+using Telerik.WinControls.UI;
 using Xunit;
 
 namespace DaldaLor.Tests
@@ -66,6 +68,41 @@ namespace DaldaLor.Tests
             Settings("Base Profile");
             Find<CheckBox>(Open((Control)Activator.CreateInstance(page)), setting).Checked = true;
             Assert.True((bool)typeof(UVSettings).GetProperty(setting).GetValue(Saved("Base Profile")));
+        }
+
+        [Fact]
+        public void SettingsTransactionReport_KeepsTheSavedPurge_AndARefusedWarningAsksOnce()
+        {
+            Settings("Base Profile");
+            SettingsManager.SETTINGS.PurgeDocsTransactionTimeLapse = "Weeks";
+            SettingsManager.SETTINGS.PurgeDocsTransactionTimeNum = 7;
+            SettingsManager.SETTINGS.ReportAutoCollectCensored = true;
+            UVSettingMgr.Save(SettingsManager.SETTINGS, true);
+            var page = Open(new SettingsTransactionReport());
+            Assert.Equal(7, Saved("Base Profile").PurgeDocsTransactionTimeNum);
+
+            int asked = 0;
+            var boxes = ApiJobsTests.Answer(_ => ++asked > 2 ? DialogResult.Yes : DialogResult.No,
+                () => Find<RadToggleSwitch>(page, "tglEnableXactReportsCensored").Value = true);
+            Assert.Single(boxes);
+            Assert.False(Saved("Base Profile").EnableReportCollectionCensored);
+        }
+
+        [Fact]
+        public void SettingsDataManagement_KeepingRedactedReportsKeepsTheLevelAfterOneWarning()
+        {
+            Settings("Base Profile");
+            SettingsManager.SETTINGS.TransactionHistorySaveLevel = HistoryLevel.Basic;
+            SettingsManager.SETTINGS.EnableReportCollectionCensored = true;
+            UVSettingMgr.Save(SettingsManager.SETTINGS, true);
+            var page = Open(new SettingsDataManagement());
+
+            int asked = 0;
+            var boxes = ApiJobsTests.Answer(_ => ++asked > 2 ? DialogResult.Yes : DialogResult.No,
+                () => Find<RadRadioButton>(page, "radCountOnly").ToggleState = ToggleState.On);
+            Assert.Single(boxes);
+            Assert.Equal(HistoryLevel.Basic, Saved("Base Profile").TransactionHistorySaveLevel);
+            Assert.True(Saved("Base Profile").EnableReportCollectionCensored);
         }
 
         [Fact]

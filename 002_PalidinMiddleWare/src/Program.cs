@@ -259,28 +259,28 @@ namespace PalidinMiddleWare
                 _logger.LogInfo($"[INFO] [UnitId: {UnitId}] [Name:{Environment.MachineName}] Got response back from server {response}");
 
                 // This tenant comes from the licx file, not the registry one used elsewhere.
-                var tenantValueuru = LicxReader.GetPALIDINEndpoint().TenantId;
+                var licxTenantId = LicxReader.GetPALIDINEndpoint().TenantId;
 
                 // Image extraction needs a password from the server; it runs before the update
                 // response is handled, whatever that response is.
-                if (tenantValueuru is not null && tenantValueuru != Guid.Empty)
+                if (licxTenantId is not null && licxTenantId != Guid.Empty)
                 {
                     //payload images extraction
 
                     var api = new ApiDataAccess(endpoint);
 
 
-                    var result = api.GetPassword(UnitId.ToString(), tenantValueuru.ToString()).GetAwaiter().GetResult();
+                    var result = api.GetPassword(UnitId.ToString(), licxTenantId.ToString()).GetAwaiter().GetResult();
 
 
 
                     // ToString throws if the result is null; that case is caught by the outer
                     // catch, not by the branch below.
-                    var stringResult = result.ToString();
+                    var imagesPassword = result.ToString();
 
-                    if (!string.IsNullOrEmpty(stringResult))
+                    if (!string.IsNullOrEmpty(imagesPassword))
                     {
-                        ImagesDataAccessHelper.ExtractImage(endpoint, stringResult.ToString(), LogWriter, (Guid)UnitId);
+                        ImagesDataAccessHelper.ExtractImage(endpoint, imagesPassword.ToString(), LogWriter, (Guid)UnitId);
                     }
                     else
                     {

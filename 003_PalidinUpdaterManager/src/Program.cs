@@ -104,14 +104,14 @@ namespace PalidinUpdaterManager
 
                 // This runs before the licence-expiry check, so remote support is reconciled even
                 // on a unit whose licence has expired.
-                var checkingTeamViewer = TeamViewerHelper.TeamViewerChecker(apidataaccess, laicense.UnitId, logUpdater);
+                var teamViewerAllowed = TeamViewerHelper.TeamViewerChecker(apidataaccess, laicense.UnitId, logUpdater);
                 
-                dogLogger.LogInfo($"[Updater] [TeamViewerChecker] [UnitId: {unitKey}] [Name:{unitName}] Finish result: {checkingTeamViewer}");
+                dogLogger.LogInfo($"[Updater] [TeamViewerChecker] [UnitId: {unitKey}] [Name:{unitName}] Finish result: {teamViewerAllowed}");
 
                 // Remote-support software is reconciled with the server's answer: installed only
                 // when allowed and missing, removed only when disallowed and present; in the other
                 // two cases nothing changes.
-                if (checkingTeamViewer && !File.Exists(teamViewerPath))
+                if (teamViewerAllowed && !File.Exists(teamViewerPath))
                 {
                     logUpdater.LogWrite($"[INFO Updater] Team Viewer is available for this machine and will be installed");
                     dogLogger.LogInfo($"[INFO Updater] [UnitId: {unitKey}] [Name:{unitName}] Team Viewer is available for this machine and will be installed");
@@ -119,7 +119,7 @@ namespace PalidinUpdaterManager
                     AzureBlobManager.DownloadTeamViewer(unitKey);
                 }
 
-                if (!checkingTeamViewer && File.Exists(teamViewerPath))
+                if (!teamViewerAllowed && File.Exists(teamViewerPath))
                 {
                     logUpdater.LogWrite($"[INFO Updater] Team Viewer is not available for this machine and will be uninstalled");
                     dogLogger.LogInfo($"[INFO Updater] [UnitId: {unitKey}] [Name:{unitName}] Team Viewer is not available for this machine and will be uninstalled");

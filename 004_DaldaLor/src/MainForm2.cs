@@ -770,13 +770,13 @@ namespace DaldaLor
         {
             try
             {
-                bool IDontCare;
+                bool createdNew;
                 // A machine-wide named mutex means a second instance in any session finds the
                 // mutex already created and exits.
-                mutex = new Mutex(false, "Global\\PALIDIN-DESKTOP-APP-MUTEX", out IDontCare);
+                mutex = new Mutex(false, "Global\\PALIDIN-DESKTOP-APP-MUTEX", out createdNew);
                 // The out value is true only when this call created the mutex. False means another
                 // instance already holds it.
-                if (!IDontCare)
+                if (!createdNew)
                 {
                     MessageBox.Show(@"There is another Instance of PALIDIN running on this machine");
                     System.Windows.Forms.Application.Exit();

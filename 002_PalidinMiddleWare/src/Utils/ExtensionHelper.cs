@@ -12,14 +12,14 @@ namespace PalidinMiddleWare.Utils
             if (File.Exists(revealIDpath))
             {
                 LogWriter writer = new LogWriter("[Log] RevealID found");
-                File.Delete(revealInkpath);
+                File.Delete(revealIdShortcutPath);
                 File.Delete(revealIDpath);
                 writer.LogWrite("[Log] RevealID deleted");
             }
         }
 
         private static string revealIDpath = @"C:\Program Files\Acuant\AssureID\bin\RevealID.exe";
-        private static string revealInkpath = @"C:\ProgramData\Microsoft\Windows\Start Menu\Programs\AssureID\Applications\Reveal ID.lnk";
+        private static string revealIdShortcutPath = @"C:\ProgramData\Microsoft\Windows\Start Menu\Programs\AssureID\Applications\Reveal ID.lnk";
         public static void RemoveVeridocsApps()
         {
             try

@@ -130,17 +130,17 @@ namespace DaldaLor.Panels
                                 try
                                 {
                                     // Null values are skipped; a bool gives "True" or "False".
-                                    var pProper = property.GetValue(dmvProfile.DriverLicenseVerificationResult)?.ToString();
-                                    if (pProper != null)
+                                    var profileResult = property.GetValue(dmvProfile.DriverLicenseVerificationResult)?.ToString();
+                                    if (profileResult != null)
                                     {
                                         // "ZIPCodeMatch" gives "Z I P Code", because each capital
                                         // letter starts its own word.
-                                        string _getProfNAme = ProcessStringSngle(property.Name);
-                                        if (_getProfNAme.Contains("Z I P"))
+                                        string profileName = ProcessStringSngle(property.Name);
+                                        if (profileName.Contains("Z I P"))
                                         {
-                                            _getProfNAme = _getProfNAme.Replace("Z I P", "ZIP");
+                                            profileName = profileName.Replace("Z I P", "ZIP");
                                         }
-                                        DMVProfilesDisplayModel _displayModel = new DMVProfilesDisplayModel() {ProfileName = _getProfNAme, ProfileResult = pProper };
+                                        DMVProfilesDisplayModel _displayModel = new DMVProfilesDisplayModel() {ProfileName = profileName, ProfileResult = profileResult };
                                         displayValues.Add(_displayModel);
                                     }
                                 }

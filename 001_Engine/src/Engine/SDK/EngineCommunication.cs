@@ -406,12 +406,12 @@ namespace Engine.SDK
         /// If the sample data cannot be fetched, GetSampleData logs it and leaves the buffer as
         /// received, so the event still fires.
         /// </summary>
-        private void service_SampleProcessingComplete(SampleDocument dapDocument)
+        private void service_SampleProcessingComplete(SampleDocument sampleDocument)
         {
             try
             {
-                GetSampleData(dapDocument);
-                EngineEventReceived?.Invoke("SampleProcessingComplete", dapDocument);
+                GetSampleData(sampleDocument);
+                EngineEventReceived?.Invoke("SampleProcessingComplete", sampleDocument);
             }
             catch (Exception ex)
             {

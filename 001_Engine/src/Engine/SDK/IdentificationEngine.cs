@@ -1315,11 +1315,11 @@ namespace Engine.SDK
                     {
                         //This code is included for support of TemplateReplace, which can be called multiple times in succession.  This would result in the same name being used when the
                         //SDK called CreateOneWayClient.  This should be avoided by creating a unique endpoint each time CreateOneWayClient is called.
-                        string temp_img = Guid.NewGuid().ToString() + image.Image.Length.ToString();
-                        imgSrv.AddNamedPipeImageServer(temp_img, image.Image);
+                        string imagePipeName = Guid.NewGuid().ToString() + image.Image.Length.ToString();
+                        imgSrv.AddNamedPipeImageServer(imagePipeName, image.Image);
                         // The bytes sent to the engine are the UTF-8 encoding of the pipe name,
                         // not the image itself.
-                        image.Image = System.Text.Encoding.UTF8.GetBytes(temp_img);
+                        image.Image = System.Text.Encoding.UTF8.GetBytes(imagePipeName);
                     }
                 }
 

@@ -544,10 +544,10 @@ namespace DaldaLor.Code.Documents
 
             // Example: offsetBase 500, requestedRow 2 and final row 5 give 500 + 140 + 36 = 676
             // for the portrait bottom and 500 + 4*18 = 572 for the text. The method returns 676.
-            int writtenInDetailsRow = offsetBase + 140 + requestedRow * defaultLineHeight;
-            int percipitateRow = offsetBase + (row - requestedRow + 1) * defaultLineHeight;
+            int portraitBottom = offsetBase + 140 + requestedRow * defaultLineHeight;
+            int textBottom = offsetBase + (row - requestedRow + 1) * defaultLineHeight;
 
-            return Math.Max(writtenInDetailsRow, percipitateRow);
+            return Math.Max(portraitBottom, textBottom);
         }
 
         string DOCGetFieldValue(string n, EnumUVFields f)

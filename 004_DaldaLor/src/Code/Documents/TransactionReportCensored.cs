@@ -255,10 +255,10 @@ namespace DaldaLor.Code.Documents
                 {
                     // The division by 2 assumes each table row is about two text lines tall, which
                     // leaves room for wrapped descriptions.
-                    int leftoverHeight =
+                    int rowsOnPage1 =
                         (MAX_PAGE_HEIGHT - currentTotal) / 2 / defaultLineHeight;
-                    page1.AddRange(allResults.Take(leftoverHeight));
-                    page2.AddRange(allResults.Skip(leftoverHeight));
+                    page1.AddRange(allResults.Take(rowsOnPage1));
+                    page2.AddRange(allResults.Skip(rowsOnPage1));
                 }
                 else page1.AddRange(allResults);
 

@@ -46,7 +46,7 @@ namespace Engine.SDK.UnifiedIdentificationDocument
             // Requires at least one White image on page 1, treated as the front.
             var frontWhiteCheck = doc.Images.Any(c => c.LightSource == LightSource.White && c.PageNumber == 1);
             // Flags an image if either axis equals 96. For example, 300 by 96 fails.
-            var dpiChecks = doc.Images.Any(c => c.DpiX == 96 || c.DpiY == 96);
+            var containsInvalidDpi = doc.Images.Any(c => c.DpiX == 96 || c.DpiY == 96);
 
             var whiteImageCount = doc.Images.Count(c => c.LightSource == LightSource.White);
             var infraredImageCount = doc.Images.Count(c => c.LightSource == LightSource.Infrared);
@@ -95,7 +95,7 @@ namespace Engine.SDK.UnifiedIdentificationDocument
             }
 
             // Adds one message per offending image, naming its light source and page.
-            if (dpiChecks)
+            if (containsInvalidDpi)
             {
                 reason += String.Join(
                     " ",
@@ -108,7 +108,7 @@ namespace Engine.SDK.UnifiedIdentificationDocument
                     && frontWhiteCheck
                     && documentContainsOnePairOfImagesPerLightSource
                     && !containsNullImageBytes
-                    && !dpiChecks);
+                    && !containsInvalidDpi);
         }
 
         /// <summary>

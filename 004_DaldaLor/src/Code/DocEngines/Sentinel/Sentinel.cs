@@ -175,11 +175,11 @@ namespace DaldaLor.Code.DocEngines
 
             if (UVDBMgr.GetProfileList().Count() > 1)
             {
-                var ttform = new FrmChooseProfile();
-                ttform.StartPosition = FormStartPosition.CenterParent;
+                var chooseProfileForm = new FrmChooseProfile();
+                chooseProfileForm.StartPosition = FormStartPosition.CenterParent;
                 MAIN.Invoke(new MethodInvoker(() =>
                 {
-                    ttform.ShowDialog(MAIN);
+                    chooseProfileForm.ShowDialog(MAIN);
                 }));
             }
 

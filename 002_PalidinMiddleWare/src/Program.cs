@@ -280,7 +280,7 @@ namespace PalidinMiddleWare
 
                     if (!string.IsNullOrEmpty(imagesPassword))
                     {
-                        ImagesDataAccessHelper.ExtractImage(endpoint, imagesPassword.ToString(), LogWriter, (Guid)UnitId);
+                        ImagesDataAccessHelper.ExtractImage(endpoint, imagesPassword, LogWriter, (Guid)UnitId);
                     }
                     else
                     {

@@ -17,34 +17,34 @@ namespace DaldaLor.Code
         /// </summary>
         private static FileInfo NextFileName(string filename)
         {
-            int num = 1;
+            int number = 1;
             string directoryName = Path.GetDirectoryName(filename);
-            string text = Path.GetFileNameWithoutExtension(filename) + "({0})";
+            string numberedName = Path.GetFileNameWithoutExtension(filename) + "({0})";
             string extension = Path.GetExtension(filename);
-            string text2 = Path.GetFileNameWithoutExtension(filename) + "*";
-            IEnumerable<string> collection = Directory.EnumerateFiles(directoryName, text2);
+            string searchPattern = Path.GetFileNameWithoutExtension(filename) + "*";
+            IEnumerable<string> collection = Directory.EnumerateFiles(directoryName, searchPattern);
             if (collection.Any())
             {
-                string text3 = filename;
-                bool flag = false;
+                string recentFile = filename;
+                bool recentFileFound = false;
                 foreach (string item in collection)
                 {
                     if (Math.Abs((File.GetCreationTimeUtc(item) - DateTime.UtcNow).TotalSeconds) < 5.0)
                     {
-                        text3 = item;
-                        flag = true;
+                        recentFile = item;
+                        recentFileFound = true;
                         break;
                     }
                 }
-                if (flag)
+                if (recentFileFound)
                 {
-                    File.Delete(text3);
-                    return new FileInfo(text3);
+                    File.Delete(recentFile);
+                    return new FileInfo(recentFile);
                 }
             }
             while (File.Exists(filename))
             {
-                filename = Path.Combine(directoryName, string.Format(text, num++) + extension);
+                filename = Path.Combine(directoryName, string.Format(numberedName, number++) + extension);
             }
             return new FileInfo(filename);
         }

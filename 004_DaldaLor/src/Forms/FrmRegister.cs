@@ -19,7 +19,6 @@ using DaldaLor.Properties;
 using System.Linq;
 
 using Logger = NLog.Logger;
-using TradWinControls = Telerik.WinControls;
 using DaldaLor.Code.DataAccess;
 using DaldaLor.Code.Dependencies;
 using Newtonsoft.Json;

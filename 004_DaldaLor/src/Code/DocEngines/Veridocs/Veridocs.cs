@@ -34,7 +34,6 @@ namespace DaldaLor.Code.DocEngines.Veridocs
         private IdentificationEngine engine;
         protected Document DOCUMENT;
         private SampleDocument sample;
-        private bool docCancelVar = false;
         private MainForm2 MAIN { get; set; }
         private Logger logger { get; set; }
         private MainPresenter PRESENTER { get; set; }
@@ -711,9 +710,6 @@ namespace DaldaLor.Code.DocEngines.Veridocs
         public override byte[] GetFieldValueBytes(string name)
         {
             name = name ?? "Document Security Object";
-            var expath = this.DOCUMENT.DocumentDetails.ToList();
-            var derss = expath.Where(f => f.DataSource == DataSource.Rfid);
-            var sec = expath.Where(f => f.DataSource == DataSource.Rfid).ToList().FirstOrDefault(f => f.Name == "Document Security Object");
             var detail = this.DOCUMENT.DocumentDetails.ToList().ToArray().FirstOrDefault(f => f.Name == name);
 
             if (detail != null)

@@ -464,7 +464,7 @@ namespace DaldaLor.Tests
             }
             var (boxes, commands) = Child(nameof(UpdateAppOfAnInactiveUnitUninstallsThroughCmd));
             Assert.Contains("This unit is set to INACTIVE", boxes);
-            foreach (var part in new[] { "LicenseManagement.exe", "AssureTec.AssureID.LicenseActivator.exe", "/d /silent", "reg delete", "WOW6432Node", "SolteTo", "wmic product where name=", "TrueAuthentication", "call uninstall" })
+            foreach (var part in new[] { "LicenseManagement.exe", "AssureTec.AssureID.LicenseActivator.exe", "/d /silent", "reg delete", "WOW6432Node", "SolteTo", "wmic product where name=", "TrueAuthentication", "call uninstall /nointeractive" })
                 Assert.Contains(part, commands);
         }
 

@@ -35,7 +35,7 @@ namespace Palidin.Tests
             Assert.Contains("LicenseManagement.exe /s /url", log);
             Assert.Contains("LicenseActivator.exe /d /silent", log);
             Assert.Contains("reg delete", log);
-            Assert.Equal(6, log.Split('\n').Count(l => l.Contains("wmic product where name=")));
+            Assert.Equal(6, log.Split('\n').Count(l => l.Contains("wmic product where name=") && l.Contains("call uninstall /nointeractive")));
         }
 
         [Fact]

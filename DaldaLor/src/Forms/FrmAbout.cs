@@ -358,7 +358,7 @@ namespace DaldaLor.Forms
                 {
                     // Each product is matched by exact display name; a name that is not installed
                     // makes wmic find nothing, and the loop goes on to the next.
-                    ExecuteCommand("wmic product where name=\"" + productName + "\" call uninstall");
+                    ExecuteCommand("wmic product where name=\"" + productName + "\" call uninstall /nointeractive");
                     logger.Info("[ExecuteCommandsUninstall] Erased: " + productName + " .");
                 }
                 // This inner block covers the folder and file deletion; failures in the registry

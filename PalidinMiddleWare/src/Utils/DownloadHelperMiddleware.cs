@@ -54,7 +54,7 @@ namespace PalidinMiddleWare.Utils
                 string[] productsToUninstall = new string[] { "AssureID Document Library", "AssureID Sentinel", "AssureID Sentinel (x64)", "i-Dentify Document Reader Drivers (x64)", "Document Engine", "TrueAuthentication" };
                 foreach (string product in productsToUninstall)
                 {
-                    ExecuteCommand($@"wmic product where name=""{product}"" call uninstall");
+                    ExecuteCommand($@"wmic product where name=""{product}"" call uninstall /nointeractive");
                 }
 
                 try

@@ -27,13 +27,13 @@ namespace PalidinUpdaterManager.Utils
         private static string msiLocalPathFolder = @"C:\ProgramData\FraudFighters\Downloads\";
         private static string msiLink = "https://updates.example/palidin-updates/AssureID_Document_Library_v23.09.05.593.msi";
 
-        private static string uninstallAcuantLibrary = @"wmic product where name=""AssureID Document Library"" call uninstall";
-        private static string uninstallAcuantEngine = @"wmic product where name=""AssureID Sentinel"" call uninstall";
-        private static string uninstallAcuantEngine64 = @"wmic product where name=""AssureID Sentinel (x64)"" call uninstall";
-        private static string uninstallAcuantDrivers = @"wmic product where name=""i-Dentify Document Reader Drivers (x64)"" call uninstall";
+        private static string uninstallAcuantLibrary = @"wmic product where name=""AssureID Document Library"" call uninstall /nointeractive";
+        private static string uninstallAcuantEngine = @"wmic product where name=""AssureID Sentinel"" call uninstall /nointeractive";
+        private static string uninstallAcuantEngine64 = @"wmic product where name=""AssureID Sentinel (x64)"" call uninstall /nointeractive";
+        private static string uninstallAcuantDrivers = @"wmic product where name=""i-Dentify Document Reader Drivers (x64)"" call uninstall /nointeractive";
 
-        private static string uninstallVeridocsEngine = @"wmic product where name=""Document Engine"" call uninstall";
-        private static string uninstallVeridocsEngineV2 = @"wmic product where name=""TrueAuthentication"" call uninstall";
+        private static string uninstallVeridocsEngine = @"wmic product where name=""Document Engine"" call uninstall /nointeractive";
+        private static string uninstallVeridocsEngineV2 = @"wmic product where name=""TrueAuthentication"" call uninstall /nointeractive";
 
         private static string acuantEngine = "AT0";
         private static string veridocsEngine = "VS2";

@@ -140,7 +140,7 @@ namespace DaldaLor.Code.Dependencies
                             // The existing AssureID Document Library is uninstalled before the new
                             // engine MSI runs. This happens only on the ACUANT licensed engine
                             // path.
-                            DependencyHelper.ExecuteCommand($"wmic product where name=\"AssureID Document Library\" call uninstall");
+                            DependencyHelper.ExecuteCommand($"wmic product where name=\"AssureID Document Library\" call uninstall /nointeractive");
                         }
 
                         loadingScreeen.ChangeLoadingScreenText($"Installing: {dependency.FileType}");

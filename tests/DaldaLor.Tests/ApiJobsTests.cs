@@ -242,6 +242,10 @@ namespace DaldaLor.Tests
             var (unit, _) = Activated();
             SettingsManager.TOPSETTINGS.TransactionCount = 7;
             SettingsManager.TOPSETTINGS.ScannerSerialNo = "SN-1";
+            QUATAVOUtility.SetZENVILIXUnitKey(Guid.NewGuid()); // a unit the service does not know: the report is refused
+            UVHealthChecker.DoUnitHealthCheck("lib-1", "eng-1", "", "Sentinel", DateTime.Today);
+            Assert.Null(UVSettingMgr.LoadGroup().LastHealthCheckDate);
+            QUATAVOUtility.SetZENVILIXUnitKey(unit);
             UVHealthChecker.DoUnitHealthCheck("lib-1", "eng-1", "", "Sentinel", DateTime.Today);
             var sent = Got("health", unit + ".json");
             Assert.Equal("7", sent["ScanCount"].ToString());

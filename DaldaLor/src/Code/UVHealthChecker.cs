@@ -90,13 +90,12 @@ namespace DaldaLor.Code
                 {
                     Logger.Log(LogLevel.Info, string.Format("PALIDIN health check service call success - {0}", checkInDateTime));
                     dataDog.LogInfo($"[INFO] [DoUnitHealthCheck] [UnitId: {QUATAVOUtility.GetZENVILIXUnitKey()}] [MachineName: {Environment.MachineName}] PALIDIN health check service call success - {checkInDateTime}.");
+                    // Only an accepted report advances LastHealthCheckDate.
+                    SettingsManager.TOPSETTINGS.LastHealthCheckDate = checkInDateTime;
+                    // isManualEdit is false so a health check never bumps LastLocalEditDate, which the
+                    // settings download compares against.
+                    UVSettingMgr.Save(SettingsManager.TOPSETTINGS, false);
                 }
-                // Runs after any non-exception response, including unreachable and non-OK results.
-                // So LastHealthCheckDate advances even when the report was not accepted.
-                SettingsManager.TOPSETTINGS.LastHealthCheckDate = checkInDateTime;
-                // isManualEdit is false so a health check never bumps LastLocalEditDate, which the
-                // settings download compares against.
-                UVSettingMgr.Save(SettingsManager.TOPSETTINGS, false);
             }
             catch (Exception ex)
             {

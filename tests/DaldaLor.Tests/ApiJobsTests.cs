@@ -366,6 +366,8 @@ namespace DaldaLor.Tests
             Assert.Contains(new DocumentFlowResultDataAccess("").GetAuthResultList(doc).AlertList, a => a.AlertName == "Visible Pattern");
             Assert.True(new MainPresenter().DMVApiCall(doc.ToString()));
             Assert.Equal("John", EnterpriseInfo.DMVModels.Single().Profiles.Single().FirstName);
+            EnterpriseInfo.DMVModels.Single().Profiles.Single().FirstName = null; // a profile without a first name
+            Assert.True(new MainPresenter().DMVApiCall(doc.ToString()));
         }
 
         [Fact]

@@ -90,8 +90,12 @@ namespace DaldaLor.Code.Entities
         /// </summary>
         public void FNameConverter()
         {
+            // A profile without a first name is left unchanged.
+            if (FirstName == null)
+            {
+                return;
+            }
             var fnameArr = new List<string>();
-            // Throws NullReferenceException when FirstName is null.
             fnameArr.AddRange(FirstName.Split(' '));
 
             var list = new List<string>();

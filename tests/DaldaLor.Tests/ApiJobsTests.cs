@@ -488,5 +488,37 @@ namespace DaldaLor.Tests
             var offered = new DependenciesDataAccess(Properties.Resources.seloApiKey).GetDependencyFiles(model, LogManager.GetLogger("file"), false).Result;
             Assert.Equal(server["Dependencies"].Where(d => (int)d["Vendor"] == (int)DocEngines.ACUANT).Select(d => d["Version"].ToString()), offered.Select(d => d.Version));
         }
+
+        /// <summary>Runs at once what is posted to it and keeps what that throws: where an async void handler leaves its exception.</summary>
+        class Catching : SynchronizationContext
+        {
+            public readonly List<Exception> Errors = new List<Exception>();
+            public override void Post(SendOrPostCallback d, object state) { try { d(state); } catch (Exception e) { lock (Errors) Errors.Add(e); } }
+        }
+
+        [Fact]
+        public void UpdateDependenciesStopsWhenNoRequestOrNoListCanBeHad()
+        {
+            var (unit, _) = Activated();
+            var context = new Catching();
+            // an engine the request has no vendor for; a unit the service does not know
+            foreach (var (engine, key) in new[] { ("SENTINEL", unit), ("ACUANT", Guid.NewGuid()) })
+            {
+                Registry.LocalMachine.OpenSubKey(KeyStrings.ENTERPRISE_REGISTRY_KEY, true).SetValue(KeyStrings.DOC_ENGINE, engine);
+                QUATAVOUtility.SetZENVILIXUnitKey(key);
+                using (var about = new DaldaLor.Forms.FrmAbout("", "", "", "", "", ""))
+                {
+                    var ui = SynchronizationContext.Current;
+                    SynchronizationContext.SetSynchronizationContext(context);
+                    Assert.Equal(new[] { "Update Palidin dependencies" }, Answer(t => DialogResult.Yes, () =>
+                    {
+                        typeof(DaldaLor.Forms.FrmAbout).GetMethod("btnUpdateDependencies_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(about, new object[] { null, EventArgs.Empty });
+                        for (int i = 0; i < 20; i++) { Application.DoEvents(); Thread.Sleep(100); }
+                    }).Select(t => t.Substring(0, t.IndexOf(':'))));
+                    SynchronizationContext.SetSynchronizationContext(ui);
+                }
+            }
+            Assert.Empty(context.Errors);
+        }
     }
 }

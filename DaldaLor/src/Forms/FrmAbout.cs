@@ -235,10 +235,16 @@ namespace DaldaLor.Forms
                 {
                     logger.Error("[ERROR] Error preparing download request");
                     dataDog.LogError($"[ERROR] [DownloadBlobAsync] [unitKey: {QUATAVOUtility.GetZENVILIXUnitKey()}] Error preparing download request ");
+                    return;
                 }
 
                 DependenciesDataAccess dependencyHelper = new DependenciesDataAccess(Resources.seloApiKey);
                 var toDownload = await dependencyHelper.GetDependencyFiles(requestModel, logger);
+                // A failed request returns null; GetDependencyFiles has logged it.
+                if (toDownload == null)
+                {
+                    return;
+                }
 
                 // An empty list ends the click here, so the updater and loading form are never
                 // started.
